@@ -14,8 +14,6 @@ using System.Windows.Media;								// Brush色系統
 using System.Windows.Media.Imaging;						// BitmapImage
 using System.Threading.Tasks;							// Taskのawait用
 
-using Pix_Lunch.Background_Core_Base_System;            // 常駐プロセスプログラム
-using Pix_Lunch.Global_CheckBox_OP;                      // グローバル変数格納先css
 
 namespace Pix_Lunch
 {

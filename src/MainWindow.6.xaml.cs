@@ -14,7 +14,6 @@ using System.Linq;
 using System.Media;
 using System.Threading;
 using Timer = System.Threading.Timer;
-using System.Reflection.Emit;
 using System.Windows.Markup;
 using System.Windows.Media.Effects;
 using System.Resources;
