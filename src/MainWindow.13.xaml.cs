@@ -15,6 +15,35 @@ namespace Pix_Lunch
         public MainWindow()
         {
             InitializeComponent();
+
+            //起動時の設定・リスト・グループタイルの読み込み
+            Window_OpenSetup();
+            TagGroupBootWrite();
+            SystemSetUp_InitializeComponent_func();
+            foreach (string TagName in new string[] { "A", "B", "C", "D", "E", "F" })
+            {
+                string oList = "Tag_" + TagName + "_ListBox";
+                string fname = "SysF\\TagGroup_" + TagName;
+                ListReload_Func(ref oList, ref fname);
+                ReRoadListFunc(ref fname, ref oList);
+            }
+            string GroupList = "Group_ListBox";
+            string GroupFile = "SysF\\@PresetListGroup";
+            ListReload_Func(ref GroupList, ref GroupFile);
+            LoadingGlobalPresetFunc();
+            string StartMode = "GroupMode";
+            AbsoluteTagSelectionMode(ref StartMode);
+
+            //起動時のタググループとマクロ
+            if (GroupTagList_BootSetUp_Check.IsChecked == true)
+            {
+                TagGroup_SortAct_Btn_func();
+                PresetLoad_Btn_func();
+            }
+            if (MacroPreset_BootSetUp_Check.IsChecked == true)
+            {
+                Macro_LPpreset_Load_func();
+            }
         }
 
         public class MetaChange

@@ -408,8 +408,8 @@ namespace Pix_Lunch
                 // the text is written.
                 if (MultiShowMode.IsChecked == true)
                 {
-                    LoadPresetList.Text = GG;
-                    Edit_ManyLPpreset_Select.Text = GG;
+                    LoadPresetList.Text = System.Text.RegularExpressions.Regex.Replace(GG, @"____l_Pass_l____", "");
+                    Edit_ManyLPpreset_Select.Text = LoadPresetList.Text;
                     OptimizationLocalPreset_Light();
                 }
                 textbox001.Text = fileName;
@@ -607,6 +607,31 @@ namespace Pix_Lunch
 
                 TopMenu.Background = (System.Windows.Media.Brush)System.Windows.Media.Brushes.Gainsboro;
             }
+        }
+
+        //LP画面(Uid "Off")からはGP画面へ、GP画面からは読込済みのLP画面へ戻る
+        private void PlayListGroup_Btn_Click(object sender, RoutedEventArgs e)
+        {
+            string Mode = null;
+            if (PlayListGroup_Btn.Uid == "Off")
+            {
+                Mode = "GroupMode";
+                AbsoluteTagSelectionMode(ref Mode);
+                PlayListGroup_Btn.Uid = "On";
+            }
+            else if (PicThumb_NotOrEnos_ListBox.Items.Count > 0)
+            {
+                Mode = (MultiShowMode.IsChecked == true) ? "MultiplePicture" : "PictureMode";
+                AbsoluteTagSelectionMode(ref Mode);
+                PlayListGroup_Btn.Uid = "Off";
+            }
+        }
+
+        //システムセットアップ画面へ
+        private void TagSetup_Btn_Click(object sender, RoutedEventArgs e)
+        {
+            string Mode = "SystemSetUp";
+            AbsoluteTagSelectionMode(ref Mode);
         }
 
         /// <summary>
