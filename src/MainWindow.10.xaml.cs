@@ -183,8 +183,8 @@ namespace Pix_Lunch
             // and only marked ones are dropped.
             if (SortType != "DeleteMode") { itemlist.Sort(); }
             // An explicit reverse is applied only for these modes. FabType reverses through its
-            // key mapping above. FileType and GroupSort keep ascending order whatever Reverse is.
-            if ((SortType == "ABCDE") || (SortType == "Days") || (SortType == "CreateDays") || (SortType == "CreateLPitems"))
+            // key mapping above. GroupSort keeps ascending order whatever Reverse is.
+            if ((SortType == "ABCDE") || (SortType == "Days") || (SortType == "CreateDays") || (SortType == "CreateLPitems") || (SortType == "FileType"))
             {
                 if (Reverse) { itemlist.Reverse(); }
             }

@@ -687,7 +687,7 @@ new ScaleTransform(nv2, nv2);
                         // unloaded.
                         if (LoadPresetList.Text != ITVITEMx1)
                         {
-                            w1t.Visibility = Visibility.Hidden;
+                            w1t.Visibility = Visibility.Collapsed;
                         }
 
                     }

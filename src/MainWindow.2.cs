@@ -311,11 +311,7 @@ namespace Pix_Lunch
                                     }
                                     else if (result == System.Windows.MessageBoxResult.No)
                                     {
-                                        // Choosing No still adds the entry, so two entries with
-                                        // the same note can exist side by side.
-                                        ComboBox_Name.Items.Add(ComboText);
-                                        ComboBox_Name.Text = ComboText;
-                                        NOT_SAVE_PRESET();
+                                        System.Windows.MessageBox.Show("キャンセルしました");
                                     }
                                     else if (result == System.Windows.MessageBoxResult.Cancel)
                                     {

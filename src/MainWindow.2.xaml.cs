@@ -226,7 +226,7 @@ namespace Pix_Lunch
                 // emptied.
                 int MtCountTNumI = int.Parse(MtCountTNum.Text);//文字列＞整数
                 TestText.WriteLine(MtCountTNum.Text);
-                TestText.WriteLine(AddFolderMode_Combo.Text);
+                TestText.WriteLine(((TextBox)MoveTittleSubNum.FindName(LoadPresetList.Text + "____l_tFoldT_l____")).Text);
                 TestText.WriteLine(MoveSearchTxtNum.Text);
                 
                 

@@ -406,7 +406,7 @@ namespace Pix_Lunch
                             fileExtension = Path.GetExtension(item);
 
                             //画像以外形状除外
-                            if (fileExtension == ".jpg" || fileExtension == ".jepg" || fileExtension == ".png" || fileExtension == ".bmp" || fileExtension == ".txt" || fileExtension == FileType)
+                            if (fileExtension == ".jpg" || fileExtension == ".jpeg" || fileExtension == ".png" || fileExtension == ".bmp" || fileExtension == ".txt" || fileExtension == FileType)
                             {
                                 //1アイテム目の画像形状で開く/ひらかせる
                                 System.Diagnostics.Process.Start(ChangeKey, "\"" + item + "\"");

@@ -80,7 +80,6 @@ namespace Pix_Lunch
                 try
                 {
                     counter++;
-                    Tittle_textBox_SubWindow.Text = "" + counter;
                     string Target__Pass2 = System.Text.RegularExpressions.Regex.Replace(value, "____l_Pass_l____", "____l_Grid_l____");
 
                     TextBox gTarget_Pass_Value = (TextBox)RootForm.PictureWrap.FindName(value);
@@ -407,8 +406,7 @@ namespace Pix_Lunch
 
                 }
             }
-            // The field that last held the running counter is passed to the main window's search
-            // path text.
+            // The path in this field goes back to the main window's search path text.
             String aMoveOrCopy_LPpass = Tittle_textBox_SubWindow.Text;
             RootForm.inputSearchPass_text.Text = "" + aMoveOrCopy_LPpass;
 
@@ -758,7 +756,6 @@ namespace Pix_Lunch
             foreach (var value in itemarray)
             {
                 counter++;
-                Tittle_textBox_SubWindow.Text = "" + counter;
                 string Target__Pass2 = System.Text.RegularExpressions.Regex.Replace(value, "____l_Pass_l____", "____l_Grid_l____");
 
                 TextBox gTarget_Pass_Value = (TextBox)RootForm.PictureWrap.FindName(value);
