@@ -46,8 +46,8 @@ namespace Pix_Lunch
             string CheckState = Regex.Match(check, @"(^\S*)").Value;
             string CheckTail = Regex.Replace(check, @"(^\S*)(\s*)", "");
             ItemCheck.IsChecked = (CheckState == "True");
-            string Extension = Directory.Exists(pass) ? ".Folder" : Path.GetExtension(pass);
-            if (Extension == "") { Extension = ".File"; }
+            string Extension = Directory.Exists(pass) ? ".Folder" : Regex.Replace(Path.GetExtension(pass), @"\s", "");
+            if (Extension.Length < 2) { Extension = ".File"; }
             string NumText = (Num < 10) ? "00" + Num : (Num < 100) ? "0" + Num : Num + "";
             ItemCheck.Content = NumText + Extension + (CheckTail == "" ? "" : "                    " + CheckTail);
 
@@ -131,7 +131,8 @@ namespace Pix_Lunch
             string IconName = null;
             if (Directory.Exists(SourcePass))
             {
-                PictureFile = Directory.GetFiles(SourcePass).OrderBy(f => f, StringComparer.Ordinal).FirstOrDefault(f => PictureExtension.Contains(Path.GetExtension(f).ToLower()));
+                try { PictureFile = Directory.GetFiles(SourcePass).OrderBy(f => f).FirstOrDefault(f => PictureExtension.Contains(Path.GetExtension(f).ToLower())); }
+                catch (Exception) { PictureFile = null; }
                 if (PictureFile == null) { IconName = "VoidFolder.jpg"; }
             }
             else if (!File.Exists(SourcePass)) { IconName = "NotFound.jpg"; }

@@ -619,7 +619,7 @@ namespace Pix_Lunch
                 AbsoluteTagSelectionMode(ref Mode);
                 PlayListGroup_Btn.Uid = "On";
             }
-            else if (PicThumb_NotOrEnos_ListBox.Items.Count > 0)
+            else if (PicThumb_NotOrEnos_ListBox.Items.Contains(LoadPresetList.Text))
             {
                 Mode = (MultiShowMode.IsChecked == true) ? "MultiplePicture" : "PictureMode";
                 AbsoluteTagSelectionMode(ref Mode);
