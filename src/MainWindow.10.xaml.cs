@@ -52,9 +52,10 @@ namespace Pix_Lunch
                 string G_CombobxNameFix = LoadPresetList.Text + "____l_Gcombo_l____" + numi; ComboBox G_Combobox = (ComboBox)PictureWrap.FindName(G_CombobxNameFix);
 
                 // Spaces in the memo become double quotes so the memo stays a single
-                // whitespace-free token when the record is split again. Line 181 turns the quotes
-                // back into spaces.
-                string TextNameFix = LoadPresetList.Text + "____l_Text_l____" + numi; TextBox TexthboxFix = (TextBox)PictureWrap.FindName(TextNameFix); string PLtext_data = TexthboxFix.Text; PLtext_data = Regex.Replace(PLtext_data, " ", "\"");
+                // whitespace-free token when the record is split again, and the "_" prefix keeps
+                // an empty memo a token too. Line 181 strips the prefix and turns the quotes back
+                // into spaces.
+                string TextNameFix = LoadPresetList.Text + "____l_Text_l____" + numi; TextBox TexthboxFix = (TextBox)PictureWrap.FindName(TextNameFix); string PLtext_data = "_" + TexthboxFix.Text; PLtext_data = Regex.Replace(PLtext_data, " ", "\"");
                 PLtext_data = Regex.Replace(PLtext_data, "　", "\"");
 
 
@@ -215,7 +216,7 @@ namespace Pix_Lunch
                 Match sort1_8 = divi.Match(lpCopy); lpCopy = Regex.Replace(lpCopy, @"(^\S*)(\s*)", ""); 
                 // After the memo is taken, whatever remains is the path. Because it is the tail of
                 // the record, it may contain spaces.
-                Match sort1_9 = divi.Match(lpCopy); string sort1_9_5 = sort1_9 + ""; string dQR = Regex.Replace(sort1_9_5, "\"", " "); lpCopy = Regex.Replace(lpCopy, @"(^\S*)(\s*)", "");
+                Match sort1_9 = divi.Match(lpCopy); string sort1_9_5 = (sort1_9 + "").Substring(1); string dQR = Regex.Replace(sort1_9_5, "\"", " "); lpCopy = Regex.Replace(lpCopy, @"(^\S*)(\s*)", "");
 
                 string ListTextNameFix = LoadPresetList.Text + "____l_Text_l____" + int1; TextBox TexthboxFix = (TextBox)PictureWrap.FindName(ListTextNameFix);
 

@@ -799,6 +799,8 @@ new ScaleTransform(nv2, nv2);
         /// </summary>
         public void LPitem_AllScale_slider_func(ref string LPname)
         {
+            //切り替えたプリセットの設定を共用の編集欄に読み込む
+            OptimizationLocalPreset_Light();
             string xt1 = LoadPresetList.Text + "____l_GroupGrid_l____";
             WrapPanel w1 = (WrapPanel)PictureWrap.FindName(xt1);
             String x6 = LoadPresetList.Text + "____l_TittleSubSub_l____";

@@ -40,7 +40,8 @@ namespace Pix_Lunch
                 TagGroup_SortAct_Btn_func();
                 PresetLoad_Btn_func();
             }
-            if (MacroPreset_BootSetUp_Check.IsChecked == true)
+            //削除済みのマクロは読み込まない
+            if (MacroPreset_BootSetUp_Check.IsChecked == true && System.IO.File.Exists(Environment.CurrentDirectory + @"\MM\SysF\BootMacro\" + Macro_LPpreset_Load_Comb.Text + @".txt"))
             {
                 Macro_LPpreset_Load_func();
             }

@@ -198,6 +198,18 @@ namespace Pix_Lunch
         public void IndexNameImageWrite_Click(Object sender, EventArgs e)
         {
             var FolderOpenBtnName = InText__p.Text;
+
+            if (MultiShowMode.IsChecked == true)
+            {
+                var CutOut_Num = System.Text.RegularExpressions.Regex.Replace(FolderOpenBtnName, @"(\d*$)", "");
+                var PresetNameOnly = System.Text.RegularExpressions.Regex.Replace(CutOut_Num, "____l_Image_l____", "");
+
+                LoadPresetList.Text = PresetNameOnly;
+                Edit_ManyLPpreset_Select.Text = PresetNameOnly;
+
+                OptimizationLocalPreset_Light();
+            }
+
             FolderOpenBtnName = System.Text.RegularExpressions.Regex.Replace(FolderOpenBtnName, "____l_Image_l____", "____l_Pass_l____");
 
             string LogoBtn_Check_T = "Index";

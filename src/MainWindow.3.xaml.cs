@@ -181,7 +181,14 @@ namespace Pix_Lunch
             }
             LoadingPassList_Combo.SelectedIndex = 0;
 
-
+            //グループ数の選択肢はこのプリセットのグループ総数(1～N)
+            PluMinCombo.Items.Clear();
+            TextBox PR_GroupTotal = (TextBox)PR_Group.FindName($"{LoadPresetList.Text}" + "____l_GTPtext_l____");
+            for (int GroupNum = 1; GroupNum <= int.Parse(PR_GroupTotal.Text); GroupNum++)
+            {
+                PluMinCombo.Items.Add(GroupNum);
+            }
+            PluMinCombo.Text = "1";
 
             AddFolderMode_Combo.Text = PR_FolderText.Text;
             AddFolderMode_AutoSetting_func();

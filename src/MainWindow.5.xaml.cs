@@ -44,6 +44,7 @@ namespace Pix_Lunch
                 InText.Text = PictureWrap_Name;
 
                 CopyNameMode.IsChecked = true;
+                return;
             }
             else if (GroupSortMode_Check.IsChecked == true && CopyNameMode.IsChecked == true)
             {
@@ -268,6 +269,7 @@ namespace Pix_Lunch
                 CopyNameMode.IsChecked = false;
 
                 GC.Collect();
+                return;
             }
             else if (GroupSortMode_Check.IsChecked == false)
             {
@@ -301,8 +303,8 @@ namespace Pix_Lunch
 
 
 
-                // int.Parse throws if the combo text is not a whole number.
-                int OpenLocalSetupNum = int.Parse(OpenLocalSetupNum_Cmb.Text);
+                // 無制限 is no limit: nothing is unloaded by it.
+                int OpenLocalSetupNum = OpenLocalSetupNum_Cmb.Text == "無制限" ? int.MaxValue : int.Parse(OpenLocalSetupNum_Cmb.Text);
                 int ItemNum2           = PicThumb_NotOrEnos_ListBox.Items.Count;
 
                 // 指定リスト数まで合致したら相殺リストの合致項目以外を削除(同時読込のため)
@@ -427,14 +429,14 @@ namespace Pix_Lunch
             }
 
 
-            // Runs in every mode. While the list is longer than the limit, the entry at index N is
+            // Runs after a preset is opened. While the list is longer than the limit, the entry at index N is
             // cleared and removed. One call removes only that one entry.
-            int OpenLocalSetupNum10 = int.Parse(OpenLocalSetupNum_Cmb.Text);
+            int OpenLocalSetupNum10 = OpenLocalSetupNum_Cmb.Text == "無制限" ? int.MaxValue : int.Parse(OpenLocalSetupNum_Cmb.Text);
             int ItemNum10 = PicThumb_NotOrEnos_ListBox.Items.Count;
 
             if (ItemNum10 > OpenLocalSetupNum10)
             {
-                int OpenLocalSetupNum11 = int.Parse(OpenLocalSetupNum_Cmb.Text);
+                int OpenLocalSetupNum11 = OpenLocalSetupNum_Cmb.Text == "無制限" ? int.MaxValue : int.Parse(OpenLocalSetupNum_Cmb.Text);
 
                 string[] ItemNameList11 = PicThumb_NotOrEnos_ListBox.Items.Cast<string>().ToArray();
                 int ComboBox_Value2 = 0;

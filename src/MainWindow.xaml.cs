@@ -686,9 +686,10 @@ namespace Pix_Lunch
                 else if (A_exsoftNum == 3)
                 {
                     Match WindowLayOutMatch = regex.Match(Read_TagName_exsoft);
-                    // Only "Full" maximises the window. The four sizes are still parsed and
-                    // applied either way.
+                    // Only "Full" maximises the window and ticks フル表示. The four sizes are still
+                    // parsed and applied either way.
                     if((WindowLayOutMatch + "") == "Full") { WindowState = System.Windows.WindowState.Maximized; }
+                    WindowOrFull_Check.IsChecked = (WindowLayOutMatch + "") == "Full";
                     WindowOrFull_WindowLayoutSet_Text.Text = Read_TagName_exsoft + String.Empty;
                     String key_2_str = System.Text.RegularExpressions.Regex.Replace(Read_TagName_exsoft, @"(^\S*)(\s*)", "");
                     Match key_2 = regex.Match(key_2_str);

@@ -35,8 +35,8 @@ namespace Pix_Lunch
 
 
 
-            // This panel stays hidden in every mode, so no branch below has to turn it off.
-            win.FinalYesNo_Stack.Visibility = System.Windows.Visibility.Hidden;
+            // This panel stays collapsed in every mode, taking no room, so no branch below has to turn it off.
+            win.FinalYesNo_Stack.Visibility = System.Windows.Visibility.Collapsed;
 
 
             if (TempText == "コピー＆移動")
