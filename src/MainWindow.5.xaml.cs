@@ -436,7 +436,7 @@ namespace Pix_Lunch
 
             if (ItemNum10 > OpenLocalSetupNum10)
             {
-                int OpenLocalSetupNum11 = OpenLocalSetupNum_Cmb.Text == "無制限" ? int.MaxValue : int.Parse(OpenLocalSetupNum_Cmb.Text);
+                int OpenLocalSetupNum11 = OpenLocalSetupNum10;
 
                 string[] ItemNameList11 = PicThumb_NotOrEnos_ListBox.Items.Cast<string>().ToArray();
                 int ComboBox_Value2 = 0;
