@@ -519,7 +519,7 @@ namespace Pix_Lunch
 
             var result = System.Windows.MessageBox.Show("除外要素  " + UnLoadExtensionSet_List.Items[index] + "  を削除しますか", "確認画面", MessageBoxButton.YesNo);
 
-            if (result == MessageBoxResult.Yes) { UnLoadExtensionSet_List.Items.Remove(UnLoadExtensionSet_List.Items[index]); }
+            if (result == MessageBoxResult.Yes) { UnLoadExtensionSet_List.Items.Remove(UnLoadExtensionSet_List.Items[index]); NOT_SAVE_PRESET(); }
             else if (result == MessageBoxResult.No) { }
 
             // Resynchronises the group combo whether or not the entry was removed.

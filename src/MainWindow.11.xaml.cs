@@ -347,6 +347,8 @@ namespace Pix_Lunch
         {
 
             string xt1 = LayoutScaleEdit_txt.Text;
+            // A bare scale without either prefix, such as "1.5倍", is taken as the normal form.
+            if (xt1.StartsWith("通常 ") == false && xt1.StartsWith("反転 ") == false) { xt1 = "通常 " + xt1; }
             if (ButtonType == "Reverse")
             {
                 //xt1で要素を置き換えて本要素に戻す方式
@@ -363,8 +365,6 @@ namespace Pix_Lunch
             }
             double k = 0;
             String xtr = null;
-            // Without one of the two prefixes, k stays 0 and xtr stays null, so the text box is
-            // left alone and the branch below scales by 0.
             if (xt1.StartsWith("通常 ") == true || xt1.StartsWith("反転 ") == true)
             {
                 if (xt1.StartsWith("通常 "))
@@ -808,7 +808,7 @@ new ScaleTransform(nv2, nv2);
             String x7 = LoadPresetList.Text + "____l_DeepFolder_l____";
             TextBox txt6 = (TextBox)w6.FindName(x7);
 
-            String xtr = "通常";
+            String xtr = "通常 ";
             // "通常" anywhere in the folder record wins over "反転", and neither needs to be at the
             // start.
             if (Regex.IsMatch(txt6.Text, "通常"))
@@ -861,7 +861,7 @@ new ScaleTransform(nv2, nv2);
         {
             NOT_SAVE_PRESET();
             // The current flip prefix is kept and only the scale is replaced. Text without a
-            // recognized prefix is used whole as the prefix.
+            // recognized prefix gets the normal prefix.
             String xtr = LayoutScaleEdit_txt.Text;
 
             if (xtr.StartsWith("通常 "))
@@ -871,6 +871,10 @@ new ScaleTransform(nv2, nv2);
             else if (xtr.StartsWith("反転 "))
             {
                 xtr = "反転 ";
+            }
+            else
+            {
+                xtr = "通常 ";
             }
             double kk = LPpicture_Scale_Slider.Value;
             string xt = xtr + kk + "倍";

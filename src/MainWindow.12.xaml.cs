@@ -45,6 +45,12 @@ namespace Pix_Lunch
 
             List<string> List_Always_FileName = new List<string>();
 
+            //マクロは新規作成ボタンで作る、ファイルの無いマクロには追加しない
+            if (!File.Exists(filename))
+            {
+                PlayLogIndex_List.Items.Insert(0, "マクロが存在しません、新規作成してください");//loglistに情報を残す
+                return;
+            }
             //リストボックスに追加するマクロファイルを取得する
             StreamReader addMacroList = new StreamReader(filename, Encoding.GetEncoding("shift_jis"));
             string strLine_item = "";
@@ -293,6 +299,7 @@ namespace Pix_Lunch
         private void ExternalSoft_DeleteButton_Click(object sender, RoutedEventArgs e)
         {
             string Pass = ExternalSoft_ListCombo.Text;
+            if (Pass == "") return;
             var result = MessageBox.Show("外部ソフト  [  " + Pass + "  ]  を登録除外しますか？", "確認画面", MessageBoxButton.YesNo);
             if (result == MessageBoxResult.Yes)
             {

@@ -850,9 +850,10 @@ namespace Pix_Lunch
             System_ListBox2nd.Items.Clear();
 
             // This collects every file still in use: the thumbnail of each listed path and the
-            // preset's fixed files. Anything else in the folder is treated as unused.
+            // preset's fixed files. Anything else in the folder is treated as unused. An empty
+            // path list still takes one pass, so the fixed files are kept.
             string[] array_d = ListA.Items.Cast<string>().ToArray();
-            foreach (string ComboText in array_d)
+            foreach (string ComboText in array_d.DefaultIfEmpty(""))
             {
                 MetaChange_Lt geoA = new MetaChange_Lt();
                 string targetPass = MetaChange_Lt.setMeta(ComboText);

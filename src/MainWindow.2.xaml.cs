@@ -183,10 +183,8 @@ namespace Pix_Lunch
 
                 string oTarget = "PlayLogIndex_List";
 
-                // The save is logged before any file is written. The log entry appears even if a
-                // write below fails.
+                // The save is logged at the end, only after every file below has been written.
                 string oIndexText = "プリセット名[  " + Change + "  ]の保存が完了しました";
-                GetTimeInput(ref oTarget, ref oIndexText);
 
                 //------保存---------
 
@@ -202,6 +200,9 @@ namespace Pix_Lunch
                 //-------------------------　txt　---------------------------
 
                 string FilePath = LoadPresetList.Text + ".txt";
+                // The parsed value is not used. The parse throws on a non-numeric count before the
+                // .txt file is emptied, so the stored preset stays as it was.
+                int MtCountTNumI = int.Parse(MtCountTNum.Text);//文字列＞整数
                 // Opening with append=false empties the file. The append writer that follows then
                 // starts from empty. Every file below is written in Shift_JIS, so text outside
                 // that code page may not come through.
@@ -209,116 +210,113 @@ namespace Pix_Lunch
                 eza.Write("");
                 eza.Close();
 
-                StreamWriter TestText = new StreamWriter(FolderPath + FilePath, true, System.Text.Encoding.GetEncoding("shift_jis"));
-                TestText.WriteLine(MovePLtextNum.Text);
-                string MoveIndtextNum2= MoveIndtextNum.Text;
-                // A multi-line index text is folded onto one line, with "@@@" standing for each
-                // line break. This keeps the file's line-per-field layout intact. Only the
-                // platform newline is replaced, so a lone "\n" stays as it is.
-                MoveIndtextNum2 =  Regex.Replace(MoveIndtextNum2, Environment.NewLine, "@@@");
-                TestText.WriteLine(MoveIndtextNum2);
-                TestText.WriteLine(MoveTPtextNum.Text);
-                TestText.WriteLine(MoveGTPtextNum.Text);
-                TestText.WriteLine(McTimeTNum.Text);
-                TestText.WriteLine(MsTimeTNum.Text);
-                // The parsed value is not used. The parse still throws on a non-numeric count
-                // before anything else is written, and by then the .txt file has already been
-                // emptied.
-                int MtCountTNumI = int.Parse(MtCountTNum.Text);//文字列＞整数
-                TestText.WriteLine(MtCountTNum.Text);
-                TestText.WriteLine(((TextBox)MoveTittleSubNum.FindName(LoadPresetList.Text + "____l_tFoldT_l____")).Text);
-                TestText.WriteLine(MoveSearchTxtNum.Text);
+                using (StreamWriter TestText = new StreamWriter(FolderPath + FilePath, true, System.Text.Encoding.GetEncoding("shift_jis")))
+                {
+                    TestText.WriteLine(MovePLtextNum.Text);
+                    string MoveIndtextNum2= MoveIndtextNum.Text;
+                    // A multi-line index text is folded onto one line, with "@@@" standing for each
+                    // line break. This keeps the file's line-per-field layout intact. Only the
+                    // platform newline is replaced, so a lone "\n" stays as it is.
+                    MoveIndtextNum2 =  Regex.Replace(MoveIndtextNum2, Environment.NewLine, "@@@");
+                    TestText.WriteLine(MoveIndtextNum2);
+                    TestText.WriteLine(MoveTPtextNum.Text);
+                    TestText.WriteLine(MoveGTPtextNum.Text);
+                    TestText.WriteLine(McTimeTNum.Text);
+                    TestText.WriteLine(MsTimeTNum.Text);
+                    TestText.WriteLine(MtCountTNum.Text);
+                    TestText.WriteLine(((TextBox)MoveTittleSubNum.FindName(LoadPresetList.Text + "____l_tFoldT_l____")).Text);
+                    TestText.WriteLine(MoveSearchTxtNum.Text);
                 
                 
-                string[] AA = MoveDisSearchExtNum.Items.Cast<string>().ToArray();//文字列＞string配列
+                    string[] AA = MoveDisSearchExtNum.Items.Cast<string>().ToArray();//文字列＞string配列
                 
-                string BB = "";
+                    string BB = "";
 
-                foreach (string D in AA)
-                {
-                    BB += "  "+D;
-                }
+                    foreach (string D in AA)
+                    {
+                        BB += "  "+D;
+                    }
 
-                string CC = "";
+                    string CC = "";
 
-                if (Convert.ToString(Thumb_OnlyOrAll_ChangeLayout.Content) == "標準レイアウト")
-                {
-                    CC = "  サムネのみ表示";
-                }
-                else if (Convert.ToString(Thumb_OnlyOrAll_ChangeLayout.Content) == "サムネのみ表示")
-                {
-                    CC = "  標準レイアウト";
-                }
+                    if (Convert.ToString(Thumb_OnlyOrAll_ChangeLayout.Content) == "標準レイアウト")
+                    {
+                        CC = "  サムネのみ表示";
+                    }
+                    else if (Convert.ToString(Thumb_OnlyOrAll_ChangeLayout.Content) == "サムネのみ表示")
+                    {
+                        CC = "  標準レイアウト";
+                    }
 
-                if (ExtensionOnlyOrFile_Check.IsChecked == true)
-                {
-                    CC += "  名前も含む";
-                }
-                else if (ExtensionOnlyOrFile_Check.IsChecked == false)
-                {
-                    CC += "  拡張子のみ";
-                }
+                    if (ExtensionOnlyOrFile_Check.IsChecked == true)
+                    {
+                        CC += "  名前も含む";
+                    }
+                    else if (ExtensionOnlyOrFile_Check.IsChecked == false)
+                    {
+                        CC += "  拡張子のみ";
+                    }
 
-                // The layout word is the opposite of the button caption, because the caption shows
-                // the mode the button will switch to. If the caption is neither value, or the
-                // checkbox is indeterminate, that part is left empty. Each token, and each
-                // extension after it, starts with two spaces.
-                TestText.WriteLine(CC + BB);
+                    // The layout word is the opposite of the button caption, because the caption shows
+                    // the mode the button will switch to. If the caption is neither value, or the
+                    // checkbox is indeterminate, that part is left empty. Each token, and each
+                    // extension after it, starts with two spaces.
+                    TestText.WriteLine(CC + BB);
 
-                // Each item becomes its own line, so the number of lines after this point depends
-                // on the item count. A reader has to know that count to find the deep-folder and
-                // tag lines that follow.
-                string[] GG = MoveLocalSoftSetNum.Items.Cast<string>().ToArray();//文字列＞string配列
-                foreach (string LL in GG)
-                {
-                    TestText.WriteLine(LL);
-                }
-
-
-                TestText.WriteLine(MoveDeepFolderNum.Text);
-                TestText.WriteLine(MoveTrimPictureNum.Text);
+                    // Each item becomes its own line, so the number of lines after this point depends
+                    // on the item count. A reader has to know that count to find the deep-folder and
+                    // tag lines that follow.
+                    string[] GG = MoveLocalSoftSetNum.Items.Cast<string>().ToArray();//文字列＞string配列
+                    foreach (string LL in GG)
+                    {
+                        TestText.WriteLine(LL);
+                    }
 
 
-                // The six tag values are also written to @Thumbnail.txt. The two copies are kept
-                // in step only by being saved together here.
-                TestText.WriteLine(MoveLabelAT.Text);
-                TestText.WriteLine(MoveLabelBT.Text);
-                TestText.WriteLine(MoveLabelCT.Text);
-                TestText.WriteLine(MoveLabelDT.Text);
-                TestText.WriteLine(MoveLabelET.Text);
-                TestText.WriteLine(MoveLabelFT.Text);
+                    TestText.WriteLine(MoveDeepFolderNum.Text);
+                    TestText.WriteLine(MoveTrimPictureNum.Text);
 
-                int MovePlayLogIndex = int.Parse(MoveTPtextNum.Text);//文字列＞整数
-                int FFF = 1;
 
-                // Writes four lines per entry, plus the checkbox line, for entries numbered 1 to
-                // the value in the TP box. Each control name ends in that 1-based number. A
-                // missing number makes FindName return null, and the save stops partway with the
-                // .txt writer still open.
-                while (0 < MovePlayLogIndex)
-                {
-                    MoveG1GroupNum = (WrapPanel)PictureWrap.FindName(MoveG1Group);
-                    TextBox MyTextbox1 = (TextBox)MoveG1GroupNum.FindName(Change + "____l_Pass_l____" + FFF);
-                    TestText.WriteLine(MyTextbox1.Text);
+                    // The six tag values are also written to @Thumbnail.txt. The two copies are kept
+                    // in step only by being saved together here.
+                    TestText.WriteLine(MoveLabelAT.Text);
+                    TestText.WriteLine(MoveLabelBT.Text);
+                    TestText.WriteLine(MoveLabelCT.Text);
+                    TestText.WriteLine(MoveLabelDT.Text);
+                    TestText.WriteLine(MoveLabelET.Text);
+                    TestText.WriteLine(MoveLabelFT.Text);
 
-                    TextBox MyTextbox2 = (TextBox)MoveG1GroupNum.FindName(Change + "____l_Text_l____" + FFF);
-                    TestText.WriteLine(MyTextbox2.Text);
+                    int MovePlayLogIndex = int.Parse(MoveTPtextNum.Text);//文字列＞整数
+                    int FFF = 1;
 
-                    ComboBox MyCombo1 = (ComboBox)MoveG1GroupNum.FindName(Change + "____l_Gcombo_l____" + FFF);
-                    TestText.WriteLine(MyCombo1.Text);
-                    CheckBox MyCheck1 = (CheckBox)MoveG1GroupNum.FindName(Change + "____l_Check_l____" + FFF);
+                    // Writes four lines per entry, plus the checkbox line, for entries numbered 1 to
+                    // the value in the TP box. Each control name ends in that 1-based number. A
+                    // missing number makes FindName return null, and the save stops partway; the
+                    // using block still closes the .txt writer.
+                    while (0 < MovePlayLogIndex)
+                    {
+                        MoveG1GroupNum = (WrapPanel)PictureWrap.FindName(MoveG1Group);
+                        TextBox MyTextbox1 = (TextBox)MoveG1GroupNum.FindName(Change + "____l_Pass_l____" + FFF);
+                        TestText.WriteLine(MyTextbox1.Text);
 
-                    // Removes the first run of non-space characters and the spaces after it from
-                    // the checkbox label. For "12 foo bar", only "foo bar" is kept next to the
-                    // checked state.
-                    string MyCheck1S = System.Text.RegularExpressions.Regex.Replace(Convert.ToString(MyCheck1.Content), @"(^\S*)(\s*)", "");
+                        TextBox MyTextbox2 = (TextBox)MoveG1GroupNum.FindName(Change + "____l_Text_l____" + FFF);
+                        TestText.WriteLine(MyTextbox2.Text);
 
-                    TestText.WriteLine(MyCheck1.IsChecked + "                    " + MyCheck1S);
-                    FFF++;
-                    MovePlayLogIndex--;
-                }
+                        ComboBox MyCombo1 = (ComboBox)MoveG1GroupNum.FindName(Change + "____l_Gcombo_l____" + FFF);
+                        TestText.WriteLine(MyCombo1.Text);
+                        CheckBox MyCheck1 = (CheckBox)MoveG1GroupNum.FindName(Change + "____l_Check_l____" + FFF);
+
+                        // Removes the first run of non-space characters and the spaces after it from
+                        // the checkbox label. For "12 foo bar", only "foo bar" is kept next to the
+                        // checked state.
+                        string MyCheck1S = System.Text.RegularExpressions.Regex.Replace(Convert.ToString(MyCheck1.Content), @"(^\S*)(\s*)", "");
+
+                        TestText.WriteLine(MyCheck1.IsChecked + "                    " + MyCheck1S);
+                        FFF++;
+                        MovePlayLogIndex--;
+                    }
                 
-                TestText.Close();
+                }
                 //サムネと並べ替えコンボと合計Numファイル生成
 
 
@@ -340,8 +338,7 @@ namespace Pix_Lunch
                 TestText2.WriteLine(MsTimeTNum.Text);
                 int MovePlayLogIndex2 = int.Parse(MtCountTNum.Text);//文字列＞整数
                 // The stored counter is the current count plus one. For example, a count of 7 is
-                // stored as 8. A non-numeric count throws here, after the main .txt file is
-                // already complete.
+                // stored as 8. The count was already parsed before the main .txt file was written.
                 TestText2.WriteLine(MovePlayLogIndex2+1);
                 TestText2.Close();
 
@@ -480,6 +477,7 @@ namespace Pix_Lunch
                 // NOT_SAVE_PRESET turns it back to red.
                 SavePresetBtn.Content = "Save 済";
                 SavePresetBtn.Background = Brushes.DodgerBlue;
+                GetTimeInput(ref oTarget, ref oIndexText);
 
             }
         }
@@ -516,7 +514,7 @@ namespace Pix_Lunch
             catch (Exception)
             {
                 // This cast is not in a try block. If the name matches neither a TextBox nor a
-                // ListBox, the exception goes up to the caller before any file is written.
+                // ListBox, the exception goes up to the caller.
                 ListBox music = (ListBox)PictureWrap.FindName(oTarget);
                 music.Items.Insert(0, "[ " + A + " ]   " + oIndexText);
             }

@@ -58,16 +58,17 @@ namespace Pix_Lunch
             string TempImageName_head = LoadPresetList.Text + "____l_TempImage_l____";
             NewImageControl.Name = LoadPresetList.Text + "____l_TempImage_l____";
 
-            TempImageGrid.Children.Add(NewImageControl);
-            TempImageGrid.RegisterName(NewImageControl.Name, NewImageControl);
-
             // Loaded through a MemoryStream so the jpg is not held open, which lets it be deleted
-            // and rewritten by the capture below.
+            // and rewritten by the capture below. It is read before the temporary control is
+            // registered, so a missing jpg leaves no control behind.
             var PictureP = TempF_Path + PresetName + MetaP + ".jpg";
             var S_ID_P2 = new MemoryStream(File.ReadAllBytes(PictureP));
             var bt = new WriteableBitmap(BitmapFrame.Create(S_ID_P2));
             S_ID_P2.Close();
             S_ID_P2.Close();
+
+            TempImageGrid.Children.Add(NewImageControl);
+            TempImageGrid.RegisterName(NewImageControl.Name, NewImageControl);
 
             System.Windows.Controls.Image PictureControl = (System.Windows.Controls.Image)TempImageGrid.FindName(NewImageControl.Name);
             PictureControl.Source = bt;
@@ -415,7 +416,7 @@ namespace Pix_Lunch
                     {
                         if (cntFol == 0)
                         {
-                            fileExtension = Path.GetExtension(item);
+                            fileExtension = Path.GetExtension(item).ToLower();
 
                             //画像以外形状除外
                             if (fileExtension == ".jpg" || fileExtension == ".jpeg" || fileExtension == ".png" || fileExtension == ".bmp" || fileExtension == ".txt" || fileExtension == FileType)
@@ -835,17 +836,18 @@ namespace Pix_Lunch
                             int CakeTori1_Y = 0;
                             int CakeTori1_y1 = 0;
                             // A tall image is cropped starting one eighth of its width down; a
-                            // wide image starts one quarter of its height in from the left.
+                            // wide image starts one quarter of its height in from the left. Either
+                            // offset is cut down where the square would run past the edge.
                             // Example: 400x240 after scaling gives a 240x240 square starting at x
-                            // = 60.
+                            // = 60, 250x240 one starting at x = 10.
                             if (ClipHin1 > ClipRo1)
                             {
-                                CakeTori1_y1 = ClipRo1 / 8;
+                                CakeTori1_y1 = Math.Min(ClipRo1 / 8, ClipHin1 - ClipRo1);
 
                             }
                             else if (ClipRo1 > ClipHin1)
                             {
-                                CakeTori1_Y = ClipHin1 / 4;
+                                CakeTori1_Y = Math.Min(ClipHin1 / 4, ClipRo1 - ClipHin1);
                             }
 
                             // 切り取り
@@ -868,7 +870,11 @@ namespace Pix_Lunch
                         }
                     }
                     catch (Exception ex)
-                    { }
+                    {
+                        // The tile's file is left as it was.
+                        System.Windows.MessageBox.Show("クリップボード画像を切り取れませんでした");
+                        return;
+                    }
 
                     /////////////////////////////////////////////////////////////////////////////////////////////
 

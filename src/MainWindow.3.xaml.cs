@@ -70,9 +70,10 @@ namespace Pix_Lunch
 
             InFolderItem_Search.Text = PR_SercatTxt.Text;
 
-            // The DeepFolder text holds three whitespace-separated tokens. For "TrueFalse 2
-            // 1.5px", the first token "TrueFalse" drives both checkboxes, "2" goes to the folder
-            // setting, and "1.5px" becomes the scale.
+            // The DeepFolder text holds the check states, the folder setting and the layout text.
+            // For "TrueFalse  2  通常 1.5倍", "TrueFalse" drives both checkboxes, "2" goes to the
+            // folder setting, "通常 1.5倍" goes to the layout box and 1.5 becomes the scale. A
+            // layout text without its prefix, such as "1.5倍", gives the scale the same way.
             var depareg1 = new Regex("(^\\S*)", RegexOptions.IgnoreCase);
             var depre1 = depareg1.Match(PR_SetCombo.Text);
             var deptext = PR_SetCombo.Text;
@@ -89,7 +90,7 @@ namespace Pix_Lunch
             // The edit box gets the rest of the text as it stands, suffix included, while the
             // slider below gets only the number.
             LayoutScaleEdit_txt.Text = deptext;
-            deptext = Regex.Replace(deptext, "(^\\S*)", "");
+            deptext = Regex.Replace(deptext, "(^\\S*\\s+)", "");
             deptext = Regex.Replace(deptext, @"(^\s*)", "");
             // Trailing non-digits are removed so that "1.5px" parses as 1.5. A text with no digits
             // left makes double.Parse throw.

@@ -606,8 +606,8 @@ namespace Pix_Lunch
                             // OpenErLoop limits this to one entry being opened per click.
                             if (OpenErLoop == 0)
                             {
-                                // The extension match is case-sensitive, so ".JPG" is skipped.
-                                OpenError = Path.GetExtension(ForSortItem);
+                                // The extension is compared in lower case, so ".JPG" is opened too.
+                                OpenError = Path.GetExtension(ForSortItem).ToLower();
                                 //肥大なるための種別選択
                                 //asxファイルは無条件で開く（同じプレイリストへの参照用）
                                 if (OpenError == ".asx")

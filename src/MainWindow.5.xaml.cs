@@ -507,11 +507,11 @@ namespace Pix_Lunch
                     Label LabelCountLoad = (Label)PresetGroupParentWP.FindName(LabelName);
 
                     // The sort key is the label's last non-space token, the group number, or empty
-                    // if the label ends in a space.
+                    // if the label ends in a space. It is zero-padded so "2組" sorts before "10組".
                     Match m = rGroupName.Match(
                                 "" + LabelCountLoad.Content);
 
-                TempStringList.Add(m + " " + TempItemName2);
+                TempStringList.Add((m + "").PadLeft(4, '0') + " " + TempItemName2);
                 }
 
                 Group_ListBox.Items.Clear();

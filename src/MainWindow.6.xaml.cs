@@ -455,11 +455,15 @@ namespace Pix_Lunch
             MessageBox.Show("" + PRegion3.Text);
 
 
-            // The checks run in order and the first match wins. The new name must have no
-            // whitespace, must not start with a digit, and must contain only word characters, with
-            // underscore allowed. The " *" in the last pattern can match nothing, so any single
-            // non-word character rejects the name.
-            if (Regex.IsMatch(PRegion3.Text, @"(\s)"))
+            // The checks run in order and the first match wins. The new name must not be empty,
+            // must have no whitespace, must not start with a digit, and must contain only word
+            // characters, with underscore allowed. The " *" in the last pattern can match nothing,
+            // so any single non-word character rejects the name.
+            if (PRegion3.Text == "")
+            {
+                MessageBox.Show("プリセット名が入力されてません");
+            }
+            else if (Regex.IsMatch(PRegion3.Text, @"(\s)"))
             {
                 MessageBox.Show("空白文字は使用できません");
             }
@@ -483,7 +487,8 @@ namespace Pix_Lunch
                     //名前変更先が既存かどうか
                     int ifSameSionFolder = 0;
                     // The duplicate check is an exact, case-sensitive match against the group
-                    // list. Renaming a preset to its own current name counts as a duplicate.
+                    // list, plus a folder of that name already under MM\SamP. Renaming a preset to
+                    // its own current name counts as a duplicate.
                     string[] buf2 = Group_ListBox.Items.Cast<string>().ToArray();
                     foreach (string LS__ in buf2)
                     {
@@ -491,6 +496,10 @@ namespace Pix_Lunch
                         {
                             ifSameSionFolder = ifSameSionFolder + 1;
                         }
+                    }
+                    if (System.IO.Directory.Exists(Environment.CurrentDirectory + "\\MM\\SamP\\" + PRegion3.Text))
+                    {
+                        ifSameSionFolder = ifSameSionFolder + 1;
                     }
 
                     if (ifSameSionFolder == 0)
@@ -542,8 +551,8 @@ namespace Pix_Lunch
                         // Only after that is the folder itself moved to the new name. The reverse
                         // order would look for the file under a path that no longer exists.
                         System.IO.File.Move(dir + "\\MM\\SamP\\" + list_name__ + "\\" + list_name__ + ".txt", dir + "\\MM\\SamP\\" + list_name__ + "\\" + PRegion3.Text + ".txt");
-                        // Directory.Move throws if the target folder already exists. This can
-                        // happen even when the name is absent from the group list.
+                        // Directory.Move throws if the target folder already exists, which the
+                        // duplicate check above rules out.
                         System.IO.Directory.Move(dir + "\\MM\\SamP\\" + list_name__, dir + "\\MM\\SamP\\" + PRegion3.Text);
 
 

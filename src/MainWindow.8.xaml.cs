@@ -735,82 +735,92 @@ namespace Pix_Lunch
 
             #region ファイル拡張子かファイルben名で除外する
 
-            foreach (string Fpa in Remove_Pass)
+            // 検索語と除外名は正規表現として使う、使えない語なら読込を止めて知らせる
+            try
             {
-                //ファイル名での除外
-                if (SearchType == "Search")
+                foreach (string Fpa in Remove_Pass)
                 {
-                    // 検索した合致はすべて表示
-                    List<string> SearchValue = new List<string>();
-                    string SearchValue2 = InFolderItem_Search.Text;
-                    // The search text is split on whitespace. Leading spaces are trimmed, the
-                    // first run of non-space characters is taken as a term, and that run is cut
-                    // off. For example, "jpg  .FOLDER" gives the terms "jpg" and ".FOLDER".
-                    while (SearchValue2 != "")
+                    //ファイル名での除外
+                    if (SearchType == "Search")
                     {
-                        SearchValue2 = Regex.Replace(SearchValue2, @"(^\s*)", "");
-                        //意味わかんないので半日死す。なぜかmatchでだめでregexにしたらうまくいくという
-                        Match m = regex.Match(SearchValue2);
+                        // 検索した合致はすべて表示
+                        List<string> SearchValue = new List<string>();
+                        string SearchValue2 = InFolderItem_Search.Text;
+                        // The search text is split on whitespace. Leading spaces are trimmed, the
+                        // first run of non-space characters is taken as a term, and that run is cut
+                        // off. For example, "jpg  .FOLDER" gives the terms "jpg" and ".FOLDER".
+                        while (SearchValue2 != "")
+                        {
+                            SearchValue2 = Regex.Replace(SearchValue2, @"(^\s*)", "");
+                            //意味わかんないので半日死す。なぜかmatchでだめでregexにしたらうまくいくという
+                            Match m = regex.Match(SearchValue2);
 
-                        SearchValue.Add("" + m);
-                        SearchValue2 = Regex.Replace(SearchValue2, @"(^\S*)", "");
-                    }
-                    int LoopTF = 0;
-                    foreach (string value in SearchValue)
-                    {
-                        string FileGetW = Path.GetFileName(Fpa);
-                        //除外ファイル名
-                        if (Regex.IsMatch(FileGetW, value))
-                        {
-                            LoopTF = LoopTF + 1;
+                            SearchValue.Add("" + m);
+                            SearchValue2 = Regex.Replace(SearchValue2, @"(^\S*)", "");
                         }
-                        else if
-                        (Regex.IsMatch(FileGetW, " ") && value == ".SPACE")
+                        int LoopTF = 0;
+                        foreach (string value in SearchValue)
                         {
-                            LoopTF = LoopTF + 1;
-                        }
-                        else if
-                        (Regex.IsMatch(FileGetW, "　") && value == ".SPACE")
-                        {
-                            LoopTF = LoopTF + 1;
-                        }
-                        else if (value == ".FOLDER")
-                        {
-                            bool fa = System.IO.Directory.Exists(Fpa);
-                            if (fa)
+                            string FileGetW = Path.GetFileName(Fpa);
+                            //除外ファイル名
+                            if (Regex.IsMatch(FileGetW, value))
                             {
                                 LoopTF = LoopTF + 1;
                             }
+                            else if
+                            (Regex.IsMatch(FileGetW, " ") && value == ".SPACE")
+                            {
+                                LoopTF = LoopTF + 1;
+                            }
+                            else if
+                            (Regex.IsMatch(FileGetW, "　") && value == ".SPACE")
+                            {
+                                LoopTF = LoopTF + 1;
+                            }
+                            else if (value == ".FOLDER")
+                            {
+                                bool fa = System.IO.Directory.Exists(Fpa);
+                                if (fa)
+                                {
+                                    LoopTF = LoopTF + 1;
+                                }
+                            }
+                        }
+                        if (LoopTF == 0)
+                        {
+                            AddFolderListBox.Items.Remove(Fpa);
                         }
                     }
-                    if (LoopTF == 0)
-                    {
-                        AddFolderListBox.Items.Remove(Fpa);
-                    }
-                }
 
-                string[] Remove_Ext = SearchExt.Items.Cast<string>().ToArray();
-                foreach (string Ext in Remove_Ext)
-                {
-                    //拡張子除外分岐
-                    if (ExtTF == false)
+                    string[] Remove_Ext = SearchExt.Items.Cast<string>().ToArray();
+                    foreach (string Ext in Remove_Ext)
                     {
-                        string AX = Path.GetExtension(Fpa);
-                        if ("." + Ext == AX)
+                        //拡張子除外分岐
+                        if (ExtTF == false)
                         {
-                            AddFolderListBox.Items.Remove(Fpa);
+                            string AX = Path.GetExtension(Fpa);
+                            if ("." + Ext == AX)
+                            {
+                                AddFolderListBox.Items.Remove(Fpa);
+                            }
+                            //ファイル名除外分岐
                         }
-                        //ファイル名除外分岐
-                    }
-                    else if (ExtTF == true)
-                    {
-                        string AX = Path.GetFileName(Fpa);
-                        if (Regex.IsMatch(AX, Ext))
+                        else if (ExtTF == true)
                         {
-                            AddFolderListBox.Items.Remove(Fpa);
+                            string AX = Path.GetFileName(Fpa);
+                            if (Regex.IsMatch(AX, Ext))
+                            {
+                                AddFolderListBox.Items.Remove(Fpa);
+                            }
                         }
                     }
                 }
+            }
+            catch (ArgumentException)
+            {
+                PlayLogIndex_List.Items.Insert(0, "メタ文字は使用出来ません");
+                AddFolderListBox.Items.Clear();
+                return;
             }
 
             #endregion ファイル拡張子かファイル名で除外する

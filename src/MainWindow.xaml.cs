@@ -200,8 +200,6 @@ namespace Pix_Lunch
             GG_sw.Write("");
             GG_sw.Close();
 
-            StreamWriter GG2_sw = new StreamWriter(set_path, true, System.Text.Encoding.GetEncoding("shift_jis"));
-
             string PresetListGroupName = null;
             string TotalNumName = null;
 
@@ -224,20 +222,22 @@ namespace Pix_Lunch
 
 
                 // Only the second line of @TotalNum.txt is kept as the sort key. A file with fewer
-                // than two lines leaves TotalNumName as it was for the previous folder, or null
-                // for the first.
+                // than two lines leaves TotalNumName null.
+                TotalNumName = null;
                 while ((GG4_line = GGk_sr.ReadLine()) != null) 
                 {
                     if (GGnum == 2) { TotalNumName = GG4_line; }
                     GGnum += 1;
                 }
                 GGk_sr.Close();
-                // The key is prefixed to the folder name so the ordinal sort below orders groups
-                // by that key, as text rather than numerically. For example, "10 B" sorts before
-                // "9 A".
-                GgGList.Add(TotalNumName + " " + PresetListGroupName);
+                // The key is zero-padded and prefixed to the folder name so the sort below orders
+                // groups by it. For example, "002組 B" sorts before "010組 A".
+                GgGList.Add((TotalNumName + "").PadLeft(4, '0') + " " + PresetListGroupName);
             }
             GgGList.Sort();
+            // The writer is opened only after every count file has been read, so a folder
+            // without one does not leave it open.
+            StreamWriter GG2_sw = new StreamWriter(set_path, true, System.Text.Encoding.GetEncoding("shift_jis"));
             foreach (string DD in GgGList)
             {
                 // Strips the leading sort key and the spaces after it, so only the group name is
@@ -386,7 +386,6 @@ namespace Pix_Lunch
                 fileName = Regex.Replace(fileName, @"@", " @");
                 fileName = Regex.Replace(fileName, @"\(", " (");
                 fileName = Regex.Replace(fileName, @"（", " （");
-                fileName = Regex.Replace(fileName, @"「", " 「");
             }
 
             // Replacing the marker with itself leaves the name unchanged, so target003 is the same
@@ -654,79 +653,80 @@ namespace Pix_Lunch
             }
             int A_exsoftNum = 1 ;
             
-            StreamReader TagNameList_sr_special = new StreamReader(TagTxt_exsoft, System.Text.Encoding.GetEncoding("shift_jis"));
-
-            string Read_TagName_exsoft = "";
-            ArrayList TagName_ArrayList_exsoft = new ArrayList();
-            while ((Read_TagName_exsoft = TagNameList_sr_special.ReadLine()) != null)
+            using (StreamReader TagNameList_sr_special = new StreamReader(TagTxt_exsoft, System.Text.Encoding.GetEncoding("shift_jis")))
             {
-                if (A_exsoftNum == 1)
+
+                string Read_TagName_exsoft = "";
+                ArrayList TagName_ArrayList_exsoft = new ArrayList();
+                while ((Read_TagName_exsoft = TagNameList_sr_special.ReadLine()) != null)
                 {
-                    OpenLocalSetupNum_Cmb.Text = Read_TagName_exsoft;
-                }
-                else if (A_exsoftNum == 2)
-                {
-                    Match GroupTagList_BootSetUp = regex.Match(Read_TagName_exsoft);
-                    // Any first token other than exactly "True" or "False" leaves the check box as
-                    // it was.
-                    if ((GroupTagList_BootSetUp + "") == "True")
+                    if (A_exsoftNum == 1)
                     {
-                        GroupTagList_BootSetUp_Check.IsChecked = true;
+                        OpenLocalSetupNum_Cmb.Text = Read_TagName_exsoft;
                     }
-                    else if((GroupTagList_BootSetUp + "") == "False")
+                    else if (A_exsoftNum == 2)
                     {
-                        GroupTagList_BootSetUp_Check.IsChecked = false;
+                        Match GroupTagList_BootSetUp = regex.Match(Read_TagName_exsoft);
+                        // Any first token other than exactly "True" or "False" leaves the check box as
+                        // it was.
+                        if ((GroupTagList_BootSetUp + "") == "True")
+                        {
+                            GroupTagList_BootSetUp_Check.IsChecked = true;
+                        }
+                        else if((GroupTagList_BootSetUp + "") == "False")
+                        {
+                            GroupTagList_BootSetUp_Check.IsChecked = false;
+                        }
+                        String key = System.Text.RegularExpressions.Regex.Replace(Read_TagName_exsoft, @"(^\S*)", "");
+                        String keys = System.Text.RegularExpressions.Regex.Replace(key, @"(^\s*)", "");
+                        GroupTagList_BootSetUp_Cmd.Text = keys;
+                        GroupTagList_Combo.Text = keys;
+                        TempStoreText_A.Text = keys;
                     }
-                    String key = System.Text.RegularExpressions.Regex.Replace(Read_TagName_exsoft, @"(^\S*)", "");
-                    String keys = System.Text.RegularExpressions.Regex.Replace(key, @"(^\s*)", "");
-                    GroupTagList_BootSetUp_Cmd.Text = keys;
-                    GroupTagList_Combo.Text = keys;
-                    TempStoreText_A.Text = keys;
-                }
-                else if (A_exsoftNum == 3)
-                {
-                    Match WindowLayOutMatch = regex.Match(Read_TagName_exsoft);
-                    // Only "Full" maximises the window and ticks フル表示. The four sizes are still
-                    // parsed and applied either way.
-                    if((WindowLayOutMatch + "") == "Full") { WindowState = System.Windows.WindowState.Maximized; }
-                    WindowOrFull_Check.IsChecked = (WindowLayOutMatch + "") == "Full";
-                    WindowOrFull_WindowLayoutSet_Text.Text = Read_TagName_exsoft + String.Empty;
-                    String key_2_str = System.Text.RegularExpressions.Regex.Replace(Read_TagName_exsoft, @"(^\S*)(\s*)", "");
-                    Match key_2 = regex.Match(key_2_str);
-                    // double.Parse uses the current culture and throws if a value is missing or
-                    // not numeric, which stops loading the remaining lines.
-                    this.Height = System.Double.Parse(key_2 + String.Empty);
-                    key_2_str = System.Text.RegularExpressions.Regex.Replace(key_2_str, @"(^\S*)(\s*)", "");
-                    Match key_3 = regex.Match(key_2_str);
-                    this.Width = System.Double.Parse(key_3 + String.Empty);
-                    key_2_str = System.Text.RegularExpressions.Regex.Replace(key_2_str, @"(^\S*)(\s*)", "");
-                    Match key_4 = regex.Match(key_2_str);
-                    this.Top = System.Double.Parse(key_4 + String.Empty);
-                    key_2_str = System.Text.RegularExpressions.Regex.Replace(key_2_str, @"(^\S*)(\s*)", "");
-                    Match key_5 = regex.Match(key_2_str);
-                    this.Left = System.Double.Parse(key_5 + String.Empty);
-                }
-                else if (A_exsoftNum == 4)
-                {
-                    Match GroupTagList_BootSetUp = regex.Match(Read_TagName_exsoft);
-                    if ((GroupTagList_BootSetUp + "") == "True")
+                    else if (A_exsoftNum == 3)
                     {
-                        MacroPreset_BootSetUp_Check.IsChecked = true;
+                        Match WindowLayOutMatch = regex.Match(Read_TagName_exsoft);
+                        // Only "Full" maximises the window and ticks フル表示. The four sizes are still
+                        // parsed and applied either way.
+                        if((WindowLayOutMatch + "") == "Full") { WindowState = System.Windows.WindowState.Maximized; }
+                        WindowOrFull_Check.IsChecked = (WindowLayOutMatch + "") == "Full";
+                        WindowOrFull_WindowLayoutSet_Text.Text = Read_TagName_exsoft + String.Empty;
+                        String key_2_str = System.Text.RegularExpressions.Regex.Replace(Read_TagName_exsoft, @"(^\S*)(\s*)", "");
+                        Match key_2 = regex.Match(key_2_str);
+                        // double.Parse uses the current culture and throws if a value is missing or
+                        // not numeric, which stops loading the remaining lines.
+                        this.Height = System.Double.Parse(key_2 + String.Empty);
+                        key_2_str = System.Text.RegularExpressions.Regex.Replace(key_2_str, @"(^\S*)(\s*)", "");
+                        Match key_3 = regex.Match(key_2_str);
+                        this.Width = System.Double.Parse(key_3 + String.Empty);
+                        key_2_str = System.Text.RegularExpressions.Regex.Replace(key_2_str, @"(^\S*)(\s*)", "");
+                        Match key_4 = regex.Match(key_2_str);
+                        this.Top = System.Double.Parse(key_4 + String.Empty);
+                        key_2_str = System.Text.RegularExpressions.Regex.Replace(key_2_str, @"(^\S*)(\s*)", "");
+                        Match key_5 = regex.Match(key_2_str);
+                        this.Left = System.Double.Parse(key_5 + String.Empty);
                     }
-                    else if ((GroupTagList_BootSetUp + "") == "False")
+                    else if (A_exsoftNum == 4)
                     {
-                        MacroPreset_BootSetUp_Check.IsChecked = false;
+                        Match GroupTagList_BootSetUp = regex.Match(Read_TagName_exsoft);
+                        if ((GroupTagList_BootSetUp + "") == "True")
+                        {
+                            MacroPreset_BootSetUp_Check.IsChecked = true;
+                        }
+                        else if ((GroupTagList_BootSetUp + "") == "False")
+                        {
+                            MacroPreset_BootSetUp_Check.IsChecked = false;
+                        }
+                        String key = System.Text.RegularExpressions.Regex.Replace(Read_TagName_exsoft, @"(^\S*)", "");
+                        String keys = System.Text.RegularExpressions.Regex.Replace(key, @"(^\s*)", "");
+                        MacroPreset_BootSetUp_Cmd.Text = keys;
+                        Macro_LPpreset_Load_Comb.Text = keys;
                     }
-                    String key = System.Text.RegularExpressions.Regex.Replace(Read_TagName_exsoft, @"(^\S*)", "");
-                    String keys = System.Text.RegularExpressions.Regex.Replace(key, @"(^\s*)", "");
-                    MacroPreset_BootSetUp_Cmd.Text = keys;
-                    Macro_LPpreset_Load_Comb.Text = keys;
+                     // The line counter also advances past blank lines, so each setting must stay on
+                     // its own line number.
+                     A_exsoftNum += 1;
                 }
-                 // The line counter also advances past blank lines, so each setting must stay on
-                 // its own line number.
-                 A_exsoftNum += 1;
             }
-            TagNameList_sr_special.Close();
 
             //外部ソフト
             string A_extxt = Read_A_SP + "\\MM\\SysF\\EXsoft_List.txt";

@@ -425,8 +425,13 @@ namespace Pix_Lunch
             {
                 System.IO.Directory.CreateDirectory(MacroDir);
             }
-            // The new file is created empty, or truncated if a macro of that name already exists,
-            // and the name is added to all three macro lists.
+            //同名のマクロは上書きしない
+            if (System.IO.File.Exists(MacroDirPassAndFle))
+            {
+                MessageBox.Show("すでにそのマクロは存在しています");
+                return;
+            }
+            // The new file is created empty, and the name is added to all three macro lists.
             System.IO.StreamWriter sw = new System.IO.StreamWriter(MacroDirPassAndFle, false, System.Text.Encoding.GetEncoding("shift_jis"));
 
             sw.Write("");
@@ -575,7 +580,7 @@ namespace Pix_Lunch
             try
             {
                 object tyushutu = Macro_LPpreset_Result_ListBox.SelectedItems[0];
-                int enableIndex = Macro_LPpreset_Result_ListBox.Items.IndexOf(tyushutu);
+                int enableIndex = Macro_LPpreset_Result_ListBox.SelectedIndex;
                 int enables = Macro_LPpreset_Result_ListBox.Items.Count;
 
                 bool revsavevalue = false;
@@ -599,7 +604,7 @@ namespace Pix_Lunch
 
                     if (result == MessageBoxResult.Yes)
                     {
-                        Macro_LPpreset_Result_ListBox.Items.Remove(Macro_LPpreset_Result_ListBox.Items[i]);
+                        Macro_LPpreset_Result_ListBox.Items.RemoveAt(i);
                     }
                     else if (result == MessageBoxResult.No)
                     {
@@ -761,7 +766,7 @@ namespace Pix_Lunch
                     {
                         // The old line is removed and the new one inserted at the same index,
                         // which keeps its position.
-                        Macro_LPpreset_Result_ListBox.Items.Remove(Macro_LPpreset_Result_ListBox.Items[i]);
+                        Macro_LPpreset_Result_ListBox.Items.RemoveAt(i);
                         string HensuNa = Macro_LPpreset__LPpresetName_Cmd.Text;
                         string HensuLa = Macro_LPpreset__DefaultOrThumb_cmd.Text;
                         string HensuRe = Macro_LPpreset__RevOrNormal_cmd.Text;

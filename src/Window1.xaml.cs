@@ -208,7 +208,12 @@ namespace Pix_Lunch
                         // The new name is the main box text, then the serial suffix, then the
                         // original extension, all in the item's own folder.
                         string NewLPPass = (GetRoot + "\\" + RenameTextBox_A.Text + SertCounter + GetExtension);
-                        System.IO.File.Move(MoveOrCopySource_FilePass, NewLPPass);
+                        // A folder in the list is renamed with Directory.Move, a file with File.Move.
+                        if (Directory.Exists(MoveOrCopySource_FilePass)) { System.IO.Directory.Move(MoveOrCopySource_FilePass, NewLPPass); }
+                        else { System.IO.File.Move(MoveOrCopySource_FilePass, NewLPPass); }
+                        // The counter goes down as soon as the item is renamed, so a failed item
+                        // leaves its number for the next item and a failed thumbnail move does not.
+                        DoCount1--;
                         MainWindow.MetaChange_Lt MetaChange_Lt = new MainWindow.MetaChange_Lt();
                         // The key for the cached thumbnail is computed from the old path before
                         // the path text is overwritten. The thumbnail then moves to the key of the
@@ -229,9 +234,6 @@ namespace Pix_Lunch
                         // If it throws, the file keeps its new name, and the catch reports the
                         // whole item as failed.
                         System.IO.File.Move(MetaSamp_PassCH, MetaSamp_Pass2_Folder);
-                        // The counter goes down only after a successful rename, so a failed item
-                        // leaves its number for the next item.
-                        DoCount1--;
 
                     }
                     else if (EditMode == "ReplaceRenameMode")
@@ -244,7 +246,8 @@ namespace Pix_Lunch
 
                         string OldLPPass = gTarget_Pass_Value.Text;
                         string NewLPPass = (GetRoot + "\\" + buGetRootName);
-                        System.IO.File.Move(OldLPPass, NewLPPass);
+                        if (Directory.Exists(OldLPPass)) { System.IO.Directory.Move(OldLPPass, NewLPPass); }
+                        else { System.IO.File.Move(OldLPPass, NewLPPass); }
 
 
                         MainWindow.MetaChange_Lt MetaChange_Lt = new MainWindow.MetaChange_Lt();
@@ -268,7 +271,8 @@ namespace Pix_Lunch
 
                         string OldLPPass = gTarget_Pass_Value.Text;
                         string NewLPPass = (GetRoot + "\\" + buGetRootName);
-                        System.IO.File.Move(OldLPPass, NewLPPass);
+                        if (Directory.Exists(OldLPPass)) { System.IO.Directory.Move(OldLPPass, NewLPPass); }
+                        else { System.IO.File.Move(OldLPPass, NewLPPass); }
 
 
                         MainWindow.MetaChange_Lt MetaChange_Lt = new MainWindow.MetaChange_Lt();
@@ -292,7 +296,8 @@ namespace Pix_Lunch
 
                         string OldLPPass = gTarget_Pass_Value.Text;
                         string NewLPPass = (GetRoot + "\\" + buGetRootName);
-                        System.IO.File.Move(OldLPPass, NewLPPass);
+                        if (Directory.Exists(OldLPPass)) { System.IO.Directory.Move(OldLPPass, NewLPPass); }
+                        else { System.IO.File.Move(OldLPPass, NewLPPass); }
 
                         MainWindow.MetaChange_Lt MetaChange_Lt = new MainWindow.MetaChange_Lt();
                         string set_Meta = MainWindow.MetaChange_Lt.setMeta(gTarget_Pass_Value.Text);
