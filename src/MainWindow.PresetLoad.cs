@@ -274,12 +274,10 @@ namespace Pix_Lunch
             string _load_index = "";
             string _load_check = "";
             string _load_thumb = "";
-            int _auto_address = 0;
             int _load_Combo = 0;
 
             string _oldNameOrNot = "Reload";
             int _ct = 0;            //＊テキストファイルの何行目であるか格納する変数＊
-            int _pea = 1;           //＊その時点で何件目のアイテムか格納する変数＊
 
             string _check_shift = "oPass";            //＊詳細部で読み込む項目を切り替える変数＊
             string _onlyOrAll = "";
@@ -321,7 +319,6 @@ namespace Pix_Lunch
                     // The line must be a plain integer or int.Parse throws. For "3" the combo gets
                     // 1, 2 and 3. For 0 or a negative number it stays empty.
                     int _tn = int.Parse(_line.ToString());
-                    _auto_address = int.Parse(_line.ToString());
                     int _tmp = 1;
                     while (_tn > 0)
                     {
@@ -509,7 +506,6 @@ namespace Pix_Lunch
                         case "oPass":
                             string _presetName = LoadPresetList.Text;
                             _load_pass = _line;
-                            MetaChange_Lt _meta = new MetaChange_Lt();
                             string _metaName = MetaChange_Lt.setMeta(_load_pass);
                             // The thumbnail path is relative, starting with a backslash, under
                             // MM\SamP\<list name>. Its file name comes from setMeta applied to the
@@ -534,8 +530,6 @@ namespace Pix_Lunch
                             // LoadPicMicro takes the four fields of the record together.
                             // _oldNameOrNot stays "Reload" for every record.
                             LoadPicMicro(ref _load_pass, ref _load_thumb, ref _load_index, ref _load_check, ref _load_Combo, ref _oldNameOrNot);
-                            // Counts drawn records. It starts at 1, so after n records it is n+1.
-                            _pea++;
                             break;
                     }
 
@@ -560,7 +554,6 @@ namespace Pix_Lunch
 
             StreamReader _sr1 = new System.IO.StreamReader(_assemblyVar1, System.Text.Encoding.GetEncoding("shift_jis"));
             _line = "";
-            ArrayList ArList = new ArrayList();
             while ((_line = _sr1.ReadLine()) != null)
             {
                 // Each line of @Pass.txt becomes one path choice in this panel.
@@ -590,7 +583,6 @@ namespace Pix_Lunch
 
             StreamReader _sr0 = new System.IO.StreamReader(_assemblyVar0, System.Text.Encoding.GetEncoding("shift_jis"));
             string _line00 = "";
-            ArrayList ArList00 = new ArrayList();
             while ((_line00 = _sr0.ReadLine()) != null)
             {
                 // Each line of @Sort.txt becomes a search entry in this panel's search combo.
@@ -614,10 +606,6 @@ namespace Pix_Lunch
             OptimizationLocalPreset_Heavery();
 
 
-            //検索設定場変更変数計算用
-            Regex rvOriginFolder = new Regex(@"(^\S*)", RegexOptions.IgnoreCase);
-            // Takes the first token of _deepFolder.
-            Match mOrigin = rvOriginFolder.Match(_deepFolder.Text);                 //ターゲットファイル正規表現化Light
 
             //削除実行用リレートアドレス計算
             string _addRouteOF = _deepFolder.Text;
@@ -715,8 +703,6 @@ namespace Pix_Lunch
 
             /////描画完了後に一括プリセット変更コンボボックスの設定を行う
             List<string> _ApiList = new List<string>();
-            //リストボックスアイテム数カウント
-            int _NonCountFlag = PicThumb_NotOrEnos_ListBox.Items.Count;
             // Rebuilt from scratch on every load, so it always mirrors PicThumb_NotOrEnos_ListBox.
             Edit_ManyLPpreset_Select.Items.Clear();
            

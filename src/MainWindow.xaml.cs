@@ -35,14 +35,12 @@ namespace Pix_Lunch
                 TagNameList_sw.Close();
                 System.Threading.Thread.Sleep(500);
             }
-            TagTxt = A_SP + "\\MM\\" + oPass + ".txt";
 
             // List files are read as Shift_JIS, so they must be saved in that encoding or
             // non-ASCII tag names will come out garbled.
             StreamReader TagNameList_sr = new StreamReader(TagTxt, System.Text.Encoding.GetEncoding("shift_jis"));
             
             string Read_TagName = "";
-            ArrayList TagName_ArrayList = new ArrayList();
             // Only the list named by oText is cleared; an unrecognised name clears nothing, and
             // the file is still read through without adding anything.
             if (oText == "Tag_A_ListBox")
@@ -217,7 +215,6 @@ namespace Pix_Lunch
                 StreamReader GGk_sr = new StreamReader(GGcp, System.Text.Encoding.GetEncoding("shift_jis"));
 
                 string GG4_line = "";
-                ArrayList GG3_DList = new ArrayList();
 
 
 
@@ -276,7 +273,6 @@ namespace Pix_Lunch
             try
             {
                 DateTime FileDay_Time = System.IO.File.GetLastWriteTime(CC_pass.Text);
-                DayTimeChange setDay = new DayTimeChange();
                 FileDay_Str = DayTimeChange.setDayTime(FileDay_Time + String.Empty);
             }
             catch { FileDay_Str = PictureDay; }
@@ -388,10 +384,6 @@ namespace Pix_Lunch
                 fileName = Regex.Replace(fileName, @"（", " （");
             }
 
-            // Replacing the marker with itself leaves the name unchanged, so target003 is the same
-            // box as target002.
-            string b_Ctrln = System.Text.RegularExpressions.Regex.Replace(TextCtrlName, @"____l_Pass_l____", "____l_Pass_l____");
-            TextBox target003 = (TextBox)PictureWrap.FindName(b_Ctrln);
             string c_Ctrln = System.Text.RegularExpressions.Regex.Replace(TextCtrlName, @"____l_Pass_l____", "____l_Check_l____");
             CheckBox target004 = (CheckBox)PictureWrap.FindName(c_Ctrln);
             string MacroLP_Tips = System.Text.RegularExpressions.Regex.Replace(TextCtrlName, @"____l_Pass_l____", "");
@@ -657,7 +649,6 @@ namespace Pix_Lunch
             {
 
                 string Read_TagName_exsoft = "";
-                ArrayList TagName_ArrayList_exsoft = new ArrayList();
                 while ((Read_TagName_exsoft = TagNameList_sr_special.ReadLine()) != null)
                 {
                     if (A_exsoftNum == 1)
@@ -741,7 +732,6 @@ namespace Pix_Lunch
             StreamReader TagNameList_sr_ex = new StreamReader(A_extxt, System.Text.Encoding.GetEncoding("shift_jis"));
 
             string Read_TagName_ex = "";
-            ArrayList TagName_ArrayList_ex = new ArrayList();
             // Each line is an executable path. It is shown as "parentFolder.fileName" so programs
             // with the same name can be told apart.
             while ((Read_TagName_ex = TagNameList_sr_ex.ReadLine()) != null)
