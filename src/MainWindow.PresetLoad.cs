@@ -308,8 +308,8 @@ namespace Pix_Lunch
                 {
                     // The value on line 3 is not read. Both counters start at 0 and are filled in
                     // later.
-                    TotalItemCount.Text = 0 + "";
-                    _tCountT.Text = 0 + "";
+                    TotalItemCount.Text = "0";
+                    _tCountT.Text = "0";
                 }
                 //ファイル数取得2
                 else if (_ct == 4)
@@ -318,7 +318,7 @@ namespace Pix_Lunch
                     _gtpText.Text = _line;
                     // The line must be a plain integer or int.Parse throws. For "3" the combo gets
                     // 1, 2 and 3. For 0 or a negative number it stays empty.
-                    int _tn = int.Parse(_line.ToString());
+                    int _tn = int.Parse(_line);
                     int _tmp = 1;
                     while (_tn > 0)
                     {
@@ -347,7 +347,6 @@ namespace Pix_Lunch
 
                     _sa++;
 
-                    _tCountT.Text = _sa + "";
                     _tCountT.Text = _sa + "";
                 }
                //フォルダの読込設定取得

@@ -83,7 +83,7 @@ namespace Pix_Lunch
                 //圖片路徑設置  
                 PresetPass = path + "\\MM\\SamP\\" + PresetPass + "\\";
                 //导出path路径和自己的filename 
-                PresetName = PresetPass + @"" + filename + ".jpg";
+                PresetName = PresetPass + filename + ".jpg";
 
                 return PresetName;
             }

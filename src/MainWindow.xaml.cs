@@ -202,7 +202,7 @@ namespace Pix_Lunch
             string TotalNumName = null;
 
             string CurrentDir = System.IO.Directory.GetCurrentDirectory();
-            string SP_Directory = @CurrentDir + "\\MM\\SamP";
+            string SP_Directory = CurrentDir + "\\MM\\SamP";
             // Each top-level folder under SamP is one preset group, and each one must contain
             // @TotalNum.txt or the reader throws.
             IEnumerable<string> GGdirSys = System.IO.Directory.GetDirectories(SP_Directory, "*", SearchOption.TopDirectoryOnly);
@@ -286,7 +286,7 @@ namespace Pix_Lunch
             else if (UpDateType == "UpDate")
             {
                 string UpDateText = (CC_check.Content + String.Empty);
-                Match Number = target_ver.Match(UpDateText ?? "");
+                Match Number = target_ver.Match(UpDateText);
                 // These two replaces drop the number and its spaces, then the next token. That
                 // token is the old file date, so the new file date replaces it while the rest of
                 // the caption is kept.
@@ -310,35 +310,35 @@ namespace Pix_Lunch
             ///////色分け///////
             if (set_type == "" | set_Directory_check == true)
             {
-                set_grid.Background = (System.Windows.Media.Brush)System.Windows.Media.Brushes.Khaki;
+                set_grid.Background = System.Windows.Media.Brushes.Khaki;
             }
             else if (set_type == ".jpg" || set_type == ".jpeg")
             {
-                set_grid.Background = (System.Windows.Media.Brush)System.Windows.Media.Brushes.Snow;
+                set_grid.Background = System.Windows.Media.Brushes.Snow;
             }
             else if (set_type == ".png")
             {
-                set_grid.Background = (System.Windows.Media.Brush)System.Windows.Media.Brushes.Gainsboro;
+                set_grid.Background = System.Windows.Media.Brushes.Gainsboro;
             }
             else if (set_type == ".bmp")
             {
-                set_grid.Background = (System.Windows.Media.Brush)System.Windows.Media.Brushes.Gray;
+                set_grid.Background = System.Windows.Media.Brushes.Gray;
             }
             else if (set_type == ".psd")
             {
-                set_grid.Background = (System.Windows.Media.Brush)System.Windows.Media.Brushes.LightBlue;
+                set_grid.Background = System.Windows.Media.Brushes.LightBlue;
             }
             else if (set_type == ".txt")
             {
-                set_grid.Background = (System.Windows.Media.Brush)System.Windows.Media.Brushes.DarkSeaGreen;
+                set_grid.Background = System.Windows.Media.Brushes.DarkSeaGreen;
             }
             else if (set_type == ".ts" || set_type == ".mp4" || set_type == ".avi" || set_type == ".wmv" || set_type == ".m4v" || set_type == ".ISO" || set_type == ".m1v" || set_type == ".flv" || set_type == ".swf")
             {
-                set_grid.Background = (System.Windows.Media.Brush)System.Windows.Media.Brushes.LightPink;
+                set_grid.Background = System.Windows.Media.Brushes.LightPink;
             }
             else
             {
-                set_grid.Background = (System.Windows.Media.Brush)System.Windows.Media.Brushes.LemonChiffon;
+                set_grid.Background = System.Windows.Media.Brushes.LemonChiffon;
             }
         }
 
@@ -524,14 +524,13 @@ namespace Pix_Lunch
                 PresetGroupDock.Visibility = System.Windows.Visibility.Collapsed;
                 SetUpDock.Visibility = System.Windows.Visibility.Collapsed;
 
-                PlayListGroup_Btn.Background = (System.Windows.Media.Brush)System.Windows.Media.Brushes.Yellow;
-                PlayListGroup_Btn.Foreground = (System.Windows.Media.Brush)System.Windows.Media.Brushes.Black;
-                TopMenu.Background = (System.Windows.Media.Brush)System.Windows.Media.Brushes.LemonChiffon;
-                PictureDock.Background = (System.Windows.Media.Brush)System.Windows.Media.Brushes.LemonChiffon;
+                PlayListGroup_Btn.Background = System.Windows.Media.Brushes.Yellow;
+                PlayListGroup_Btn.Foreground = System.Windows.Media.Brushes.Black;
+                TopMenu.Background = System.Windows.Media.Brushes.LemonChiffon;
+                PictureDock.Background = System.Windows.Media.Brushes.LemonChiffon;
                 // The negative top margin moves the top menu up into the area above it in picture
                 // mode.
-                Thickness ExumargKon = new Thickness(200, -120, 0, 0);
-                TopMenuDock.Margin = ExumargKon;
+                TopMenuDock.Margin = new Thickness(200, -120, 0, 0);
 
                 OptimizationLocalPreset_Light();
                 OptimizationLocalPreset_Heavery();
@@ -548,10 +547,9 @@ namespace Pix_Lunch
                 TopGrroupDock.Visibility = System.Windows.Visibility.Collapsed;
                 SetUpDock.Visibility = System.Windows.Visibility.Collapsed;
 
-                PlayListGroup_Btn.Background = (System.Windows.Media.Brush)System.Windows.Media.Brushes.Yellow;
-                PlayListGroup_Btn.Foreground = (System.Windows.Media.Brush)System.Windows.Media.Brushes.Black;
-                Thickness ExumargKon = new Thickness(200, 0, -120, 0);
-                TopMenuDock.Margin = ExumargKon;
+                PlayListGroup_Btn.Background = System.Windows.Media.Brushes.Yellow;
+                PlayListGroup_Btn.Foreground = System.Windows.Media.Brushes.Black;
+                TopMenuDock.Margin = new Thickness(200, 0, -120, 0);
                 // The HTML colour is parsed as ARGB through System.Drawing, then rebuilt as a WPF
                 // colour channel by channel.
                 System.Drawing.Color TopMenuColor = System.Drawing.ColorTranslator.FromHtml("#FFE7DCFF");
@@ -570,10 +568,9 @@ namespace Pix_Lunch
                 TopGrroupDock.Visibility = System.Windows.Visibility.Visible;
                 SetUpDock.Visibility = System.Windows.Visibility.Collapsed;
 
-                PlayListGroup_Btn.Background = (System.Windows.Media.Brush)System.Windows.Media.Brushes.DeepSkyBlue;
-                PlayListGroup_Btn.Foreground = (System.Windows.Media.Brush)System.Windows.Media.Brushes.Black;
-                Thickness ExumargKon = new Thickness(0, 0, 0, 0);
-                TopMenuDock.Margin = ExumargKon;
+                PlayListGroup_Btn.Background = System.Windows.Media.Brushes.DeepSkyBlue;
+                PlayListGroup_Btn.Foreground = System.Windows.Media.Brushes.Black;
+                TopMenuDock.Margin = new Thickness(0, 0, 0, 0);
                 System.Drawing.Color TopMenuColor = System.Drawing.ColorTranslator.FromHtml("#FFD8EDFF");
                 TopMenu.Background = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(TopMenuColor.A, TopMenuColor.R, TopMenuColor.G, TopMenuColor.B));
                 PresetGroup_Wrap.Background = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(TopMenuColor.A, TopMenuColor.R, TopMenuColor.G, TopMenuColor.B));
@@ -590,13 +587,12 @@ namespace Pix_Lunch
                 TopGrroupDock.Visibility = System.Windows.Visibility.Collapsed;
                 SetUpDock.Visibility = System.Windows.Visibility.Visible;
 
-                PlayListGroup_Btn.Background = (System.Windows.Media.Brush)System.Windows.Media.Brushes.DeepSkyBlue;
-                PlayListGroup_Btn.Foreground = (System.Windows.Media.Brush)System.Windows.Media.Brushes.Black;
-                Thickness ExumargKon = new Thickness(0, 0, 0, 0);
-                TopMenuDock.Margin = ExumargKon;
+                PlayListGroup_Btn.Background = System.Windows.Media.Brushes.DeepSkyBlue;
+                PlayListGroup_Btn.Foreground = System.Windows.Media.Brushes.Black;
+                TopMenuDock.Margin = new Thickness(0, 0, 0, 0);
                 PlayListGroup_Btn.Uid = "Off";
 
-                TopMenu.Background = (System.Windows.Media.Brush)System.Windows.Media.Brushes.Gainsboro;
+                TopMenu.Background = System.Windows.Media.Brushes.Gainsboro;
             }
         }
 
@@ -681,7 +677,7 @@ namespace Pix_Lunch
                         // parsed and applied either way.
                         if((WindowLayOutMatch + "") == "Full") { WindowState = System.Windows.WindowState.Maximized; }
                         WindowOrFull_Check.IsChecked = (WindowLayOutMatch + "") == "Full";
-                        WindowOrFull_WindowLayoutSet_Text.Text = Read_TagName_exsoft + String.Empty;
+                        WindowOrFull_WindowLayoutSet_Text.Text = Read_TagName_exsoft;
                         String key_2_str = System.Text.RegularExpressions.Regex.Replace(Read_TagName_exsoft, @"(^\S*)(\s*)", "");
                         Match key_2 = regex.Match(key_2_str);
                         // double.Parse uses the current culture and throws if a value is missing or
@@ -739,7 +735,7 @@ namespace Pix_Lunch
                 ExternalSoft_ListCombo.Items.Add(Read_TagName_ex);
                 String filenameEX = System.IO.Path.GetFileNameWithoutExtension(Read_TagName_ex);
                 // A root path has no parent, so parentDir is null and the prefix becomes empty.
-                DirectoryInfo parentDir = System.IO.Directory.GetParent(@Read_TagName_ex);
+                DirectoryInfo parentDir = System.IO.Directory.GetParent(Read_TagName_ex);
                 String parentDirname = System.IO.Path.GetFileNameWithoutExtension(parentDir + String.Empty);
                 filenameEX = parentDirname + "." + filenameEX;
                 LocalOpenSoftSet_Combo1.Items.Add(filenameEX);
