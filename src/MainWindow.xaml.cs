@@ -349,32 +349,32 @@ namespace Pix_Lunch
             // digits are cut to get the group key GG, and sibling controls are found by swapping
             // the marker.
             string GG = System.Text.RegularExpressions.Regex.Replace(TextCtrlName, @"(\d*$)", "");
-            string PPPPPPP = System.Text.RegularExpressions.Regex.Replace(GG, @"____l_Pass_l____", "") + "____l_GroupGrid_l____";
-            WrapPanel grid001 = (WrapPanel)PictureWrap.FindName(PPPPPPP);
-            string PPPPPPP2 = System.Text.RegularExpressions.Regex.Replace(GG, @"____l_Pass_l____", "") + "____l_TittleSubSub_l____";
-            StackPanel dock02 = (StackPanel)grid001.FindName(PPPPPPP2);
-            string PPPPPPPPPPPPPPP = System.Text.RegularExpressions.Regex.Replace(GG, @"____l_Pass_l____", "") + "____l_DeepFolder_l____";
+            string groupGridName = System.Text.RegularExpressions.Regex.Replace(GG, @"____l_Pass_l____", "") + "____l_GroupGrid_l____";
+            WrapPanel groupGrid = (WrapPanel)PictureWrap.FindName(groupGridName);
+            string searchSettingStackName = System.Text.RegularExpressions.Regex.Replace(GG, @"____l_Pass_l____", "") + "____l_TittleSubSub_l____";
+            StackPanel searchSettingStack = (StackPanel)groupGrid.FindName(searchSettingStackName);
+            string deepFolderBoxName = System.Text.RegularExpressions.Regex.Replace(GG, @"____l_Pass_l____", "") + "____l_DeepFolder_l____";
 
-            TextBox TittleSubSub_Combo = (TextBox)dock02.FindName(PPPPPPPPPPPPPPP);
+            TextBox deepFolderBox = (TextBox)searchSettingStack.FindName(deepFolderBoxName);
 
             Regex target_ver_2 = new Regex(@"(^\S*)", RegexOptions.IgnoreCase);
 
-            TextBox target002 = (TextBox)PictureWrap.FindName(TextCtrlName);
+            TextBox passBox = (TextBox)PictureWrap.FindName(TextCtrlName);
 
 
             string a_ctrln = System.Text.RegularExpressions.Regex.Replace(TextCtrlName, @"____l_Pass_l____", "____l_Text_l____");
-            TextBox textbox001 = (TextBox)PictureWrap.FindName(a_ctrln);
+            TextBox descriptionBox = (TextBox)PictureWrap.FindName(a_ctrln);
 
 
-            string fileName = System.IO.Path.GetFileName(target002.Text);
-            Match s2 = target_ver_2.Match((TittleSubSub_Combo.Text + String.Empty));
+            string fileName = System.IO.Path.GetFileName(passBox.Text);
+            Match s2 = target_ver_2.Match((deepFolderBox.Text + String.Empty));
             String Option_DeepFolder = s2 + String.Empty;
             // Only when the first token of the DeepFolder box ends in "True" is the extension
             // dropped and spaces inserted before markers such as #, 「, 第, @ and brackets, while
             // "__" becomes a single space. Otherwise the full file name is used unchanged.
             if (Option_DeepFolder.EndsWith("True"))
             {
-                fileName = Path.GetFileNameWithoutExtension(target002.Text);
+                fileName = Path.GetFileNameWithoutExtension(passBox.Text);
                 fileName = Regex.Replace(fileName, @"#", " #");
                 fileName = Regex.Replace(fileName, @"__", " ");
                 fileName = Regex.Replace(fileName, @"「", " 「");
@@ -385,15 +385,15 @@ namespace Pix_Lunch
             }
 
             string c_Ctrln = System.Text.RegularExpressions.Regex.Replace(TextCtrlName, @"____l_Pass_l____", "____l_Check_l____");
-            CheckBox target004 = (CheckBox)PictureWrap.FindName(c_Ctrln);
+            CheckBox lockCheck = (CheckBox)PictureWrap.FindName(c_Ctrln);
             string MacroLP_Tips = System.Text.RegularExpressions.Regex.Replace(TextCtrlName, @"____l_Pass_l____", "");
             // A checked lock box blocks the fill and logs a message at the top of the play log. A
             // null state (indeterminate) does neither.
-            if (target004.IsChecked == true)
+            if (lockCheck.IsChecked == true)
             {
                 PlayLogIndex_List.Items.Insert(0, "画像がロックされてるので [ "+ MacroLP_Tips + " ] 説明文の入力ができません");
             }
-            else if (target004.IsChecked == false)
+            else if (lockCheck.IsChecked == false)
             {
                 // In multi-show mode the preset selectors are switched to this item's group before
                 // the text is written.
@@ -403,7 +403,7 @@ namespace Pix_Lunch
                     Edit_ManyLPpreset_Select.Text = LoadPresetList.Text;
                     OptimizationLocalPreset_Light();
                 }
-                textbox001.Text = fileName;
+                descriptionBox.Text = fileName;
             }
         }
         ///フォルダをコピー/////////////////////
@@ -440,29 +440,29 @@ namespace Pix_Lunch
             ListBox LPH_AutoNum_List = (ListBox)this.FindName(TargeList);
 
             int totalL = TotalLength.Length;
-            List<string> MMM = new List<string>();
+            List<string> paddedNames = new List<string>();
             foreach (string PP in EditFile)
             {
-                string PPP = System.Text.RegularExpressions.Regex.Replace(PP, @"(\d*$)", "");
+                string stem = System.Text.RegularExpressions.Regex.Replace(PP, @"(\d*$)", "");
                 Match number = target_ver.Match(PP);
-                string bbb = number + String.Empty;
-                int bbbL = bbb.Length;
-                string mmm = "";
+                string digits = number + String.Empty;
+                int digitCount = digits.Length;
+                string zeros = "";
                 // Numbers longer than TotalLength get no padding, and entries without a trailing
                 // number are padded with zeros only.
-                while (totalL > bbbL)
+                while (totalL > digitCount)
                 {
-                    mmm = mmm + 0;
-                    bbbL += 1;
+                    zeros = zeros + 0;
+                    digitCount += 1;
                 }
-                string s = PPP + mmm + number;
-                MMM.Add(s);
+                string s = stem + zeros + number;
+                paddedNames.Add(s);
             }
             LPH_AutoNum_List.Items.Clear();
-            MMM.Sort();
-            if (Reverse == true) { MMM.Reverse(); }
+            paddedNames.Sort();
+            if (Reverse == true) { paddedNames.Reverse(); }
             Regex target_ver_2 = new Regex(@"(^0*)", RegexOptions.IgnoreCase);
-            foreach (string reversSort in MMM)
+            foreach (string reversSort in paddedNames)
             {
                 string reversSort_000 = System.Text.RegularExpressions.Regex.Replace(reversSort, @"(\d*$)", "");
                 Match number = target_ver.Match(reversSort);
@@ -630,28 +630,28 @@ namespace Pix_Lunch
         {
             Regex regex = new Regex(@"(^\S*)", RegexOptions.IgnoreCase);
             string Read_A_SP = System.IO.Directory.GetCurrentDirectory();
-            string TagTxt_exsoft = Read_A_SP + "\\MM\\SysF\\SystemSetUp.txt";
-            if (File.Exists(TagTxt_exsoft))
+            string setupFilePath = Read_A_SP + "\\MM\\SysF\\SystemSetUp.txt";
+            if (File.Exists(setupFilePath))
             {
             }
             else
             {
-                StreamWriter TagNameList_sw_exsoft = new StreamWriter(TagTxt_exsoft);
+                StreamWriter TagNameList_sw_exsoft = new StreamWriter(setupFilePath);
                 TagNameList_sw_exsoft.Close();
             }
-            int A_exsoftNum = 1 ;
+            int setupLineNum = 1 ;
             
-            using (StreamReader TagNameList_sr_special = new StreamReader(TagTxt_exsoft, System.Text.Encoding.GetEncoding("shift_jis")))
+            using (StreamReader TagNameList_sr_special = new StreamReader(setupFilePath, System.Text.Encoding.GetEncoding("shift_jis")))
             {
 
                 string Read_TagName_exsoft = "";
                 while ((Read_TagName_exsoft = TagNameList_sr_special.ReadLine()) != null)
                 {
-                    if (A_exsoftNum == 1)
+                    if (setupLineNum == 1)
                     {
                         OpenLocalSetupNum_Cmb.Text = Read_TagName_exsoft;
                     }
-                    else if (A_exsoftNum == 2)
+                    else if (setupLineNum == 2)
                     {
                         Match GroupTagList_BootSetUp = regex.Match(Read_TagName_exsoft);
                         // Any first token other than exactly "True" or "False" leaves the check box as
@@ -670,7 +670,7 @@ namespace Pix_Lunch
                         GroupTagList_Combo.Text = keys;
                         TempStoreText_A.Text = keys;
                     }
-                    else if (A_exsoftNum == 3)
+                    else if (setupLineNum == 3)
                     {
                         Match WindowLayOutMatch = regex.Match(Read_TagName_exsoft);
                         // Only "Full" maximises the window and ticks フル表示. The four sizes are still
@@ -679,21 +679,21 @@ namespace Pix_Lunch
                         WindowOrFull_Check.IsChecked = (WindowLayOutMatch + "") == "Full";
                         WindowOrFull_WindowLayoutSet_Text.Text = Read_TagName_exsoft;
                         String key_2_str = System.Text.RegularExpressions.Regex.Replace(Read_TagName_exsoft, @"(^\S*)(\s*)", "");
-                        Match key_2 = regex.Match(key_2_str);
+                        Match heightMatch = regex.Match(key_2_str);
                         // double.Parse uses the current culture and throws if a value is missing or
                         // not numeric, which stops loading the remaining lines.
-                        this.Height = System.Double.Parse(key_2 + String.Empty);
+                        this.Height = System.Double.Parse(heightMatch + String.Empty);
                         key_2_str = System.Text.RegularExpressions.Regex.Replace(key_2_str, @"(^\S*)(\s*)", "");
-                        Match key_3 = regex.Match(key_2_str);
-                        this.Width = System.Double.Parse(key_3 + String.Empty);
+                        Match widthMatch = regex.Match(key_2_str);
+                        this.Width = System.Double.Parse(widthMatch + String.Empty);
                         key_2_str = System.Text.RegularExpressions.Regex.Replace(key_2_str, @"(^\S*)(\s*)", "");
-                        Match key_4 = regex.Match(key_2_str);
-                        this.Top = System.Double.Parse(key_4 + String.Empty);
+                        Match topMatch = regex.Match(key_2_str);
+                        this.Top = System.Double.Parse(topMatch + String.Empty);
                         key_2_str = System.Text.RegularExpressions.Regex.Replace(key_2_str, @"(^\S*)(\s*)", "");
-                        Match key_5 = regex.Match(key_2_str);
-                        this.Left = System.Double.Parse(key_5 + String.Empty);
+                        Match leftMatch = regex.Match(key_2_str);
+                        this.Left = System.Double.Parse(leftMatch + String.Empty);
                     }
-                    else if (A_exsoftNum == 4)
+                    else if (setupLineNum == 4)
                     {
                         Match GroupTagList_BootSetUp = regex.Match(Read_TagName_exsoft);
                         if ((GroupTagList_BootSetUp + "") == "True")
@@ -711,7 +711,7 @@ namespace Pix_Lunch
                     }
                      // The line counter also advances past blank lines, so each setting must stay on
                      // its own line number.
-                     A_exsoftNum += 1;
+                     setupLineNum += 1;
                 }
             }
 
