@@ -370,14 +370,14 @@ namespace Pix_Lunch
                     string _SearchModetxt = _line;
 
                     _disSearchExt.Items.Clear();
-                    int _SearchModeZero = 0;
+                    int _tokenIndex = 0;
                     // Each pass strips leading whitespace and takes the next non-space token off
                     // the front. The loop ends once the text is empty.
                     while (_SearchModetxt != "")
                     {
-                        if (_SearchModeZero == 0)
+                        if (_tokenIndex == 0)
                         {
-                            _SearchModeZero++;
+                            _tokenIndex++;
                             _SearchModetxt = Regex.Replace(_SearchModetxt, @"(^\s*)", "");
                             Match _SearchModematch = regSearchMode.Match(_SearchModetxt);
                             _SearchModetxt = Regex.Replace(_SearchModetxt, @"(^\S*)", "");
@@ -398,9 +398,9 @@ namespace Pix_Lunch
 
                             }
                         }
-                        else if (_SearchModeZero == 1)
+                        else if (_tokenIndex == 1)
                         {
-                            _SearchModeZero++;
+                            _tokenIndex++;
 
                             _SearchModetxt = Regex.Replace(_SearchModetxt, @"(^\s*)", "");
                             Match _SearchModematch = regSearchMode.Match(_SearchModetxt);
@@ -542,16 +542,16 @@ namespace Pix_Lunch
 
 
             //@Passからプリセット候補取得
-            string _assemblyVar1 = _currentDir + "\\MM\\SamP\\" + LoadPresetList.Text + "\\@Pass.txt";
+            string _passListPath = _currentDir + "\\MM\\SamP\\" + LoadPresetList.Text + "\\@Pass.txt";
             // Creates an empty @Pass.txt when it is missing, so the reader below always has a file
             // to open.
-            if (File.Exists(_assemblyVar1) == false)
+            if (File.Exists(_passListPath) == false)
             {
-                StreamWriter sw = new StreamWriter(_assemblyVar1);
+                StreamWriter sw = new StreamWriter(_passListPath);
                 sw.Close();
             }
 
-            StreamReader _sr1 = new System.IO.StreamReader(_assemblyVar1, System.Text.Encoding.GetEncoding("shift_jis"));
+            StreamReader _sr1 = new System.IO.StreamReader(_passListPath, System.Text.Encoding.GetEncoding("shift_jis"));
             _line = "";
             while ((_line = _sr1.ReadLine()) != null)
             {
@@ -571,16 +571,16 @@ namespace Pix_Lunch
 
             ///////////////////////////////////////////////////////////////検索リストの中身取得作業
             //@SortからLP名候補取得
-            string _assemblyVar0 = _currentDir + "\\MM\\SamP\\" + LoadPresetList.Text + "\\@Sort.txt";
+            string _sortListPath = _currentDir + "\\MM\\SamP\\" + LoadPresetList.Text + "\\@Sort.txt";
 
             // Creates @Sort.txt the same way, empty when missing.
-            if (File.Exists(_assemblyVar0) == false)
+            if (File.Exists(_sortListPath) == false)
             {
-                StreamWriter sw = new StreamWriter(_assemblyVar0);
+                StreamWriter sw = new StreamWriter(_sortListPath);
                 sw.Close();
             }
 
-            StreamReader _sr0 = new System.IO.StreamReader(_assemblyVar0, System.Text.Encoding.GetEncoding("shift_jis"));
+            StreamReader _sr0 = new System.IO.StreamReader(_sortListPath, System.Text.Encoding.GetEncoding("shift_jis"));
             string _line00 = "";
             while ((_line00 = _sr0.ReadLine()) != null)
             {
@@ -643,14 +643,14 @@ namespace Pix_Lunch
 
 
             //プリセットグループの再描画
-            Regex Reg11 = new Regex(@"(^\S*)", RegexOptions.IgnoreCase);
+            Regex _headRegex = new Regex(@"(^\S*)", RegexOptions.IgnoreCase);
             // Only the first and last tokens of the label are kept. The middle is rewritten. For
             // example "X 未 0 Items Y" becomes "X  読込済  12  Items  Y" when _tpText holds 12. The
             // red text marks the group as loaded.
-            Match Ma11 = Reg11.Match(_SummeryLabel.Content + "");
-            Regex Reg12 = new Regex(@"(\S*$)", RegexOptions.IgnoreCase);
-            Match Ma12 = Reg12.Match(_SummeryLabel.Content + "");
-            _SummeryLabel.Content = Ma11 + "  読込済  " + _tpText.Text + "  Items  " + Ma12;
+            Match _labelHead = _headRegex.Match(_SummeryLabel.Content + "");
+            Regex _tailRegex = new Regex(@"(\S*$)", RegexOptions.IgnoreCase);
+            Match _labelTail = _tailRegex.Match(_SummeryLabel.Content + "");
+            _SummeryLabel.Content = _labelHead + "  読込済  " + _tpText.Text + "  Items  " + _labelTail;
             _SummeryLabel.Foreground = System.Windows.Media.Brushes.Red;
 
 
@@ -668,10 +668,10 @@ namespace Pix_Lunch
             sa = Regex.Replace(sa, @"(^\s*)", "");
             sa = Regex.Replace(sa, @"(^\S*)", "");
             sa = Regex.Replace(sa, @"(^\s*)", "");
-            Regex sa_1 = new Regex(@"(^\S*)", RegexOptions.IgnoreCase);
-            Match sa_2 = sa_1.Match(sa + "");
-            sa = sa_2 + "";
-            int sa_3 = int.Parse(sa);
+            Regex _firstTokenRegex = new Regex(@"(^\S*)", RegexOptions.IgnoreCase);
+            Match _presetCountMatch = _firstTokenRegex.Match(sa);
+            sa = _presetCountMatch + "";
+            int _presetItemCount = int.Parse(sa);
 
             string sa_t = TotalLoadItemsAllCount.Content + "";
             // Three tokens are skipped, so the fourth token of the total label is the running item
@@ -682,14 +682,14 @@ namespace Pix_Lunch
             sa_t = Regex.Replace(sa_t, @"(^\s*)", "");
             sa_t = Regex.Replace(sa_t, @"(^\S*)", "");
             sa_t = Regex.Replace(sa_t, @"(^\s*)", "");
-            Match sa_4 = sa_1.Match(sa_t + "");
-            sa_t = sa_4 + "";
-            int sa_5 = int.Parse(sa_t);
+            Match _totalCountMatch = _firstTokenRegex.Match(sa_t);
+            sa_t = _totalCountMatch + "";
+            int _totalItemCount = int.Parse(sa_t);
 
 
             // Adds this preset's count to the running total. For example 12 + 40 gives 52. The
             // group count is taken from PicThumb_NotOrEnos_ListBox, not added to.
-            int Final = sa_3 + sa_5;
+            int Final = _presetItemCount + _totalItemCount;
             // This format has to stay in step with the parse above. The fourth token must remain
             // the item total, or the next load fails to parse it.
             TotalLoadItemsAllCount.Content = "Total  " + _Naddition + "  group  " + Final + "  Items";
@@ -701,21 +701,21 @@ namespace Pix_Lunch
 
 
             /////描画完了後に一括プリセット変更コンボボックスの設定を行う
-            List<string> _ApiList = new List<string>();
+            List<string> _groupNames = new List<string>();
             // Rebuilt from scratch on every load, so it always mirrors PicThumb_NotOrEnos_ListBox.
             Edit_ManyLPpreset_Select.Items.Clear();
            
             var CM1_aa = PicThumb_NotOrEnos_ListBox.Items.Cast<string>().ToArray();
-            foreach (string _XML in CM1_aa)
+            foreach (string _groupName in CM1_aa)
             {
-                _ApiList.Add(_XML);
+                _groupNames.Add(_groupName);
             }
 
 
             // The selector lists groups in the reverse order of the list box, so the last entry
             // comes first.
-            _ApiList.Reverse();
-            foreach (var _Input in _ApiList)
+            _groupNames.Reverse();
+            foreach (var _Input in _groupNames)
             {
                 Edit_ManyLPpreset_Select.Items.Add(_Input);
             }
