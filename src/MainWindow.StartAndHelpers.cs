@@ -50,15 +50,12 @@ namespace Pix_Lunch
         public class MetaChange
         {
             //設定路徑
-            public static String PresetName = null;
-            public static String PresetPass = null;
 
             /// <summary>
             /// Strips every non-word character, then whitespace, so only letters, digits and
             /// underscores are left. Over 60 characters, modifier and titlecase letters are dropped
             /// first. If it is still over 60, only the last 55 characters are kept. For example, 70
-            /// characters become the last 55. The parameters hide the static fields of the same
-            /// name, so those fields are never written here.
+            /// characters become the last 55.
             /// </summary>
             public static String setMeta(String PresetName, String PresetPass)
             {
@@ -92,7 +89,6 @@ namespace Pix_Lunch
         public class MetaChange_Lt
         {
             //設定路徑
-            public static String METAchange = null;
 
             /// <summary>
             /// This uses the same filtering and 55-character tail rule as MetaChange.setMeta, but
@@ -247,7 +243,6 @@ namespace Pix_Lunch
         public class MyRoundOff_A
         {
 
-            public static double MyRoundOff;
 
             /// <summary>
             /// The value is truncated to one decimal place, not rounded. For example, 3.78 becomes
