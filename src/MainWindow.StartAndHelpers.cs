@@ -132,7 +132,7 @@ namespace Pix_Lunch
 
                 //提取小时 
                 Match matche = rx.Match(MetaClock ?? "");
-                double h2 = double.Parse("" + matche);
+                double hours = double.Parse("" + matche);
 
                 // This removes the digits just read, then the separator, so the next field starts
                 // at the front.
@@ -141,34 +141,29 @@ namespace Pix_Lunch
 
                 //提取分钟 
                 Match match = rx.Match(MetaClock);
-                double h = double.Parse("" + match);
+                double minutes = double.Parse("" + match);
 
                 MetaClock = Regex.Replace(MetaClock, @"(^\d*)", "");
                 MetaClock = Regex.Replace(MetaClock, @"(^\D*)", "");
 
                 //提取秒 
                 Match match0 = rx.Match(MetaClock);
-                double h0 = double.Parse("" + match0);
+                double seconds = double.Parse("" + match0);
 
 
                 #region 進位
-                double h61;
-                double h62;
-                double h63;
+                double hourSeconds;
 
-                double h64;
+                double minuteSeconds;
                 //分钟和秒钟进位 
-                h61 = Convert.ToDouble(h2);
-                h62 = h61 * 3600;
-                h63 = Convert.ToDouble(h);
-                h64 = h63 * 60;
+                hourSeconds = hours * 3600;
+                minuteSeconds = minutes * 60;
                 #endregion
 
                 // 换算得到的秒 
-                double h60 = Convert.ToDouble(h0);
 
                 // Minutes and seconds are added without range checks, so "0:90:0" gives 5400.
-                double lastResult = h62 + h64 + h60;
+                double lastResult = hourSeconds + minuteSeconds + seconds;
 
                 MetaClock = Convert.ToString(lastResult);
 
@@ -193,47 +188,47 @@ namespace Pix_Lunch
                 Match match2 = rx2.Match(MetaTime ?? "");
                 MetaTime = System.Text.RegularExpressions.Regex.Replace(MetaTime ?? "", @"(^\S*)(\s*)", "");
                 Match match3 = rx.Match(MetaTime);
-                int h2 = match3.Length;
-                String h2T = null;
+                int hourLen = match3.Length;
+                String hourText = null;
 
                 
 
-                if (h2 == 1)
-                { h2T = "0" + match3; }
+                if (hourLen == 1)
+                { hourText = "0" + match3; }
                 else
-                { h2T = "" + match3; }
+                { hourText = "" + match3; }
 
 
                 // This drops the digit run just used and the separators after it.
                 MetaTime = System.Text.RegularExpressions.Regex.Replace(MetaTime, @"(^\d*)(\D*)", "");
                 Match match = rx.Match(MetaTime);
-                int h = match.Length;
-                String hT = null;
-                if (h == 1)
-                { hT = "0" + match; }
+                int minuteLen = match.Length;
+                String minuteText = null;
+                if (minuteLen == 1)
+                { minuteText = "0" + match; }
                 else
-                { hT = "" + match; }
+                { minuteText = "" + match; }
 
                 MetaTime = System.Text.RegularExpressions.Regex.Replace(MetaTime, @"(^\d*)(\D*)", "");
                 Match match0 = rx.Match(MetaTime);
-                int h0 = match0.Length;
-                String h0T = null;
-                if (h0 == 1)
-                { h0T = "0" + match0; }
+                int secondLen = match0.Length;
+                String secondText = null;
+                if (secondLen == 1)
+                { secondText = "0" + match0; }
                 else
-                { h0T = "" + match0; }
+                { secondText = "" + match0; }
 
 
                 MetaTime = System.Text.RegularExpressions.Regex.Replace(MetaTime, @"(^\d*)(\D*)", "");
                 Match match01 = rx.Match(MetaTime);
-                int h01 = match01.Length;
-                String h01T = null;
-                if (h01 == 1)
-                { h01T = "0" + match01; }
+                int fractionLen = match01.Length;
+                String fractionText = null;
+                if (fractionLen == 1)
+                { fractionText = "0" + match01; }
                 else
-                { h01T = "" + match01; }
+                { fractionText = "" + match01; }
 
-                MetaTime = match2 + "_" + h2T + "時" + hT + "分" + h0T + "." + h01T + "秒";
+                MetaTime = match2 + "_" + hourText + "時" + minuteText + "分" + secondText + "." + fractionText + "秒";
 
 
                 return MetaTime;
