@@ -75,7 +75,7 @@ namespace Pix_Lunch
 
         public void SaveLocalPreset()
         {
-            string Change = LoadPresetList.Text;
+            string PresetName = LoadPresetList.Text;
             // Every per-preset control is found by name: the preset name followed by a fixed
             // suffix. Renaming a preset, or any control name, without following this pattern makes
             // FindName return null, and the cast or member access below then throws.
@@ -184,7 +184,7 @@ namespace Pix_Lunch
                 string oTarget = "PlayLogIndex_List";
 
                 // The save is logged at the end, only after every file below has been written.
-                string oIndexText = "プリセット名[  " + Change + "  ]の保存が完了しました";
+                string oIndexText = "プリセット名[  " + PresetName + "  ]の保存が完了しました";
 
                 //------保存---------
 
@@ -286,25 +286,25 @@ namespace Pix_Lunch
                     TestText.WriteLine(MoveLabelET.Text);
                     TestText.WriteLine(MoveLabelFT.Text);
 
-                    int MovePlayLogIndex = int.Parse(MoveTPtextNum.Text);//文字列＞整数
-                    int FFF = 1;
+                    int ItemsLeft = int.Parse(MoveTPtextNum.Text);//文字列＞整数
+                    int ItemNum = 1;
 
                     // Writes four lines per entry, plus the checkbox line, for entries numbered 1 to
                     // the value in the TP box. Each control name ends in that 1-based number. A
                     // missing number makes FindName return null, and the save stops partway; the
                     // using block still closes the .txt writer.
-                    while (0 < MovePlayLogIndex)
+                    while (0 < ItemsLeft)
                     {
                         MoveG1GroupNum = (WrapPanel)PictureWrap.FindName(MoveG1Group);
-                        TextBox MyTextbox1 = (TextBox)MoveG1GroupNum.FindName(Change + "____l_Pass_l____" + FFF);
+                        TextBox MyTextbox1 = (TextBox)MoveG1GroupNum.FindName(PresetName + "____l_Pass_l____" + ItemNum);
                         TestText.WriteLine(MyTextbox1.Text);
 
-                        TextBox MyTextbox2 = (TextBox)MoveG1GroupNum.FindName(Change + "____l_Text_l____" + FFF);
+                        TextBox MyTextbox2 = (TextBox)MoveG1GroupNum.FindName(PresetName + "____l_Text_l____" + ItemNum);
                         TestText.WriteLine(MyTextbox2.Text);
 
-                        ComboBox MyCombo1 = (ComboBox)MoveG1GroupNum.FindName(Change + "____l_Gcombo_l____" + FFF);
+                        ComboBox MyCombo1 = (ComboBox)MoveG1GroupNum.FindName(PresetName + "____l_Gcombo_l____" + ItemNum);
                         TestText.WriteLine(MyCombo1.Text);
-                        CheckBox MyCheck1 = (CheckBox)MoveG1GroupNum.FindName(Change + "____l_Check_l____" + FFF);
+                        CheckBox MyCheck1 = (CheckBox)MoveG1GroupNum.FindName(PresetName + "____l_Check_l____" + ItemNum);
 
                         // Removes the first run of non-space characters and the spaces after it from
                         // the checkbox label. For "12 foo bar", only "foo bar" is kept next to the
@@ -312,8 +312,8 @@ namespace Pix_Lunch
                         string MyCheck1S = System.Text.RegularExpressions.Regex.Replace(Convert.ToString(MyCheck1.Content), @"(^\S*)(\s*)", "");
 
                         TestText.WriteLine(MyCheck1.IsChecked + "                    " + MyCheck1S);
-                        FFF++;
-                        MovePlayLogIndex--;
+                        ItemNum++;
+                        ItemsLeft--;
                     }
                 
                 }
@@ -322,12 +322,12 @@ namespace Pix_Lunch
 
                 //-------------------------　Sort　---------------------------
                 string CCC = LoadPresetList.Text;
-                string SSSS = SavePath + @"\MM\SamP\" + CCC + @"\@Thumbnail.txt";
-                StreamWriter eza2 = new StreamWriter(SSSS, false, System.Text.Encoding.GetEncoding("shift_jis"));
+                string ThumbnailTxtPath = SavePath + @"\MM\SamP\" + CCC + @"\@Thumbnail.txt";
+                StreamWriter eza2 = new StreamWriter(ThumbnailTxtPath, false, System.Text.Encoding.GetEncoding("shift_jis"));
                 eza2.Write("");
                 eza2.Close();
 
-                StreamWriter TestText2 = new StreamWriter(SSSS, true, System.Text.Encoding.GetEncoding("shift_jis"));
+                StreamWriter TestText2 = new StreamWriter(ThumbnailTxtPath, true, System.Text.Encoding.GetEncoding("shift_jis"));
 
                 TestText2.WriteLine(MoveLabelAT.Text);
                 TestText2.WriteLine(MoveLabelBT.Text);
@@ -336,32 +336,32 @@ namespace Pix_Lunch
                 TestText2.WriteLine(MoveLabelET.Text);
                 TestText2.WriteLine(MoveLabelFT.Text);
                 TestText2.WriteLine(MsTimeTNum.Text);
-                int MovePlayLogIndex2 = int.Parse(MtCountTNum.Text);//文字列＞整数
+                int SavedCount = int.Parse(MtCountTNum.Text);//文字列＞整数
                 // The stored counter is the current count plus one. For example, a count of 7 is
                 // stored as 8. The count was already parsed before the main .txt file was written.
-                TestText2.WriteLine(MovePlayLogIndex2+1);
+                TestText2.WriteLine(SavedCount+1);
                 TestText2.Close();
 
 
-                string SSS = SavePath + @"\MM\SamP\" + CCC + @"\@Sort.txt";
+                string SortTxtPath = SavePath + @"\MM\SamP\" + CCC + @"\@Sort.txt";
                 // The empty existence branches are harmless. The truncating writer below would
                 // create the file anyway.
-                if (File.Exists(SSS))
+                if (File.Exists(SortTxtPath))
                 {
                     //ファイル（フォルダ）が存在する時
                 }
                 else
                 {
                     //ファイル（フォルダ）が存在しない時
-                    FileStream fs3 = File.Create(SSS);
+                    FileStream fs3 = File.Create(SortTxtPath);
                     fs3.Close();
                 }
 
-                StreamWriter eza3 = new StreamWriter(SSS, false, System.Text.Encoding.GetEncoding("shift_jis"));
+                StreamWriter eza3 = new StreamWriter(SortTxtPath, false, System.Text.Encoding.GetEncoding("shift_jis"));
                 eza3.Write("");
                 eza3.Close();
 
-                StreamWriter sss4 = new StreamWriter(SSS, true, System.Text.Encoding.GetEncoding("shift_jis"));
+                StreamWriter sss4 = new StreamWriter(SortTxtPath, true, System.Text.Encoding.GetEncoding("shift_jis"));
                 string[] YYYYY = MoveSortComboNum.Items.Cast<string>().ToArray();
 
                 foreach (string TTT in YYYYY)
@@ -451,26 +451,25 @@ namespace Pix_Lunch
 
                 /* ------------------ ここからjpgファイル生成 ------------------ */
 
-                var hoge_num = (TextBox)MoveG1GroupNum.FindName(Change + "____l_Pass_l____" + "1");
+                var FirstPassBox = (TextBox)MoveG1GroupNum.FindName(PresetName + "____l_Pass_l____" + "1");
                 MetaChange_Lt metaChange_Lt = new MetaChange_Lt();
                 // The cover is taken from entry 1. Its path is turned into a file name by setMeta,
                 // and the .jpg with that name in the preset folder is copied over folder.jpg.
-                string hoge_num2= MetaChange_Lt.setMeta(hoge_num.Text);
-                string hoge_num3 = SavePath + @"\MM\SamP\" + LoadPresetList.Text + @"\";
+                string CoverMetaName= MetaChange_Lt.setMeta(FirstPassBox.Text);
                 
-                string hogee_num = SavePath + @"\MM\SamP\" + LoadPresetList.Text + @"\"+ hoge_num2 + ".jpg";
+                string CoverSource = SavePath + @"\MM\SamP\" + LoadPresetList.Text + @"\"+ CoverMetaName + ".jpg";
 
                 try
                 {
-                    File.Copy(hogee_num, hoge_num3 + "folder.jpg", true);
+                    File.Copy(CoverSource, FolderPath + "folder.jpg", true);
                 }
                 catch (Exception)
                 {
                     // If any copy error occurs, the NotFound image is used instead. If that copy
                     // also fails, the exception goes up, and the button stays in its unsaved
                     // state.
-                    hogee_num = SavePath + @"\@SystemIcon\NotFound.jpg";//サムネファイル探しに行ったが結局見つからなかったときのnotfoundを呼ぶ。
-                    File.Copy(hogee_num, hoge_num3 + "folder.jpg", true);
+                    CoverSource = SavePath + @"\@SystemIcon\NotFound.jpg";//サムネファイル探しに行ったが結局見つからなかったときのnotfoundを呼ぶ。
+                    File.Copy(CoverSource, FolderPath + "folder.jpg", true);
                 }
 
                 // The button is marked as saved only after every file step has succeeded.
@@ -496,27 +495,27 @@ namespace Pix_Lunch
         {
             #region Number
             //処理
-            DateTime ancinowa = DateTime.Now;
-            int year = ancinowa.Year;
-            int month = ancinowa.Month;
-            int day = ancinowa.Day;
-            int hour = ancinowa.Hour;
-            int minute = ancinowa.Minute;
+            DateTime NowTime = DateTime.Now;
+            int year = NowTime.Year;
+            int month = NowTime.Month;
+            int day = NowTime.Day;
+            int hour = NowTime.Hour;
+            int minute = NowTime.Minute;
 
             // Minutes are not zero-padded. For example, 2024-03-05 09:07 gives "2024年3月5日9時7分".
             string A = year + "年" + month + "月" + day + "日" + hour + "時" + minute + "分";
 
             try
             {
-                TextBox sound = (TextBox)PictureWrap.FindName(oTarget);
-                sound.Text = A;
+                TextBox StampTextBox = (TextBox)PictureWrap.FindName(oTarget);
+                StampTextBox.Text = A;
             }
             catch (Exception)
             {
                 // This cast is not in a try block. If the name matches neither a TextBox nor a
                 // ListBox, the exception goes up to the caller.
-                ListBox music = (ListBox)PictureWrap.FindName(oTarget);
-                music.Items.Insert(0, "[ " + A + " ]   " + oIndexText);
+                ListBox LogListBox = (ListBox)PictureWrap.FindName(oTarget);
+                LogListBox.Items.Insert(0, "[ " + A + " ]   " + oIndexText);
             }
             #endregion
         }
