@@ -57,17 +57,17 @@ namespace Pix_Lunch
                     string name_a = Regex.Replace(name, "____l_SortNameSortBtn_l____", "____l_GroupGrid_l____");
                     // FindName on PresetGroup_Wrap depends on the group controls being registered
                     // in its name scope. A null result would throw at the next FindName call.
-                    System.Windows.Controls.WrapPanel sampleTitleGrid_a = (System.Windows.Controls.WrapPanel)PresetGroup_Wrap.FindName(name_a);
+                    System.Windows.Controls.WrapPanel GroupPanel = (System.Windows.Controls.WrapPanel)PresetGroup_Wrap.FindName(name_a);
 
                     string name_b = Regex.Replace(name, "____l_SortNameSortBtn_l____", "____l_SortTxt_l____");
-                    System.Windows.Controls.TextBox NameText = (System.Windows.Controls.TextBox)sampleTitleGrid_a.FindName(name_b);
+                    System.Windows.Controls.TextBox NameText = (System.Windows.Controls.TextBox)GroupPanel.FindName(name_b);
                     string name_c = Regex.Replace(name, "____l_SortNameSortBtn_l____", "____l_SortIndexTxt_l____");
-                    System.Windows.Controls.TextBox IndexText = (System.Windows.Controls.TextBox)sampleTitleGrid_a.FindName(name_c);
+                    System.Windows.Controls.TextBox IndexText = (System.Windows.Controls.TextBox)GroupPanel.FindName(name_c);
 
                     //-----------------------------
 
                     string name_e = Regex.Replace(name, "____l_SortNameSortBtn_l____", "____l_SortCombo_l____");
-                    System.Windows.Controls.ComboBox ComboBox_Name = (System.Windows.Controls.ComboBox)sampleTitleGrid_a.FindName(name_e);
+                    System.Windows.Controls.ComboBox ComboBox_Name = (System.Windows.Controls.ComboBox)GroupPanel.FindName(name_e);
 
                     List<string> List_d = new List<string>();
                     // Matches the leading run of non-whitespace characters. It always succeeds,
@@ -153,14 +153,14 @@ namespace Pix_Lunch
                 string name_c = Regex.Replace(name, "____l_SortDelBtn_l____", "____l_GroupGrid_l____");
                 // The group panel is looked up first because the page-count box and the ComboBox
                 // are found through its name scope.
-                System.Windows.Controls.WrapPanel sampleTitleGrid_b = (System.Windows.Controls.WrapPanel)PresetGroup_Wrap.FindName(name_c);
+                System.Windows.Controls.WrapPanel GroupPanel = (System.Windows.Controls.WrapPanel)PresetGroup_Wrap.FindName(name_c);
 
                 string name_d = Regex.Replace(name, "____l_SortDelBtn_l____", "____l_TPtext_l____");
-                System.Windows.Controls.TextBox pagenumTXT = (System.Windows.Controls.TextBox)sampleTitleGrid_b.FindName(name_d);
+                System.Windows.Controls.TextBox pagenumTXT = (System.Windows.Controls.TextBox)GroupPanel.FindName(name_d);
 
 
                 string name_e = Regex.Replace(name, "____l_SortDelBtn_l____", "____l_SortCombo_l____");
-                System.Windows.Controls.ComboBox ComboBox_Name = (System.Windows.Controls.ComboBox)sampleTitleGrid_b.FindName(name_e);
+                System.Windows.Controls.ComboBox ComboBox_Name = (System.Windows.Controls.ComboBox)GroupPanel.FindName(name_e);
 
                 // ComboBox.Text is the shown text. Items.Remove takes out only the first equal
                 // item and does nothing when no item matches.
@@ -195,7 +195,7 @@ namespace Pix_Lunch
             {
                 // Matches the trailing run of non-whitespace, which is the note after "// " in
                 // stored entries. Example: "abc   // note" gives "note".
-                Regex index = new Regex("(\\S*$)", RegexOptions.IgnoreCase);
+                Regex NoteRegex = new Regex("(\\S*$)", RegexOptions.IgnoreCase);
                 Regex index_a = new Regex("(^\\S*)", RegexOptions.IgnoreCase);
 
 
@@ -207,17 +207,17 @@ namespace Pix_Lunch
                 //___________________________Wrap名作り
 
                 string name_a = Regex.Replace(name, "____l_SortAddBtn_l____", "____l_GroupGrid_l____");
-                System.Windows.Controls.WrapPanel sampleTitleGrid_a = (System.Windows.Controls.WrapPanel)PresetGroup_Wrap.FindName(name_a);
+                System.Windows.Controls.WrapPanel GroupPanel = (System.Windows.Controls.WrapPanel)PresetGroup_Wrap.FindName(name_a);
 
                 string name_b = Regex.Replace(name, "____l_SortAddBtn_l____", "____l_SortTxt_l____");
-                System.Windows.Controls.TextBox NameText = (System.Windows.Controls.TextBox)sampleTitleGrid_a.FindName(name_b);
+                System.Windows.Controls.TextBox NameText = (System.Windows.Controls.TextBox)GroupPanel.FindName(name_b);
                 string name_c = Regex.Replace(name, "____l_SortAddBtn_l____", "____l_SortIndexTxt_l____");
-                System.Windows.Controls.TextBox IndexText = (System.Windows.Controls.TextBox)sampleTitleGrid_a.FindName(name_c);
+                System.Windows.Controls.TextBox IndexText = (System.Windows.Controls.TextBox)GroupPanel.FindName(name_c);
 
                 //-----------------------------
 
                 string name_e = Regex.Replace(name, "____l_SortAddBtn_l____", "____l_SortCombo_l____");
-                System.Windows.Controls.ComboBox ComboBox_Name = (System.Windows.Controls.ComboBox)sampleTitleGrid_a.FindName(name_e);
+                System.Windows.Controls.ComboBox ComboBox_Name = (System.Windows.Controls.ComboBox)GroupPanel.FindName(name_e);
 
 
 
@@ -232,12 +232,12 @@ namespace Pix_Lunch
                 {
                     // A note counts as a duplicate when it equals the trailing token of an
                     // existing entry. An empty trailing match is never counted.
-                    Match index_A = index.Match(nn);
+                    Match NoteMatch = NoteRegex.Match(nn);
 
-                    if (IndexText.Text == index_A.ToString())
+                    if (IndexText.Text == NoteMatch.ToString())
                     {
 
-                        if (index_A.ToString() == "")
+                        if (NoteMatch.ToString() == "")
                         {
 
                         }
@@ -290,10 +290,10 @@ namespace Pix_Lunch
                                         string[] array_b = ComboBox_Name.Items.Cast<string>().ToArray();
                                         foreach (string nn in array_b)
                                         {
-                                            Match index_A = index.Match(nn);
-                                            if (IndexText.Text == index_A.ToString())
+                                            Match NoteMatch = NoteRegex.Match(nn);
+                                            if (IndexText.Text == NoteMatch.ToString())
                                             {
-                                                if (index_A.ToString() != "")
+                                                if (NoteMatch.ToString() != "")
                                                 {
                                                     // The removal and insertion work on the live Items
                                                     // collection, while the loop walks the snapshot
@@ -436,9 +436,9 @@ namespace Pix_Lunch
 
                 //Image名作成
                 string sampleImageName = (PresetExe + "____l_Image_l____" + PageSEt);
-                System.Windows.Controls.Image Image_Mojo = (System.Windows.Controls.Image)PictureWrap.FindName(sampleImageName);
+                System.Windows.Controls.Image ItemImage = (System.Windows.Controls.Image)PictureWrap.FindName(sampleImageName);
 
-                System.Windows.Controls.Button Button_Mojo = (System.Windows.Controls.Button)PictureWrap.FindName(sample_Na);
+                System.Windows.Controls.Button ItemButtonA = (System.Windows.Controls.Button)PictureWrap.FindName(sample_Na);
 
                 // The caption shows the state being switched to: "サムネのみ表示" collapses the controls,
                 // and "標準レイアウト" restores them.
@@ -457,16 +457,16 @@ namespace Pix_Lunch
                         TPBox_Pass_text.Visibility = System.Windows.Visibility.Collapsed;
                         CheckRockOn.Visibility = System.Windows.Visibility.Collapsed;
                         ComboBox_Gp_textImage.Visibility = System.Windows.Visibility.Collapsed;
-                        Button_Mojo.Visibility = System.Windows.Visibility.Collapsed;
+                        ItemButtonA.Visibility = System.Windows.Visibility.Collapsed;
 
                         // This is the thumbnail-only cell size. The full layout below uses 170 by
                         // 216 with a margin.
                         PictureGrid.Width = 158;
                         PictureGrid.Height = 158;
                         PictureGrid.Margin = new Thickness(0, 0, 0, 0);
-                        Image_Mojo.HorizontalAlignment = HorizontalAlignment.Stretch;
-                        Image_Mojo.VerticalAlignment = VerticalAlignment.Stretch;
-                        Image_Mojo.Margin = new Thickness(4, 4, 0, 0);
+                        ItemImage.HorizontalAlignment = HorizontalAlignment.Stretch;
+                        ItemImage.VerticalAlignment = VerticalAlignment.Stretch;
+                        ItemImage.Margin = new Thickness(4, 4, 0, 0);
                     }
 
                 }
@@ -483,16 +483,16 @@ namespace Pix_Lunch
                         TPBox_Pass_text.Visibility = System.Windows.Visibility.Visible;
                         CheckRockOn.Visibility = System.Windows.Visibility.Visible;
                         ComboBox_Gp_textImage.Visibility = System.Windows.Visibility.Visible;
-                        Button_Mojo.Visibility = System.Windows.Visibility.Visible;
+                        ItemButtonA.Visibility = System.Windows.Visibility.Visible;
 
                         PictureGrid.Width = 170;
                         PictureGrid.Height = 216;
                         PictureGrid.Margin = new Thickness(6, 8, 0, 0);
                         // The image alignment is taken from the window's own alignment values when
                         // the full layout is restored.
-                        Image_Mojo.HorizontalAlignment = this.HorizontalAlignment;
-                        Image_Mojo.VerticalAlignment = this.VerticalAlignment;
-                        Image_Mojo.Margin = new Thickness(10, 0, 0, 0);
+                        ItemImage.HorizontalAlignment = this.HorizontalAlignment;
+                        ItemImage.VerticalAlignment = this.VerticalAlignment;
+                        ItemImage.Margin = new Thickness(10, 0, 0, 0);
                     }
 
 
@@ -614,8 +614,8 @@ namespace Pix_Lunch
                         System.Windows.Controls.TextBox TPBox_Pass = (System.Windows.Controls.TextBox)PictureWrap.FindName(TPBox_Name);
 
                         //ファイル名格納変数作成
-                        string TPBox_Name_text = (PresetExe + "____l_ButtonA_l____" + PageSEt);
-                        string TPBox_Name_Creator = (PresetExe + "____l_Text_l____" + PageSEt);
+                        string ButtonA_Name = (PresetExe + "____l_ButtonA_l____" + PageSEt);
+                        string ItemText_Name = (PresetExe + "____l_Text_l____" + PageSEt);
                         string targetClip = TPBox_Pass.Text;
 
                         //ファイル名をMetan情報から取得して、サムネ生成する処理
@@ -623,31 +623,31 @@ namespace Pix_Lunch
                         // The thumbnail file name comes from setMeta applied to the target path.
                         // The same mapping is used to find in-use thumbnails when deleting unused
                         // ones.
-                        string targetPass = MetaChange_Lt.setMeta(targetClip);
+                        string MetaName = MetaChange_Lt.setMeta(targetClip);
 
-                        string file_name_A = "All";
-                        string file_name_B = "";
-                        string file_name_C = "AllUpdate";
+                        string ImageMode = "All";
+                        string OwnMetaName = "";
+                        string ThumbUpDateType = "AllUpdate";
 
                         // The strings "All" and "AllUpdate" are passed as literals because the
                         // parameters are ref and need variables.
                         CreateThumb(ref targetClip,
-                                    ref targetPass,
-                                    ref TPBox_Name_text,
-                                    ref file_name_A,
-                                    ref file_name_B,
-                                    ref file_name_C);
+                                    ref MetaName,
+                                    ref ButtonA_Name,
+                                    ref ImageMode,
+                                    ref OwnMetaName,
+                                    ref ThumbUpDateType);
 
-                        System.Windows.Controls.TextBox TPBox_Pass_tex = (System.Windows.Controls.TextBox)PictureWrap.FindName(TPBox_Name_Creator);
+                        System.Windows.Controls.TextBox ItemText_Box = (System.Windows.Controls.TextBox)PictureWrap.FindName(ItemText_Name);
                         // The name box is refilled with the file name without its extension, taken
                         // from the stored path.
-                        TPBox_Pass_tex.Text = System.IO.Path.GetFileNameWithoutExtension(TPBox_Pass.Text);
+                        ItemText_Box.Text = System.IO.Path.GetFileNameWithoutExtension(TPBox_Pass.Text);
 
-                        string sample_Level5_y = "UpDate";
+                        string CaptionUpDateType = "UpDate";
                         string PresetList_Check_Lt6 = OnOffCheckBox_Name;
                         string PresetList_Check_Lt7 = TPBox_Name;
                         string PresetList_Check_Lt8 = PictureGridStock;
-                        NewCreate_LpContentTextWrite_func(ref PresetList_Check_Lt6, ref PresetList_Check_Lt7, ref PresetList_Check_Lt8, ref sample_Level5_y);
+                        NewCreate_LpContentTextWrite_func(ref PresetList_Check_Lt6, ref PresetList_Check_Lt7, ref PresetList_Check_Lt8, ref CaptionUpDateType);
 
                         PlayLogIndex_List.Items.Insert(0, "LPアイテム   " + Extender + "   を再更新しました");
 
@@ -737,14 +737,14 @@ namespace Pix_Lunch
                     System.Windows.Controls.TextBox TPBox_Pass = (System.Windows.Controls.TextBox)PictureGrid.FindName(TPBox_Name_for_AllGrid);
 
                     //ファイル名格納変数作成
-                    string TPBox_Name_text = (PresetExe + "____l_ButtonA_l____" + PageSEt);
-                    string TPBox_Name_Creator = (PresetExe + "____l_Text_l____" + PageSEt);
+                    string ButtonA_Name = (PresetExe + "____l_ButtonA_l____" + PageSEt);
+                    string ItemText_Name = (PresetExe + "____l_Text_l____" + PageSEt);
 
-                    string Candy3 = Convert.ToString(CheckRockOn.Content);
+                    string CheckCaption = Convert.ToString(CheckRockOn.Content);
                     // Drops the first token of the caption and the whitespace after it. The next
                     // token is the recorded timestamp that gets compared.
-                    Candy3 = Regex.Replace(Candy3, "(^\\S*)(\\s*)", "");
-                    Match indexHantei2 = index_a.Match(Candy3);
+                    CheckCaption = Regex.Replace(CheckCaption, "(^\\S*)(\\s*)", "");
+                    Match RecordedStamp = index_a.Match(CheckCaption);
 
                     try
                     {
@@ -754,38 +754,38 @@ namespace Pix_Lunch
 
                         //最終更新日時をLPノードに記録した修正日時と照会
                         DayTimeChange dayTimeChange = new DayTimeChange();
-                        string changeB = DayTimeChange.setDayTime(dt.ToString());
+                        string FileStamp = DayTimeChange.setDayTime(dt.ToString());
 
                         // Any difference in the formatted stamp, not only a newer one, triggers a
                         // rebuild.
-                        if (changeB != indexHantei2.ToString())
+                        if (FileStamp != RecordedStamp.ToString())
                         {
                             System.Windows.Controls.TextBox TPBox_Pass_Wrap = (System.Windows.Controls.TextBox)PictureWrap.FindName(TPBox_Name_for_AllGrid);
                             string targetClip = TPBox_Pass_Wrap.Text;
 
                             //ファイル名をMetan情報から取得して、サムネ生成する処理
                             MetaChange_Lt geoA = new MetaChange_Lt();
-                            string targetPass = MetaChange_Lt.setMeta(targetClip);
+                            string MetaName = MetaChange_Lt.setMeta(targetClip);
 
-                            string file_name_A = "All";
-                            string file_name_B = "";
-                            string file_name_C = "AllUpdate";
+                            string ImageMode = "All";
+                            string OwnMetaName = "";
+                            string ThumbUpDateType = "AllUpdate";
 
                             CreateThumb(ref targetClip,
-                                        ref targetPass,
-                                        ref TPBox_Name_text,
-                                        ref file_name_A,
-                                        ref file_name_B,
-                                        ref file_name_C);
+                                        ref MetaName,
+                                        ref ButtonA_Name,
+                                        ref ImageMode,
+                                        ref OwnMetaName,
+                                        ref ThumbUpDateType);
 
-                            System.Windows.Controls.TextBox TPBox_Pass_tex = (System.Windows.Controls.TextBox)PictureWrap.FindName(TPBox_Name_Creator);
-                            TPBox_Pass_tex.Text = System.IO.Path.GetFileNameWithoutExtension(TPBox_Pass_Wrap.Text);
+                            System.Windows.Controls.TextBox ItemText_Box = (System.Windows.Controls.TextBox)PictureWrap.FindName(ItemText_Name);
+                            ItemText_Box.Text = System.IO.Path.GetFileNameWithoutExtension(TPBox_Pass_Wrap.Text);
 
-                            string sample_Level5_y = "UpDate";
+                            string CaptionUpDateType = "UpDate";
                             string PresetList_Check_Lt6 = OnOffCheckBox_Name;
                             string PresetList_Check_Lt7 = TPBox_Name_for_AllGrid;
                             string PresetList_Check_Lt8 = PictureGridStock;
-                            NewCreate_LpContentTextWrite_func(ref PresetList_Check_Lt6, ref PresetList_Check_Lt7, ref PresetList_Check_Lt8, ref sample_Level5_y);
+                            NewCreate_LpContentTextWrite_func(ref PresetList_Check_Lt6, ref PresetList_Check_Lt7, ref PresetList_Check_Lt8, ref CaptionUpDateType);
 
                             PlayLogIndex_List.Items.Insert(0, "LPアイテム   " + Extender + "   を再更新しました");
 
@@ -856,36 +856,36 @@ namespace Pix_Lunch
             foreach (string ComboText in array_d.DefaultIfEmpty(""))
             {
                 MetaChange_Lt geoA = new MetaChange_Lt();
-                string targetPass = MetaChange_Lt.setMeta(ComboText);
+                string MetaName = MetaChange_Lt.setMeta(ComboText);
 
-                string a1 = (currentpass + "\\MM\\SamP\\" + lassttPreset_a + "\\" + targetPass + ".jpg");
-                string a3 = (currentpass + "\\MM\\SamP\\" + lassttPreset_a + "\\folder.jpg");
-                string a4 = (currentpass + "\\MM\\SamP\\" + lassttPreset_a + "\\@Thumbnail.txt");
-                string a6 = (currentpass + "\\MM\\SamP\\" + lassttPreset_a + "\\@Pass.txt");
-                string a7 = (currentpass + "\\MM\\SamP\\" + lassttPreset_a + "\\@Sort.txt");
-                string a8 = (currentpass + "\\MM\\SamP\\" + lassttPreset_a + "\\@TotalNum.txt");
-                string a9 = (currentpass + "\\MM\\SamP\\" + lassttPreset_a + "\\" + LoadPresetList.Text + ".txt");
+                string ThumbFile = (currentpass + "\\MM\\SamP\\" + lassttPreset_a + "\\" + MetaName + ".jpg");
+                string FolderJpg = (currentpass + "\\MM\\SamP\\" + lassttPreset_a + "\\folder.jpg");
+                string ThumbnailTxt = (currentpass + "\\MM\\SamP\\" + lassttPreset_a + "\\@Thumbnail.txt");
+                string PassTxt = (currentpass + "\\MM\\SamP\\" + lassttPreset_a + "\\@Pass.txt");
+                string SortTxtFile = (currentpass + "\\MM\\SamP\\" + lassttPreset_a + "\\@Sort.txt");
+                string TotalNumTxt = (currentpass + "\\MM\\SamP\\" + lassttPreset_a + "\\@TotalNum.txt");
+                string PresetTxt = (currentpass + "\\MM\\SamP\\" + lassttPreset_a + "\\" + LoadPresetList.Text + ".txt");
                 //↓指定したフォルド内のファイルを参照するやつ
                 var files_a = Directory.GetFiles(currentpass + "\\MM\\SamP\\" + lassttPreset_a, "*", System.IO.SearchOption.TopDirectoryOnly);
 
-                foreach (string ovation in files_a)
+                foreach (string FolderFile in files_a)
                 {
                     //使用中のサムネファイルと登録されてるアイデンティティファイルを取得
-                    if (ovation == a1 ||
-                        ovation == a3 ||
-                        ovation == a4 ||
-                        ovation == a6 ||
-                        ovation == a7 ||
-                        ovation == a8 ||
-                        ovation == a9)
+                    if (FolderFile == ThumbFile ||
+                        FolderFile == FolderJpg ||
+                        FolderFile == ThumbnailTxt ||
+                        FolderFile == PassTxt ||
+                        FolderFile == SortTxtFile ||
+                        FolderFile == TotalNumTxt ||
+                        FolderFile == PresetTxt)
                     {
                         //↓リストボックスに入ってるか調べ、入ってなかったら適用
-                        bool yes_a = System_ListBox.Items.Contains(ovation);
+                        bool yes_a = System_ListBox.Items.Contains(FolderFile);
                         // The check keeps each kept file listed only once, even when several
                         // entries map to the same thumbnail.
                         if (!yes_a)
                         {
-                            System_ListBox.Items.Add(ovation);
+                            System_ListBox.Items.Add(FolderFile);
                         }
                     }
 
@@ -897,9 +897,9 @@ namespace Pix_Lunch
             // What is left equals the number of deletion candidates.
             int TotalNumA_a = 0; ;
             var files_a2 = Directory.GetFiles(currentpass + "\\MM\\SamP\\" + lassttPreset_a, "*", System.IO.SearchOption.TopDirectoryOnly);
-            foreach (var ovation in files_a2)
+            foreach (var FolderFile in files_a2)
             {
-                System_ListBox2nd.Items.Add(ovation);
+                System_ListBox2nd.Items.Add(FolderFile);
                 TotalNumA_a++;
             }
 
@@ -1061,15 +1061,15 @@ namespace Pix_Lunch
             ReRoadListFunc(ref oName, ref oList);
 
             string[] array = Group_ListBox.Items.Cast<string>().ToArray();
-            int testaaa = 1;
-            string targetLo = "";
+            int GroupNumber = 1;
+            string GroupName = "";
             foreach (string group_tag in array)
             {
-                targetLo = group_tag;
+                GroupName = group_tag;
 
-                LoadThumGroup(ref targetLo, ref testaaa);
+                LoadThumGroup(ref GroupName, ref GroupNumber);
 
-                testaaa++;
+                GroupNumber++;
             }
 
             string Pass = "PlayLogIndex_List";
