@@ -452,7 +452,6 @@ namespace Pix_Lunch
                 /* ------------------ ここからjpgファイル生成 ------------------ */
 
                 var FirstPassBox = (TextBox)MoveG1GroupNum.FindName(PresetName + "____l_Pass_l____" + "1");
-                MetaChange_Lt metaChange_Lt = new MetaChange_Lt();
                 // The cover is taken from entry 1. Its path is turned into a file name by setMeta,
                 // and the .jpg with that name in the preset folder is copied over folder.jpg.
                 string CoverMetaName= MetaChange_Lt.setMeta(FirstPassBox.Text);

@@ -196,7 +196,6 @@ namespace Pix_Lunch
                 // Matches the trailing run of non-whitespace, which is the note after "// " in
                 // stored entries. Example: "abc   // note" gives "note".
                 Regex NoteRegex = new Regex("(\\S*$)", RegexOptions.IgnoreCase);
-                Regex index_a = new Regex("(^\\S*)", RegexOptions.IgnoreCase);
 
 
 
@@ -338,7 +337,6 @@ namespace Pix_Lunch
                     System.Windows.MessageBox.Show("スペース文字は使用できません");
                 }
 
-                Match rm = index_a.Match(ComboText);
     }
         #endregion
 
@@ -619,7 +617,6 @@ namespace Pix_Lunch
                         string targetClip = TPBox_Pass.Text;
 
                         //ファイル名をMetan情報から取得して、サムネ生成する処理
-                        MetaChange_Lt geoA = new MetaChange_Lt();
                         // The thumbnail file name comes from setMeta applied to the target path.
                         // The same mapping is used to find in-use thumbnails when deleting unused
                         // ones.
@@ -644,10 +641,7 @@ namespace Pix_Lunch
                         ItemText_Box.Text = System.IO.Path.GetFileNameWithoutExtension(TPBox_Pass.Text);
 
                         string CaptionUpDateType = "UpDate";
-                        string PresetList_Check_Lt6 = OnOffCheckBox_Name;
-                        string PresetList_Check_Lt7 = TPBox_Name;
-                        string PresetList_Check_Lt8 = PictureGridStock;
-                        NewCreate_LpContentTextWrite_func(ref PresetList_Check_Lt6, ref PresetList_Check_Lt7, ref PresetList_Check_Lt8, ref CaptionUpDateType);
+                        NewCreate_LpContentTextWrite_func(ref OnOffCheckBox_Name, ref TPBox_Name, ref PictureGridStock, ref CaptionUpDateType);
 
                         PlayLogIndex_List.Items.Insert(0, "LPアイテム   " + Extender + "   を再更新しました");
 
@@ -753,7 +747,6 @@ namespace Pix_Lunch
 
 
                         //最終更新日時をLPノードに記録した修正日時と照会
-                        DayTimeChange dayTimeChange = new DayTimeChange();
                         string FileStamp = DayTimeChange.setDayTime(dt.ToString());
 
                         // Any difference in the formatted stamp, not only a newer one, triggers a
@@ -764,7 +757,6 @@ namespace Pix_Lunch
                             string targetClip = TPBox_Pass_Wrap.Text;
 
                             //ファイル名をMetan情報から取得して、サムネ生成する処理
-                            MetaChange_Lt geoA = new MetaChange_Lt();
                             string MetaName = MetaChange_Lt.setMeta(targetClip);
 
                             string ImageMode = "All";
@@ -782,10 +774,7 @@ namespace Pix_Lunch
                             ItemText_Box.Text = System.IO.Path.GetFileNameWithoutExtension(TPBox_Pass_Wrap.Text);
 
                             string CaptionUpDateType = "UpDate";
-                            string PresetList_Check_Lt6 = OnOffCheckBox_Name;
-                            string PresetList_Check_Lt7 = TPBox_Name_for_AllGrid;
-                            string PresetList_Check_Lt8 = PictureGridStock;
-                            NewCreate_LpContentTextWrite_func(ref PresetList_Check_Lt6, ref PresetList_Check_Lt7, ref PresetList_Check_Lt8, ref CaptionUpDateType);
+                            NewCreate_LpContentTextWrite_func(ref OnOffCheckBox_Name, ref TPBox_Name_for_AllGrid, ref PictureGridStock, ref CaptionUpDateType);
 
                             PlayLogIndex_List.Items.Insert(0, "LPアイテム   " + Extender + "   を再更新しました");
 
@@ -855,7 +844,6 @@ namespace Pix_Lunch
             string[] array_d = ListA.Items.Cast<string>().ToArray();
             foreach (string ComboText in array_d.DefaultIfEmpty(""))
             {
-                MetaChange_Lt geoA = new MetaChange_Lt();
                 string MetaName = MetaChange_Lt.setMeta(ComboText);
 
                 string ThumbFile = (currentpass + "\\MM\\SamP\\" + lassttPreset_a + "\\" + MetaName + ".jpg");
@@ -895,7 +883,7 @@ namespace Pix_Lunch
 
             // TotalNumA_a starts as the folder file count and goes down by one for each kept file.
             // What is left equals the number of deletion candidates.
-            int TotalNumA_a = 0; ;
+            int TotalNumA_a = 0;
             var files_a2 = Directory.GetFiles(currentpass + "\\MM\\SamP\\" + lassttPreset_a, "*", System.IO.SearchOption.TopDirectoryOnly);
             foreach (var FolderFile in files_a2)
             {
@@ -929,7 +917,7 @@ namespace Pix_Lunch
 
                 //MessageBoxを表示する
                 System.Windows.MessageBoxResult result =
-                    System.Windows.MessageBox.Show("" + TotalNumA_a + "  個の未使用サムネ画像を削除しますか？", "一括更新前確認画面",
+                    System.Windows.MessageBox.Show(TotalNumA_a + "  個の未使用サムネ画像を削除しますか？", "一括更新前確認画面",
                                                     System.Windows.MessageBoxButton.YesNo);
 
                 //何が選択されたか調べる
@@ -982,7 +970,6 @@ namespace Pix_Lunch
             StreamReader sr = new StreamReader(File_name, System.Text.Encoding.GetEncoding("shift_jis"));
 
             string TextA;
-            ArrayList Lista = new ArrayList();
 
             if (oList == "Group_ListBox")
             {
