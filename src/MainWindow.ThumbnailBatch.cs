@@ -126,8 +126,8 @@ namespace Pix_Lunch
                         }
                     }
 
-                    // Selects the first sorted entry. On an empty list this sets -1 behaviour
-                    // aside and leaves nothing selected.
+                    // Selects the first sorted entry. On an empty list WPF rejects index 0, so
+                    // nothing is selected.
                     ComboBox_Name.SelectedIndex = 0;
                     // Marks the preset as changed so the reordered list is treated as unsaved.
                     NOT_SAVE_PRESET();
@@ -296,7 +296,7 @@ namespace Pix_Lunch
                                                 {
                                                     // The removal and insertion work on the live Items
                                                     // collection, while the loop walks the snapshot
-                                                    // array_b2. Because of that, the loop is not broken
+                                                    // array_b. Because of that, the loop is not broken
                                                     // by the changes.
                                                     ComboBox_Name.Items.Remove(nn);
                                                     ComboBox_Name.Items.Insert(repeatCount, ComboText);
@@ -626,8 +626,8 @@ namespace Pix_Lunch
                         string OwnMetaName = "";
                         string ThumbUpDateType = "AllUpdate";
 
-                        // The strings "All" and "AllUpdate" are passed as literals because the
-                        // parameters are ref and need variables.
+                        // The strings "All" and "AllUpdate" are passed through variables, not as
+                        // literals, because the parameters are ref.
                         CreateThumb(ref targetClip,
                                     ref MetaName,
                                     ref ButtonA_Name,
