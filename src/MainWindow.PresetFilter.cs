@@ -51,7 +51,7 @@ namespace Pix_Lunch
             ComboBox PR_SofthCombo = (ComboBox)PR_GUBsub.FindName(PR_loadingapp);
 
             string PR_FoldSet = $"{LoadPresetList.Text}" + "____l_DeepFolder_l____";
-            TextBox PR_SetCombo = (TextBox)PR_GUBsub.FindName(PR_FoldSet);
+            TextBox PR_DeepFolderTxt = (TextBox)PR_GUBsub.FindName(PR_FoldSet);
 
             string PR_TrimPic = $"{LoadPresetList.Text}" + "____l_TrimPicture_l____";
             TextBox PRtrimtext = (TextBox)PR_GUBsub.FindName(PR_TrimPic);
@@ -75,8 +75,8 @@ namespace Pix_Lunch
             // folder setting, "通常 1.5倍" goes to the layout box and 1.5 becomes the scale. A
             // layout text without its prefix, such as "1.5倍", gives the scale the same way.
             var depareg1 = new Regex("(^\\S*)", RegexOptions.IgnoreCase);
-            var depre1 = depareg1.Match(PR_SetCombo.Text);
-            var deptext = PR_SetCombo.Text;
+            var depre1 = depareg1.Match(PR_DeepFolderTxt.Text);
+            var deptext = PR_DeepFolderTxt.Text;
 
             // Removing the first token and then the leading whitespace moves the next token to the
             // front, so depareg1 can match it.
@@ -95,7 +95,7 @@ namespace Pix_Lunch
             // Trailing non-digits are removed so that "1.5px" parses as 1.5. A text with no digits
             // left makes double.Parse throw.
             deptext = Regex.Replace(deptext, @"(\D*$)", "");
-            var scaledebuld = double.Parse(deptext);
+            var layoutScale = double.Parse(deptext);
 
             var preframe = $"{depre1}";
             var preframestart = $"{depre1}";
@@ -107,7 +107,7 @@ namespace Pix_Lunch
             if (preframestart.EndsWith("True")) { AutoSpaceTextAdd_check.IsChecked = true; }
             else if (preframestart.EndsWith("False")) { AutoSpaceTextAdd_check.IsChecked = false; }
 
-            LPpicture_Scale_Slider.Value = scaledebuld;
+            LPpicture_Scale_Slider.Value = layoutScale;
 
 
             // The TrimPicture text is "<position> <quality>". The first token fills the position
@@ -122,8 +122,8 @@ namespace Pix_Lunch
 
             JpgRenderQset_txt.Text = deptext1;
 
-            var scaledebulds1 = double.Parse(deptext1);
-            JpgRenderQset.Value = scaledebulds1;
+            var jpgQuality = double.Parse(deptext1);
+            JpgRenderQset.Value = jpgQuality;
 
 
 
@@ -266,8 +266,8 @@ namespace Pix_Lunch
             string PR_name = $"{LPname}" + "____l_GroupGrid_l____";
             WrapPanel PR_Group = (WrapPanel)PictureWrap.FindName(PR_name);
 
-            string Srot_Name = $"{LPname}" + "____l_Grid_l____";  // Item_AllItem_Grid_LOAD
-            string Si = $"{LPname}" + "____l_Pass_l____"; //GridIndexを保持して置いたGrid
+            string gridPrefix = $"{LPname}" + "____l_Grid_l____";  // Item_AllItem_Grid_LOAD
+            string passPrefix = $"{LPname}" + "____l_Pass_l____"; //パスを保持して置いたTextBox
             string Sindex = $"{LPname}" + "____l_TPtext_l____";
 
 
@@ -284,7 +284,7 @@ namespace Pix_Lunch
 
             List<string> scriptitemneo = new List<string>();
             List<string> addItemA = new List<string>();
-            bool otherfabflg = false;
+            bool orMode = false;
 
 
 
@@ -310,12 +310,12 @@ namespace Pix_Lunch
 
 
                 }
-                otherfabflg = true;
+                orMode = true;
 
             }
             else if (!Sroto_TxtGird.Text.StartsWith("@@"))
             {
-                otherfabflg = false;
+                orMode = false;
 
             }
 
@@ -326,7 +326,7 @@ namespace Pix_Lunch
             // catch logs a message and clears the filter text.
             try
             {
-                if (otherfabflg == false)
+                if (orMode == false)
                 {
                     TextGrid = int.Parse(TXT_Searh_Index.Text);
                     Match FindMeta_Grid2 = FindMetaStr.Match(Sroto_TxtGird.Text);
@@ -339,8 +339,8 @@ namespace Pix_Lunch
                     {
 
 
-                        WrapPanel item_name_Grid = (WrapPanel)PR_Group.FindName($"{Srot_Name}" + $"{TextGrid}");
-                        TextBox item_name_Pass = (TextBox)PR_Group.FindName($"{Si}" + $"{TextGrid}");
+                        WrapPanel item_name_Grid = (WrapPanel)PR_Group.FindName($"{gridPrefix}" + $"{TextGrid}");
+                        TextBox item_name_Pass = (TextBox)PR_Group.FindName($"{passPrefix}" + $"{TextGrid}");
 
                         // The pattern is matched against the item's path text. An empty pattern
                         // matches every path, so every item is shown.
@@ -366,7 +366,7 @@ namespace Pix_Lunch
 
                     }
                 }
-                else if (otherfabflg == true)
+                else if (orMode == true)
                 {
 
 
@@ -376,7 +376,7 @@ namespace Pix_Lunch
                     // least one pattern are shown again.
                     for (int c = 0; c < TextGrid;)
                     {
-                        WrapPanel item_name_Grid = (WrapPanel)PR_Group.FindName($"{Srot_Name}" + $"{TextGrid}");
+                        WrapPanel item_name_Grid = (WrapPanel)PR_Group.FindName($"{gridPrefix}" + $"{TextGrid}");
 
                         item_name_Grid.Visibility = Visibility.Collapsed;
 
@@ -394,8 +394,8 @@ namespace Pix_Lunch
                         for (int c = 0; c < TextGrid;)
                         {
 
-                            WrapPanel item_name_Grid = (WrapPanel)PR_Group.FindName($"{Srot_Name}" + $"{TextGrid}");
-                            TextBox item_name_Pass = (TextBox)PR_Group.FindName($"{Si}" + $"{TextGrid}");
+                            WrapPanel item_name_Grid = (WrapPanel)PR_Group.FindName($"{gridPrefix}" + $"{TextGrid}");
+                            TextBox item_name_Pass = (TextBox)PR_Group.FindName($"{passPrefix}" + $"{TextGrid}");
 
                             Regex FindMeta_Grid = new Regex((FabRegTxt));
 
@@ -421,13 +421,13 @@ namespace Pix_Lunch
                     {
                         // Matched indexes are held as strings and parsed back here to be compared
                         // with the current index.
-                        foreach (var tikitiki in addItemA)
+                        foreach (var matchedIndexText in addItemA)
                         {
-                            int taketanka = int.Parse(tikitiki);
-                            WrapPanel item_name_Grid = (WrapPanel)PR_Group.FindName($"{Srot_Name}" + $"{TextGrid}");
-                            TextBox item_name_Pass = (TextBox)PR_Group.FindName($"{Si}" + $"{TextGrid}");
+                            int matchedIndex = int.Parse(matchedIndexText);
+                            WrapPanel item_name_Grid = (WrapPanel)PR_Group.FindName($"{gridPrefix}" + $"{TextGrid}");
+                            TextBox item_name_Pass = (TextBox)PR_Group.FindName($"{passPrefix}" + $"{TextGrid}");
 
-                            if (taketanka == TextGrid)
+                            if (matchedIndex == TextGrid)
                             {
                                 item_name_Grid.Visibility = Visibility.Visible;
 
@@ -488,12 +488,12 @@ namespace Pix_Lunch
             string PR_jump_btnN_combo1 = $"{name2}" + "____l_SortCombo_l____";
             ComboBox Search_SetbtnsB_Combo1 = (ComboBox)PR_GUB1.FindName(PR_jump_btnN_combo1);
 
-            var gosa = Search_SetbtnsB_Combo1.Items.Count;
+            var itemCount = Search_SetbtnsB_Combo1.Items.Count;
 
-            var ntikakunin = Search_SetbtnsB_Combo1.SelectedIndex;
-            if (gosa - 1 == ntikakunin) { Search_SetbtnsB_Combo1.SelectedIndex = 0; }
+            var selectedIndex = Search_SetbtnsB_Combo1.SelectedIndex;
+            if (itemCount - 1 == selectedIndex) { Search_SetbtnsB_Combo1.SelectedIndex = 0; }
 
-            else { Search_SetbtnsB_Combo1.SelectedIndex = ntikakunin + 1; }
+            else { Search_SetbtnsB_Combo1.SelectedIndex = selectedIndex + 1; }
 
 
             string comboname = $"{PR_jump_btnN_combo1}";
@@ -601,12 +601,12 @@ namespace Pix_Lunch
             string PR_jump_btns_sortIndexTxt = $"{name}" + "____l_SortIndexTxt_l____";
             TextBox Search_SetbtnsC = (TextBox)PR_Group.FindName(PR_jump_btns_sortIndexTxt);
 
-            string PR_Jbtn7IndexD = $"{name}" + "____l_TPtext_l____";
-            TextBox Jbtn7IndexD = (TextBox)PR_Group.FindName(PR_Jbtn7IndexD);
+            string itemCountName = $"{name}" + "____l_TPtext_l____";
+            TextBox itemCountTxt = (TextBox)PR_Group.FindName(itemCountName);
 
             // Visits items N..1. This method relies on InText having been set by the context-menu
             // handler.
-            var value = int.Parse(Jbtn7IndexD.Text);
+            var value = int.Parse(itemCountTxt.Text);
             int gridsU = 0;
             for (int c = 0; c < value;)
             {
@@ -741,10 +741,10 @@ namespace Pix_Lunch
             string PR_jump_btns_sortIndexTxt = $"{name}" + "____l_SortIndexTxt_l____";
             TextBox Search_SetbtnsC = (TextBox)PR_Group.FindName(PR_jump_btns_sortIndexTxt);
 
-            string PR_Jbtn7IndexD = $"{name}" + "____l_TPtext_l____";
-            TextBox Jbtn7IndexD = (TextBox)PR_Group.FindName(PR_Jbtn7IndexD);
+            string itemCountName = $"{name}" + "____l_TPtext_l____";
+            TextBox itemCountTxt = (TextBox)PR_Group.FindName(itemCountName);
 
-            var value = int.Parse(Jbtn7IndexD.Text);
+            var value = int.Parse(itemCountTxt.Text);
             int gridsU = 0;
             for (int c = 0; c < value;)
             {
@@ -890,8 +890,8 @@ namespace Pix_Lunch
                 WrapPanel ItemGrid = (WrapPanel)PR_Group.FindName(SearchItemName);	//SortIndex操作時に登場中のアイテム数を取得するため
 
 
-                var VisibleCount = ItemGrid.Visibility;
-                if ($"{VisibleCount}" == "Visible")
+                var itemVisibility = ItemGrid.Visibility;
+                if ($"{itemVisibility}" == "Visible")
                 {
                     indexCount = indexCount + 1;
                 }
@@ -948,10 +948,10 @@ namespace Pix_Lunch
 
             string gs1index = Regex.Replace(ThisBtn, "____l_SortCombo_l____", "____l_SortTxt_l____");
 
-            TextBox COMBO_SortIndx_Get = (TextBox)SortLoadCombo_Loadings_KeyDown_Group.FindName(gs1index);
-            TextBox COMBO_SortMetatxt = (TextBox)SortLoadCombo_Loadings_KeyDown_Group.FindName(Regex.Replace(ThisBtn, "____l_SortCombo_l____", "____l_SortIndexTxt_l____"));
-            COMBO_SortIndx_Get.Text = $"{matchinfo}";
-            COMBO_SortMetatxt.Text = gs1;
+            TextBox sortTxtBox = (TextBox)SortLoadCombo_Loadings_KeyDown_Group.FindName(gs1index);
+            TextBox sortIndexTxtBox = (TextBox)SortLoadCombo_Loadings_KeyDown_Group.FindName(Regex.Replace(ThisBtn, "____l_SortCombo_l____", "____l_SortIndexTxt_l____"));
+            sortTxtBox.Text = $"{matchinfo}";
+            sortIndexTxtBox.Text = gs1;
             // Bulk checking is turned off while a filter is active, and SortShowBtn turns it back
             // on.
             BurGerCheck_Btn.IsEnabled = false;

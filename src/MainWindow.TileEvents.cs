@@ -141,7 +141,7 @@ namespace Pix_Lunch
             string listName_A = System.Text.RegularExpressions.Regex.Replace(listName__get, "____l_Text_l____", "");
 
             string listName__get_A = listName_A + "____l_ListIndex_l____";
-            System.Windows.Controls.ListBox PassListBox__Get = (System.Windows.Controls.ListBox)this.PictureWrap.FindName(listName__get_A);
+            System.Windows.Controls.ListBox IndexListBox__Get = (System.Windows.Controls.ListBox)this.PictureWrap.FindName(listName__get_A);
 
 
             System.Windows.Controls.TextBox tb_p = (System.Windows.Controls.TextBox)sender;
@@ -152,10 +152,10 @@ namespace Pix_Lunch
             // Throws if the name has no trailing digits, and RemoveAt throws if the number is 0 or
             // past the list end.
             int iListIndex = int.Parse(listIndex_Get);
-            PassListBox__Get.Items.RemoveAt(iListIndex - 1);
+            IndexListBox__Get.Items.RemoveAt(iListIndex - 1);
             // Remove then insert keeps the list length and the positions of all other entries
             // unchanged.
-            PassListBox__Get.Items.Insert(iListIndex - 1, TextGet_p.Text);
+            IndexListBox__Get.Items.Insert(iListIndex - 1, TextGet_p.Text);
 
             NOT_SAVE_PRESET();
         }
@@ -267,7 +267,7 @@ namespace Pix_Lunch
 
             string ImageName__get_1 = clickImage_get.Name;
 
-            System.Windows.Controls.Image temp_InTextBox = (System.Windows.Controls.Image)this.PictureWrap.FindName(ImageName__get_1);
+            System.Windows.Controls.Image clickedImage = (System.Windows.Controls.Image)this.PictureWrap.FindName(ImageName__get_1);
 
             InText__p.Text = ImageName__get_1;
 
@@ -322,7 +322,7 @@ namespace Pix_Lunch
             int EditListCount__get = EditLocalFile_List.Items.Count;
 
             ContextMenu cm = new ContextMenu();
-            temp_InTextBox.ContextMenu = cm;
+            clickedImage.ContextMenu = cm;
 
 
 

@@ -77,12 +77,12 @@ namespace Pix_Lunch
 
             // フォルダのアイテム数取得
             string ItemCnt_TempText = null;
-            bool ItemObject = System.IO.Directory.Exists(PassTB.Text);
-            if (ItemObject)
+            bool isFolder = System.IO.Directory.Exists(PassTB.Text);
+            if (isFolder)
             {
                 // フォルダ内の全てのファイル数
-                int FwC_I = System.IO.Directory.GetFiles(PassTB.Text, "*", System.IO.SearchOption.AllDirectories).Length;
-                ItemCnt_TempText = "【 " + FwC_I + " 】";
+                int fileCount = System.IO.Directory.GetFiles(PassTB.Text, "*", System.IO.SearchOption.AllDirectories).Length;
+                ItemCnt_TempText = "【 " + fileCount + " 】";
             }
 
 
@@ -99,7 +99,7 @@ namespace Pix_Lunch
             IhL0_V0 = System.Text.RegularExpressions.Regex.Replace(IhL0_V0, "^\\S*", "");
 
             string AllText = MAtchIndexHeadR + "";
-            if (ItemObject)
+            if (isFolder)
             {
                 AllText = ItemCnt_TempText + MAtchIndexHeadR;
             }
@@ -146,11 +146,11 @@ namespace Pix_Lunch
             else if (!(IhL_t1.Length > 15)) { BottomText.FontSize = 11; }
             else if (IhL_t1.Length > 15) { BottomText.FontSize = 10; }
 
-            if (!ItemObject)
+            if (!isFolder)
             {
                 TopText.Text = MAtchIndexHeadR + "";
             }
-            else if (ItemObject)
+            else if (isFolder)
             {
                 TopText.Text = (ItemCnt_TempText ?? "") + MAtchIndexHeadR;
             }
@@ -178,12 +178,12 @@ namespace Pix_Lunch
 
             PictureP = TempF_Path + PresetName + MetaP + ".jpg";
             S_ID_P2 = new MemoryStream(File.ReadAllBytes(PictureP));
-            var travisBitmap = new WriteableBitmap(BitmapFrame.Create(S_ID_P2));
+            var capturedBitmap = new WriteableBitmap(BitmapFrame.Create(S_ID_P2));
             S_ID_P2.Close();
             S_ID_P2.Close();
 
             PictureControl = (System.Windows.Controls.Image)PictureWrap.FindName(B_Name_Out);
-            PictureControl.Source = travisBitmap;
+            PictureControl.Source = capturedBitmap;
 
             S_ID_P2.Close();
 
@@ -372,10 +372,10 @@ namespace Pix_Lunch
             }
 
             FileType = "";
-            string extensionSoft = Path.GetFileNameWithoutExtension(ChangeKey);
+            string softFileName = Path.GetFileNameWithoutExtension(ChangeKey);
             // Only a program whose file name is Photoshop also accepts .psd; otherwise FileType is
             // a value no extension from Path.GetExtension will match.
-            if (extensionSoft == "Photoshop")
+            if (softFileName == "Photoshop")
             {
                 FileType = ".psd";
             }
@@ -528,14 +528,14 @@ namespace Pix_Lunch
                 string FileTempU_PathA = TextPath;
                 string ImageSize = "All";
                 string MetaTextU = MetaPath1;
-                var LpC_s_c = "OneUpdate";
-                CreateThumb(ref FileTempU_PathA, ref MetaPath1, ref IdxAll_Name_Out_Re, ref ImageSize, ref MetaTextU, ref LpC_s_c);
+                var updateType = "OneUpdate";
+                CreateThumb(ref FileTempU_PathA, ref MetaPath1, ref IdxAll_Name_Out_Re, ref ImageSize, ref MetaTextU, ref updateType);
 
                 var Word_Change_Mode = "UpDate";
-                var LockCounter = Check_Out;
+                var checkName = Check_Out;
                 var Text_Push = All_Name_Out;
                 var GridOutter = Grid_Grid_Out;
-                NewCreate_LpContentTextWrite_func(ref LockCounter, ref Text_Push, ref GridOutter, ref Word_Change_Mode);
+                NewCreate_LpContentTextWrite_func(ref checkName, ref Text_Push, ref GridOutter, ref Word_Change_Mode);
 
                 NOT_SAVE_PRESET();
             }
@@ -586,11 +586,11 @@ namespace Pix_Lunch
             }
             else if (LockBoxLP.IsChecked == false)
             {
-                bool cotAT = false;
+                bool autoTextWasOn = false;
                 if (AutoTextInput_check.IsChecked == true)
                 {
                     AutoTextInput_check.IsChecked = false;
-                    cotAT = true;
+                    autoTextWasOn = true;
                 }
                 ///////////////////////////////////////////////////
                 // クリップボードテキスト確認
@@ -623,19 +623,19 @@ namespace Pix_Lunch
                 string FileTempU_Path = FileTempNameCW;
                 string ImageSize = "Only";
                 string MetaPath = MetaChange_1;
-                var LpC_s_c = "OneUpdate";
+                var updateType = "OneUpdate";
 
                 // クリップボード上の画像Update保存
-                CreateThumb(ref FileTempU_Path, ref MetaTextU, ref tempFolderName, ref ImageSize, ref MetaPath, ref LpC_s_c);
+                CreateThumb(ref FileTempU_Path, ref MetaTextU, ref tempFolderName, ref ImageSize, ref MetaPath, ref updateType);
                 ///////////////////////////////////////////////////
 
 
                 TextText.Text = PassText;
-                var LockCounter = Grid_Grid_Out;
+                var gridName = Grid_Grid_Out;
                 var Text_Push = PassText;
-                SetGridColort_func(ref LockCounter, ref Text_Push);
+                SetGridColort_func(ref gridName, ref Text_Push);
 
-                if (cotAT)
+                if (autoTextWasOn)
                 {
                     AutoTextInput_check.IsChecked = true;
                     var AT_Out_Re = System.Text.RegularExpressions.Regex.Replace(PassOut, "____l_Image_l____", "____l_Pass_l____");
@@ -710,21 +710,21 @@ namespace Pix_Lunch
 
                     ClipHin = image.PixelHeight;
                     ClipRo = image.PixelWidth;
-                    //「y切り取り座標」を格納
-                    int ClipYTeha = 0;
-                    int Hozon2 = ClipYTeha;
+                    //「長辺のサイズ」を格納
+                    int LongSide = 0;
+                    int Hozon2 = LongSide;
 
                     // 縦が横のサイズ以上
                     if (!(ClipHin < ClipRo))
                     {
                         Hozon2 = ClipHin;
-                        ClipYTeha = ClipHin;
+                        LongSide = ClipHin;
                     }
                     // 横が縦のサイズよりも大きい
                     else if (!(ClipHin > ClipRo))
                     {
                         Hozon2 = ClipRo;
-                        ClipYTeha = ClipRo;
+                        LongSide = ClipRo;
                     }
 
                     // Reduces the longer side below 300 by fixed divisors chosen by band. Example:
@@ -757,7 +757,7 @@ namespace Pix_Lunch
                     }
 
                     var Top = Hozon2;
-                    var ToP_ = ClipYTeha;
+                    var ToP_ = LongSide;
                     // Same factor on both axes so the aspect ratio is kept; the crop afterwards
                     // makes it square.
                     var ImgRetio = (double)Top / (double)ToP_;
@@ -818,7 +818,7 @@ namespace Pix_Lunch
 
                             int ClipHin1;
                             int ClipRo1;
-                            int CakeTori1 = 0;
+                            int CropSize = 0;
 
                             ClipHin1 = bFr.PixelHeight;
                             ClipRo1 = bFr.PixelWidth;
@@ -826,15 +826,15 @@ namespace Pix_Lunch
                             // 切り取り準備
                             if (ClipHin1 > ClipRo1)
                             {
-                                CakeTori1 = ClipRo1;
+                                CropSize = ClipRo1;
                             }
                             else if (ClipRo1 > ClipHin1)
                             {
-                                CakeTori1 = ClipHin1;
+                                CropSize = ClipHin1;
                             }
 
-                            int CakeTori1_Y = 0;
-                            int CakeTori1_y1 = 0;
+                            int CropX = 0;
+                            int CropY = 0;
                             // A tall image is cropped starting one eighth of its width down; a
                             // wide image starts one quarter of its height in from the left. Either
                             // offset is cut down where the square would run past the edge.
@@ -842,18 +842,18 @@ namespace Pix_Lunch
                             // = 60, 250x240 one starting at x = 10.
                             if (ClipHin1 > ClipRo1)
                             {
-                                CakeTori1_y1 = Math.Min(ClipRo1 / 8, ClipHin1 - ClipRo1);
+                                CropY = Math.Min(ClipRo1 / 8, ClipHin1 - ClipRo1);
 
                             }
                             else if (ClipRo1 > ClipHin1)
                             {
-                                CakeTori1_Y = Math.Min(ClipHin1 / 4, ClipRo1 - ClipHin1);
+                                CropX = Math.Min(ClipHin1 / 4, ClipRo1 - ClipHin1);
                             }
 
                             // 切り取り
                             System.Windows.Media.Imaging.CroppedBitmap cropped = new System.Windows.Media.Imaging.CroppedBitmap(
                                 bFr,
-                                new System.Windows.Int32Rect(CakeTori1_Y, CakeTori1_y1, CakeTori1, CakeTori1));
+                                new System.Windows.Int32Rect(CropX, CropY, CropSize, CropSize));
 
                             // ビットマップエンコーダーに切り取った画像を渡す
                             System.Windows.Media.Imaging.JpegBitmapEncoder enc1 = new System.Windows.Media.Imaging.JpegBitmapEncoder();
