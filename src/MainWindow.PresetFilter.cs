@@ -551,7 +551,7 @@ namespace Pix_Lunch
             adA4A4.Header = "評価「PicUp!」のみ表示";
             menu2A1.Items.Add(adA4A4);
 
-            adA4A4.Click += SortFab_1_Btn_Click;
+            adA4A4.Click += SortFab_7_Btn_Click;
 
 
             MenuItem adB1A1 = new MenuItem();
@@ -707,7 +707,7 @@ namespace Pix_Lunch
 
             SortFab_Btn_CommonFunc(ref FabTag);
         }
-        private void SortFab_1_Btn_Click(object sender, RoutedEventArgs e)
+        private void SortFab_7_Btn_Click(object sender, RoutedEventArgs e)
         {
             // The PicUp menu item maps to rating value 7, the value the filter treats as PicUp.
             int FabTag = 7;
