@@ -23,10 +23,6 @@ namespace Pix_Lunch
         public void OptimizationLocalPreset_Light()  //軽量
 
         {
-            var mmpath1 = System.Environment.CurrentDirectory;
-            // Preset settings are read from the group's own controls rather than this file path,
-            // which is built and never used below.
-            var MMpath = mmpath1 + @"\MM\FendeMex\" + LoadPresetList.Text + @"\" + LoadPresetList.Text + @".txt";
 
 
             // Every control of a group is found by the group name plus a "____l_Kind_l____"
@@ -519,7 +515,6 @@ namespace Pix_Lunch
             var indexA = Regex.Replace((name), "____l_SortCombo_l____", "");
             InText.Text = indexA;
 
-            var LpListcount = EditLocalFile_List.Items.Count;
 
 
             ContextMenu menu2A1 = new ContextMenu();
@@ -607,7 +602,6 @@ namespace Pix_Lunch
             // Visits items N..1. This method relies on InText having been set by the context-menu
             // handler.
             var value = int.Parse(itemCountTxt.Text);
-            int gridsU = 0;
             for (int c = 0; c < value;)
             {
 
@@ -720,7 +714,6 @@ namespace Pix_Lunch
         /// </summary>
         public void SearchFileType_Btn_CommonFunc(ref string FileType)
         {
-            Regex FindMetaStr = new Regex("(\\S*$)", RegexOptions.IgnoreCase);
             var name = InText.Text;
 
 
@@ -745,7 +738,6 @@ namespace Pix_Lunch
             TextBox itemCountTxt = (TextBox)PR_Group.FindName(itemCountName);
 
             var value = int.Parse(itemCountTxt.Text);
-            int gridsU = 0;
             for (int c = 0; c < value;)
             {
 
@@ -811,7 +803,6 @@ namespace Pix_Lunch
 
             // その名前をnameに取得します。
             var name = thisButton.Name;
-            var name2 = Regex.Replace(name, "____l_ButtonHandS_l____", "");
 
             var GroupGrid_Name = Regex.Replace(name, "____l_ButtonHandS_l____", "____l_GroupGrid_l____");
             WrapPanel root_GroupGrid = (WrapPanel)PresetGroup_Wrap.FindName(GroupGrid_Name);
@@ -922,8 +913,6 @@ namespace Pix_Lunch
 
             var name = Regex.Replace(ThisBtn, "____l_SortCombo_l____", "");
 
-            var name2 = Regex.Replace(ThisBtn, "____l_SortCombo_l____", "____l_Grid_l____");
-            var name3 = Regex.Replace(ThisBtn, "____l_SortCombo_l____", "____l_Pass_l____");
 
             var name6 = Regex.Replace(ThisBtn, "____l_SortCombo_l____", "____l_GroupGrid_l____");
             WrapPanel SortLoadCombo_Loadings_KeyDown_Group = (WrapPanel)PresetGroup_Wrap.FindName(name6);
@@ -999,7 +988,6 @@ namespace Pix_Lunch
             TextBox SortShowBtn_IndexTxt = (TextBox)FabBtn2_Group.FindName(name12);
 
             var valueSortBtn = int.Parse(SortShowBtn_IndexTxt.Text);
-            int gridsU = 0;
 
             for (int c = 0; c < valueSortBtn;)
             {

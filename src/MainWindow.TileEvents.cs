@@ -232,7 +232,6 @@ namespace Pix_Lunch
             System.Windows.Controls.CheckBox cb_p = (System.Windows.Controls.CheckBox)sender;
             String TbName__get_p = cb_p.Name;
             System.Windows.Controls.CheckBox TextGet_p = (System.Windows.Controls.CheckBox)this.PictureWrap.FindName(TbName__get_p);
-            String Get_LPname = LoadPresetList.Text;
 
             int iPassIndex = int.Parse(LIndex_Get);
             ListCheck__get.Items.RemoveAt(iPassIndex - 1);

@@ -29,7 +29,6 @@ namespace Pix_Lunch
             var All_Name_Out = System.Text.RegularExpressions.Regex.Replace(qClickItem, "____l_Image_l____", "____l_Pass_l____");
             TextBox PassTB = (TextBox)PictureWrap.FindName(All_Name_Out);
             /// 画像更新処理
-            MetaChange_Lt MeCl = new MetaChange_Lt();
             String MetaP = MetaChange_Lt.setMeta(PassTB.Text);
 
             string exePath = System.Environment.CurrentDirectory;
@@ -55,7 +54,6 @@ namespace Pix_Lunch
             // A temporary image control is registered under a preset-based name in TempImageGrid
             // and must be removed and unregistered at the end; a second registration with the same
             // name while one is still registered throws.
-            string TempImageName_head = LoadPresetList.Text + "____l_TempImage_l____";
             NewImageControl.Name = LoadPresetList.Text + "____l_TempImage_l____";
 
             // Loaded through a MemoryStream so the jpg is not held open, which lets it be deleted
@@ -519,7 +517,6 @@ namespace Pix_Lunch
                 if (TextPath.EndsWith("\"")) { TextPath = TextPath.Replace("\"", ""); }
 
                 /// 画像更新処理
-                MetaChange_Lt MeCl1 = new MetaChange_Lt();
                 String MetaPath1 = MetaChange_Lt.setMeta(TextPath);
 
                 var IdxAll_Name_Out_Re = System.Text.RegularExpressions.Regex.Replace(tempFolderName, "____l_Image_l____", "____l_ButtonA_l____");
@@ -569,7 +566,6 @@ namespace Pix_Lunch
             var PassOut = System.Text.RegularExpressions.Regex.Replace(tempFolderName, "____l_ButtonA_l____", "____l_Pass_l____");
 
             TextBox TextText = (TextBox)PictureWrap.FindName(All_Name_Out);
-            var Check_Out = System.Text.RegularExpressions.Regex.Replace(tempFolderName, "____l_ButtonA_l____", "____l_Check_l____");
 
             var Grid_Out = LoadPresetList.Text + "____l_GroupGrid_l____";
             System.Windows.Controls.WrapPanel GridLP = (System.Windows.Controls.WrapPanel)PictureWrap.FindName(Grid_Out);
@@ -607,7 +603,6 @@ namespace Pix_Lunch
                 if (PassText.EndsWith("\"")) { PassText = PassText.Replace("\"", ""); }
 
                 /// 画像更新処理
-                MetaChange_Lt MeCl5 = new MetaChange_Lt();
                 String MetaChange_1 = MetaChange_Lt.setMeta(PassText);
 
 
@@ -615,7 +610,6 @@ namespace Pix_Lunch
                 if (FileTempNameCW.EndsWith("\"")) { FileTempNameCW = FileTempNameCW.Replace("\"", ""); }
 
                 /// 画像更新処理
-                MetaChange_Lt MeCl8 = new MetaChange_Lt();
                 String MetaTextU = MetaChange_Lt.setMeta(FileTempNameCW);
 
 
@@ -889,7 +883,6 @@ namespace Pix_Lunch
                     /////////////////////////////////////////////////////////////////////////////////////////////
 
                     /// 画像更新処理
-                    MetaChange MeCl = new MetaChange();
                     String MetaP = MetaChange.setMeta(TextText.Text, LoadPresetList.Text);
 
                     // オリジナル消去
@@ -957,7 +950,6 @@ namespace Pix_Lunch
             var All_Name_Out = System.Text.RegularExpressions.Regex.Replace(tempFolderName, "____l_ButtonA_l____", "____l_Pass_l____");
 
             TextBox TextText = (TextBox)PictureWrap.FindName(All_Name_Out);
-            var Check_Out = System.Text.RegularExpressions.Regex.Replace(tempFolderName, "____l_ButtonA_l____", "____l_Check_l____");
 
             var Grid_Out = LoadPresetList.Text + "____l_GroupGrid_l____";
             System.Windows.Controls.WrapPanel GridLP = (System.Windows.Controls.WrapPanel)PictureWrap.FindName(Grid_Out);
