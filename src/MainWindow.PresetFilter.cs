@@ -94,14 +94,13 @@ namespace Pix_Lunch
             var layoutScale = double.Parse(deptext);
 
             var preframe = $"{depre1}";
-            var preframestart = $"{depre1}";
             // The start of the first token sets the auto-text flag and its end sets the auto-space
             // flag. With any other text the checkbox keeps its current state.
             if (preframe.StartsWith("True")) { AutoTextInput_check.IsChecked = true; }
             else if (preframe.StartsWith("False")) { AutoTextInput_check.IsChecked = false; }
 
-            if (preframestart.EndsWith("True")) { AutoSpaceTextAdd_check.IsChecked = true; }
-            else if (preframestart.EndsWith("False")) { AutoSpaceTextAdd_check.IsChecked = false; }
+            if (preframe.EndsWith("True")) { AutoSpaceTextAdd_check.IsChecked = true; }
+            else if (preframe.EndsWith("False")) { AutoSpaceTextAdd_check.IsChecked = false; }
 
             LPpicture_Scale_Slider.Value = layoutScale;
 
@@ -921,9 +920,8 @@ namespace Pix_Lunch
             TextBox SortChangeCombo_Index = (TextBox)SortLoadCombo_Loadings_KeyDown_Group.FindName(SortLoadCombo_Loadings_Indextxt_name);
 
 
-            var SortLoadCombo_Loadings_KeyDown_name = Regex.Replace(ThisBtn, "____l_SortCombo_l____", "____l_SortCombo_l____");
 
-            ComboBox SortCombo_KeyDown_Combo = (ComboBox)SortLoadCombo_Loadings_KeyDown_Group.FindName(SortLoadCombo_Loadings_KeyDown_name);
+            ComboBox SortCombo_KeyDown_Combo = (ComboBox)SortLoadCombo_Loadings_KeyDown_Group.FindName(ThisBtn);
             Regex FindMetaStr = new Regex("(^\\S*)", RegexOptions.IgnoreCase);
 
             var gs1 = SortCombo_KeyDown_Combo.Text;

@@ -63,7 +63,6 @@ namespace Pix_Lunch
             var S_ID_P2 = new MemoryStream(File.ReadAllBytes(PictureP));
             var bt = new WriteableBitmap(BitmapFrame.Create(S_ID_P2));
             S_ID_P2.Close();
-            S_ID_P2.Close();
 
             TempImageGrid.Children.Add(NewImageControl);
             TempImageGrid.RegisterName(NewImageControl.Name, NewImageControl);
@@ -71,7 +70,6 @@ namespace Pix_Lunch
             System.Windows.Controls.Image PictureControl = (System.Windows.Controls.Image)TempImageGrid.FindName(NewImageControl.Name);
             PictureControl.Source = bt;
 
-            S_ID_P2.Close();
 
             // フォルダのアイテム数取得
             string ItemCnt_TempText = null;
@@ -178,12 +176,10 @@ namespace Pix_Lunch
             S_ID_P2 = new MemoryStream(File.ReadAllBytes(PictureP));
             var capturedBitmap = new WriteableBitmap(BitmapFrame.Create(S_ID_P2));
             S_ID_P2.Close();
-            S_ID_P2.Close();
 
             PictureControl = (System.Windows.Controls.Image)PictureWrap.FindName(B_Name_Out);
             PictureControl.Source = capturedBitmap;
 
-            S_ID_P2.Close();
 
             var TempImageName = LoadPresetList.Text + "____l_TempImage_l____";
             System.Windows.Controls.Image TempPictureControl = (System.Windows.Controls.Image)TempImageGrid.FindName(TempImageName);
@@ -563,7 +559,6 @@ namespace Pix_Lunch
 
             tempFolderName = System.Text.RegularExpressions.Regex.Replace(tempFolderName, "____l_Image_l____", "____l_ButtonA_l____");
             var All_Name_Out = System.Text.RegularExpressions.Regex.Replace(tempFolderName, "____l_ButtonA_l____", "____l_Pass_l____");
-            var PassOut = System.Text.RegularExpressions.Regex.Replace(tempFolderName, "____l_ButtonA_l____", "____l_Pass_l____");
 
             TextBox TextText = (TextBox)PictureWrap.FindName(All_Name_Out);
 
@@ -632,7 +627,7 @@ namespace Pix_Lunch
                 if (autoTextWasOn)
                 {
                     AutoTextInput_check.IsChecked = true;
-                    var AT_Out_Re = System.Text.RegularExpressions.Regex.Replace(PassOut, "____l_Image_l____", "____l_Pass_l____");
+                    var AT_Out_Re = System.Text.RegularExpressions.Regex.Replace(All_Name_Out, "____l_Image_l____", "____l_Pass_l____");
                     var LoT = "Index";
                     IndexNameImageWrite_Func(ref AT_Out_Re, ref LoT);
                 }
@@ -750,11 +745,9 @@ namespace Pix_Lunch
                         }
                     }
 
-                    var Top = Hozon2;
-                    var ToP_ = LongSide;
                     // Same factor on both axes so the aspect ratio is kept; the crop afterwards
                     // makes it square.
-                    var ImgRetio = (double)Top / (double)ToP_;
+                    var ImgRetio = (double)Hozon2 / (double)LongSide;
                     var scaleX = ImgRetio;
                     var scaleY = ImgRetio;
 
@@ -799,8 +792,6 @@ namespace Pix_Lunch
                         //FileStreamクラスでファイルを開く
                         using (System.IO.FileStream frDec = File.OpenRead(TempTrimPath))
                         {
-                            //読み取り用のファイルパスを作る
-                            TempTrimPath = exeFolderPath + @"\MM\TempF" + @"\tempPicture" + @".jpg";
 
                             // 「TempF」フォルダ内のクリップ画像を表示するために開く
                             System.Windows.Media.Imaging.BitmapDecoder decoder = System.Windows.Media.Imaging.BitmapDecoder.Create(frDec,
