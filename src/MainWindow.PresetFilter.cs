@@ -523,7 +523,7 @@ namespace Pix_Lunch
             adA1A1.Header = "評価「一番好きっ！！」のみ表示";
             menu2A1.Items.Add(adA1A1);
             // The rating handlers pass a threshold of 6 down to 3, and "PicUp!" passes 7.
-            adA1A1.Click += SortFab_6_Btn_Click; ;
+            adA1A1.Click += SortFab_6_Btn_Click;
 
             MenuItem adA1A2 = new MenuItem();
             adA1A2.Header = "評価「超好き！！」以上の表示";
@@ -615,9 +615,9 @@ namespace Pix_Lunch
                 // The rating is the second-to-last token of the checkbox caption. For "name 5
                 // tag", the last token is removed, leaving "name 5", and 5 is parsed. A
                 // non-numeric token throws.
-                P_BtnItemNo = Regex.Replace(P_BtnItemNo, "(\\S*$)", ""); ;
-                P_BtnItemNo = Regex.Replace(P_BtnItemNo, "(\\s*$)", ""); ;
-                Match Cp_twobtnsFabNumCheck = FindMetaStr.Match(P_BtnItemNo ?? "");
+                P_BtnItemNo = Regex.Replace(P_BtnItemNo, "(\\S*$)", "");
+                P_BtnItemNo = Regex.Replace(P_BtnItemNo, "(\\s*$)", "");
+                Match Cp_twobtnsFabNumCheck = FindMetaStr.Match(P_BtnItemNo);
                 var FabTwo = int.Parse($"{Cp_twobtnsFabNumCheck}");
                 if (FabTypeNum == 7)//PICUP
                 {
@@ -881,7 +881,7 @@ namespace Pix_Lunch
 
 
                 var itemVisibility = ItemGrid.Visibility;
-                if ($"{itemVisibility}" == "Visible")
+                if (itemVisibility == Visibility.Visible)
                 {
                     indexCount = indexCount + 1;
                 }

@@ -148,10 +148,10 @@ namespace Pix_Lunch
             }
             else if (isFolder)
             {
-                TopText.Text = (ItemCnt_TempText ?? "") + MAtchIndexHeadR;
+                TopText.Text = ItemCnt_TempText + MAtchIndexHeadR;
             }
 
-            BottomText.Text = IhL_t1 ?? "";
+            BottomText.Text = IhL_t1;
 
             if (LoGoText == "Index")
             {
