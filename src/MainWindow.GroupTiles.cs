@@ -311,18 +311,18 @@ namespace Pix_Lunch
                 if (ItemNum2 >= OpenLocalSetupNum)
                 {
                     string[] ItemNameList5 = PicThumb_NotOrEnos_ListBox.Items.Cast<string>().ToArray();
-                    int ComboBox_Value2 = 1;
+                    int ListPosition = 1;
 
                     List<string> TempList3 = new List<string>();
 
                     foreach (var item4 in ItemNameList5)
                     {
 
-                        if (ComboBox_Value2 <= OpenLocalSetupNum)
+                        if (ListPosition <= OpenLocalSetupNum)
                         {
                             TempList3.Add(item4);
                         }
-                        else if (ComboBox_Value2 > OpenLocalSetupNum)
+                        else if (ListPosition > OpenLocalSetupNum)
                         {
                             string Temp_check = "OK";
                             foreach (string item5 in TempList3)
@@ -343,7 +343,7 @@ namespace Pix_Lunch
                             }
                         }
 
-                        ++ComboBox_Value2;
+                        ++ListPosition;
                     }
                 }
 
@@ -411,10 +411,10 @@ namespace Pix_Lunch
                 string   TittleNamesubSP = this.LoadPresetList.Text + "____l_TittleSub_l____";
                 // The path combo is looked up inside the clicked tile's panel. The cast throws if
                 // the tile has no title panel.
-                StackPanel StackPanel    = (StackPanel)WPtemp.FindName(TittleNamesubSP);
+                StackPanel TitleSubPanel = (StackPanel)WPtemp.FindName(TittleNamesubSP);
 
                 string LoadToPassComboName = this.LoadPresetList.Text + "____l_tFpassT_l____";
-                ComboBox LoadToPassComboChild = (ComboBox)StackPanel.FindName(LoadToPassComboName);
+                ComboBox LoadToPassComboChild = (ComboBox)TitleSubPanel.FindName(LoadToPassComboName);
 
                 string[] ItemNameList = LoadToPassComboChild.Items.Cast<string>().ToArray();
                 foreach (string item in ItemNameList)
@@ -439,11 +439,11 @@ namespace Pix_Lunch
                 int OpenLocalSetupNum11 = OpenLocalSetupNum10;
 
                 string[] ItemNameList11 = PicThumb_NotOrEnos_ListBox.Items.Cast<string>().ToArray();
-                int ComboBox_Value2 = 0;
+                int ListPosition = 0;
 
                 foreach (var item4 in ItemNameList11)
                 {
-                    if (ComboBox_Value2 == OpenLocalSetupNum11)
+                    if (ListPosition == OpenLocalSetupNum11)
                     {
                         InText__p.Text = item4 + "____l_Image_l____";
 
@@ -452,7 +452,7 @@ namespace Pix_Lunch
                         PicThumb_NotOrEnos_ListBox.Items.Remove(item4); // リストボックス除去
                     }
 
-                    ++ComboBox_Value2;
+                    ++ListPosition;
                 }
             }
 
@@ -492,9 +492,9 @@ namespace Pix_Lunch
                 Match m22 = rNameRe.Match(
                             TotalLoadItemsAllCountTextStr ?? "");
 
-            int TotalLoadItemsAllCountTextStr_int_02 = Int32.Parse(m22 + "");
+            int LoadedItemCount = Int32.Parse(m22 + "");
 
-            if (TotalLoadItemsAllCountTextStr_int_02 == 0)
+            if (LoadedItemCount == 0)
             {
                 List<string> TempStringList = new List<string>();
                 string[] TempPresetItemName2 = Group_ListBox.Items.Cast<string>().ToArray();
@@ -589,11 +589,11 @@ namespace Pix_Lunch
             // marked 未読込 are skipped.
             Regex rName = new Regex(@"(^\S*)", RegexOptions.IgnoreCase);
             string[] NameList = Group_ListBox.Items.Cast<string>().ToArray();
-            foreach (var double_click_picturestr in NameList)
+            foreach (var GroupName in NameList)
             {
-                string PictureItemName = double_click_picturestr + "____l_Image_l____";
-                string PictureWrap_Name = double_click_picturestr + "____l_Grid_l____";
-                string PictureWrap_NameLabel = double_click_picturestr + "____l_Label_l____";
+                string PictureItemName = GroupName + "____l_Image_l____";
+                string PictureWrap_Name = GroupName + "____l_Grid_l____";
+                string PictureWrap_NameLabel = GroupName + "____l_Label_l____";
 
 
 
