@@ -41,7 +41,7 @@ namespace Pix_Lunch
             var text = PresetGroupWrapLabel_tobject.Content + "";            
 
             // The status label is read as space-separated tokens: a leading number, a load state,
-            // then an item count. For "3 読込済 120", cachelatest1 becomes "読込済" and build_level
+            // then an item count. For "3 読込済 120", LoadState becomes "読込済" and GroupItemCount
             // becomes 120.
             Regex r1 = new Regex(@"(^\S*)", RegexOptions.IgnoreCase);
             Match m1 = r1.Match(text);
@@ -56,19 +56,19 @@ namespace Pix_Lunch
             text = Regex.Replace(text, @"(^\s*)", "");
 
             Match m2 = r1.Match(text);
-            string cachelatest1 = "" + m2;
+            string LoadState = "" + m2;
             text = Regex.Replace(text, @"(^\w*)", "");
             text = Regex.Replace(text, @"(^\s*)", "");
 
             Match m3 = r1.Match(text);
-            string cachelatest2 = "" + m3;
+            string ItemCountText = "" + m3;
             // Int32.Parse throws if the third token is missing or not numeric. That exception
             // reaches the retry wrapper in ClearPictureGroup_macro_Func.
-            Int32 build_level = Int32.Parse(cachelatest2);
+            Int32 GroupItemCount = Int32.Parse(ItemCountText);
 
 
             // The total label has the form "Total  N  group  M  Items". Stripping three tokens and
-            // their spaces leaves M. For "Total  5  group  300  Items", Totalcontentlatest2
+            // their spaces leaves M. For "Total  5  group  300  Items", AllItemCount
             // becomes 300.
             string Totalcontent = "" + TotalLoadItemsAllCount.Content;
             Totalcontent = Regex.Replace(Totalcontent, @"(^\S*)", "");
@@ -79,15 +79,15 @@ namespace Pix_Lunch
             Totalcontent = Regex.Replace(Totalcontent, @"(^\s*)", "");
             Match m33 = r1.Match(Totalcontent);
             Totalcontent = "" + m33;
-            Int32 Totalcontentlatest2 = Int32.Parse(Totalcontent);
+            Int32 AllItemCount = Int32.Parse(Totalcontent);
 
 
             // Only a group whose label says 読込済 is cleared. Any other state token, apart from 未読込
             // which shows a message, does nothing.
-            if (cachelatest1 == "未読込")
+            if (LoadState == "未読込")
             {
                 MessageBox.Show("まだ読み込まれてません");
-            }  else if (cachelatest1 == "読込済"){
+            }  else if (LoadState == "読込済"){
 
                 //画像を描画していたのを消す
                 QuickALLDelete_func(GetTargetItem);
@@ -107,12 +107,12 @@ namespace Pix_Lunch
                 // The macro takes its mode and target by ref, so they are passed as locals.
                 Macro_LPpreset_NotLayoutSetting_func(ref macroMode, ref macroTarget);
 
-                var laatest0 = PicThumb_NotOrEnos_ListBox.Items.Count;
+                var LoadedGroupCount = PicThumb_NotOrEnos_ListBox.Items.Count;
                 // The group total is the count left in the list box after the removal, and the
                 // item total drops by this group's count. For 300 items in total and 120 in this
                 // group, the label shows 180.
-                var laatest1 = Totalcontentlatest2 - build_level;
-                TotalLoadItemsAllCount.Content = "Total  " + laatest0 + "  group  " + laatest1 + "  Items";
+                var RemainingItemCount = AllItemCount - GroupItemCount;
+                TotalLoadItemsAllCount.Content = "Total  " + LoadedGroupCount + "  group  " + RemainingItemCount + "  Items";
 
                 
                         // Every control of a loaded group is found by the bare group name plus a
@@ -485,7 +485,7 @@ namespace Pix_Lunch
                 if (result == MessageBoxResult.Yes)
                 {
                     //名前変更先が既存かどうか
-                    int ifSameSionFolder = 0;
+                    int DuplicateCount = 0;
                     // The duplicate check is an exact, case-sensitive match against the group
                     // list, plus a folder of that name already under MM\SamP. Renaming a preset to
                     // its own current name counts as a duplicate.
@@ -494,15 +494,15 @@ namespace Pix_Lunch
                     {
                         if (LS__ == PRegion3.Text)
                         {
-                            ifSameSionFolder = ifSameSionFolder + 1;
+                            DuplicateCount = DuplicateCount + 1;
                         }
                     }
                     if (System.IO.Directory.Exists(Environment.CurrentDirectory + "\\MM\\SamP\\" + PRegion3.Text))
                     {
-                        ifSameSionFolder = ifSameSionFolder + 1;
+                        DuplicateCount = DuplicateCount + 1;
                     }
 
-                    if (ifSameSionFolder == 0)
+                    if (DuplicateCount == 0)
                     {
 
 
@@ -631,7 +631,7 @@ namespace Pix_Lunch
 
 
                     }
-                    else if (ifSameSionFolder > 0)
+                    else if (DuplicateCount > 0)
                     {
                         MessageBox.Show("すでにそのプリセットは存在しています");
                     }
