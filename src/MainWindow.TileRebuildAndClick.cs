@@ -38,13 +38,13 @@ namespace Pix_Lunch
                 SortO = int.Parse(SortName);
             }
             //ピクチャーラップのグリッドラップ情報を取得
-            var GgName__1 = LoadPresetList.Text + "____l_GroupGrid_l____";
+            var GroupGridName = LoadPresetList.Text + "____l_GroupGrid_l____";
             // All later lookups for this preset are made through this group grid by building
             // control names as preset + marker + tile number.
-            var wrapGgrid_data = (WrapPanel)PictureWrap.FindName(GgName__1);
+            var wrapGgrid_data = (WrapPanel)PictureWrap.FindName(GroupGridName);
             //グループ名取得タイトルスタック情報を取得
-            var TiteName = LoadPresetList.Text + "____l_TittleStack_l____";
-            var stackTitle_data = (StackPanel)wrapGgrid_data.FindName(TiteName);
+            var TitleStackName = LoadPresetList.Text + "____l_TittleStack_l____";
+            var stackTitle_data = (StackPanel)wrapGgrid_data.FindName(TitleStackName);
             //合計テキストボックスから情報を取得
             var GAtotal_data = LoadPresetList.Text + "____l_TPtext_l____";
             var GAtotal = (TextBox)stackTitle_data.FindName(GAtotal_data);
@@ -56,7 +56,7 @@ namespace Pix_Lunch
             // inclusive.
             int CounttotalPlus = CountTotal + 1;
             //ピクチャーラップのグリッドラップ情報を取得
-            wrapGgrid_data = (WrapPanel)PictureWrap.FindName(GgName__1);
+            wrapGgrid_data = (WrapPanel)PictureWrap.FindName(GroupGridName);
             //判定文字列init
             string SelectWord_Judgment = "oPass";
             //カウント用valuint
@@ -536,26 +536,26 @@ namespace Pix_Lunch
                     string ComboNamegri = System.Text.RegularExpressions.Regex.Replace(Bn, "____l_Image_l____", "____l_Gcombo_l____");
                     ComboBox ComboBox1 = (ComboBox)PictureWrap.FindName(ComboNamegri);
                     OutText__p.Text = ComboBox1.Text;
-                    //グループTazStack検索用作成
-                    string RemTazStk = System.Text.RegularExpressions.Regex.Replace(BnbeforeNum, "____l_Image_l____", "____l_GroupGrid_l____");
+                    //グループGrid検索用作成
+                    string GroupGridName = System.Text.RegularExpressions.Regex.Replace(BnbeforeNum, "____l_Image_l____", "____l_GroupGrid_l____");
                     // The group grid is looked up in PresetGroup_Wrap and not in PictureWrap,
                     // using the preset part of Bn.
-                    WrapPanel GroupTazStack = (WrapPanel)PresetGroup_Wrap.FindName(RemTazStk);
-                    string RemTazStk2 = System.Text.RegularExpressions.Regex.Replace(BnbeforeNum, "____l_Image_l____", "____l_TPtext_l____");
-                    TextBox GroupTazStack2 = (TextBox)GroupTazStack.FindName(RemTazStk2);
+                    WrapPanel GroupGrid = (WrapPanel)PresetGroup_Wrap.FindName(GroupGridName);
+                    string TotalCountName = System.Text.RegularExpressions.Regex.Replace(BnbeforeNum, "____l_Image_l____", "____l_TPtext_l____");
+                    TextBox TotalCountBox = (TextBox)GroupGrid.FindName(TotalCountName);
                     //左クリックしたらSortNameとOutNameを入れ替え
                     string RemGrid = System.Text.RegularExpressions.Regex.Replace(BnbeforeNum, "____l_Image_l____", "____l_Grid_l____");
                     string OutNameCombo = System.Text.RegularExpressions.Regex.Replace(BnbeforeNum, "____l_Image_l____", "____l_Gcombo_l____");
                     // The loop runs from the total count down to 1, and every tile with either
                     // group number gets the other one. This swaps the two groups for all tiles in
                     // the preset.
-                    int MG__n0 = int.Parse(GroupTazStack2.Text);
+                    int TileNumber = int.Parse(TotalCountBox.Text);
                     int G__n0 = 0;
-                    while (G__n0 < MG__n0)
+                    while (G__n0 < TileNumber)
                     {
                         // This lookup is done on every pass but its result is not read.
-                        WrapPanel replacGrid = (WrapPanel)GroupTazStack.FindName(RemGrid + MG__n0);
-                        ComboBox compareText = (ComboBox)GroupTazStack.FindName(OutNameCombo + MG__n0);
+                        WrapPanel replacGrid = (WrapPanel)GroupGrid.FindName(RemGrid + TileNumber);
+                        ComboBox compareText = (ComboBox)GroupGrid.FindName(OutNameCombo + TileNumber);
 
                         // The if/else makes sure a tile that matches the first group is not
                         // changed back again by the second check within the same pass.
@@ -569,7 +569,7 @@ namespace Pix_Lunch
                             //グループ番号の入れ替え
                             compareText.Text = InText__p.Text;
                         }
-                        MG__n0--;
+                        TileNumber--;
                     }
                 }
             }
@@ -581,18 +581,18 @@ namespace Pix_Lunch
                     // Switches from the image control to its path text box. Because Bn is passed
                     // by ref, the caller also sees the changed name.
                     Bn = System.Text.RegularExpressions.Regex.Replace(Bn, "____l_Image_l____", "____l_Pass_l____");
-                    TextBox ClickLog_Text = (TextBox)PictureWrap.FindName(Bn);
-                    string ClickLog_String = ClickLog_Text.Text;
+                    TextBox PassTextBox = (TextBox)PictureWrap.FindName(Bn);
+                    string ClickedPath = PassTextBox.Text;
                     // For a folder, the first entry by name that has an allowed extension is
                     // opened. If there is none, the folder itself is opened.
-                    bool IsDir = Directory.Exists(ClickLog_String);
-                    string OpenError = "";
-                    int OpenErLoop = 0;
+                    bool IsDir = Directory.Exists(ClickedPath);
+                    string Extension = "";
+                    int OpenedCount = 0;
                     //ディレクトリ一覧取得
                     if (IsDir == true)
                     {
                         List<string> my_list = new List<string>();
-                        var Files = Directory.EnumerateFileSystemEntries(ClickLog_String, "*", SearchOption.TopDirectoryOnly);
+                        var Files = Directory.EnumerateFileSystemEntries(ClickedPath, "*", SearchOption.TopDirectoryOnly);
 
                         foreach (var my_item in Files)
                         {
@@ -603,34 +603,34 @@ namespace Pix_Lunch
                         //ファイル名を順次参照
                         foreach (var ForSortItem in my_list)
                         {
-                            // OpenErLoop limits this to one entry being opened per click.
-                            if (OpenErLoop == 0)
+                            // OpenedCount limits this to one entry being opened per click.
+                            if (OpenedCount == 0)
                             {
                                 // The extension is compared in lower case, so ".JPG" is opened too.
-                                OpenError = Path.GetExtension(ForSortItem).ToLower();
+                                Extension = Path.GetExtension(ForSortItem).ToLower();
                                 //肥大なるための種別選択
                                 //asxファイルは無条件で開く（同じプレイリストへの参照用）
-                                if (OpenError == ".asx")
+                                if (Extension == ".asx")
                                 {
                                     Process.Start(ForSortItem);
-                                    OpenErLoop++;
+                                    OpenedCount++;
                                 }//画像あるいはtext
-                                else if (OpenError == ".jpg" || OpenError == ".jpeg" || OpenError == ".png" || OpenError == ".bmp" || OpenError == ".txt")
+                                else if (Extension == ".jpg" || Extension == ".jpeg" || Extension == ".png" || Extension == ".bmp" || Extension == ".txt")
                                 {
                                     Process.Start(ForSortItem);
-                                    OpenErLoop++;
+                                    OpenedCount++;
                                 }
                             }
                         }
                         //ファイルが見つからないときはフォルダを開く
-                        if (OpenErLoop == 0)
+                        if (OpenedCount == 0)
                         {
-                            Process.Start(ClickLog_String);
+                            Process.Start(ClickedPath);
                         }
                     }
                     else
                     {
-                        Process.Start(ClickLog_String);
+                        Process.Start(ClickedPath);
                     }
                 }
                 catch (System.Exception)
@@ -652,19 +652,19 @@ namespace Pix_Lunch
         {
             //親GRidを探す
             string GtagName2_r = System.Text.RegularExpressions.Regex.Replace(Bn, "____l_Image_l____", "____l_Grid_l____");
-            WrapPanel StackPanel2 = (WrapPanel)PictureWrap.FindName(GtagName2_r);
+            WrapPanel TileGrid = (WrapPanel)PictureWrap.FindName(GtagName2_r);
             string LocalNameBn = System.Text.RegularExpressions.Regex.Replace(Bn, "____l_Image_l____", "____l_Pass_l____");
-            TextBox TextBlock2 = (TextBox)PictureWrap.FindName(LocalNameBn);
+            TextBox PassTextBox = (TextBox)PictureWrap.FindName(LocalNameBn);
             string CheckSwap = System.Text.RegularExpressions.Regex.Replace(Bn, "____l_Image_l____", "____l_Check_l____");
-            CheckBox CheckBlock2 = (CheckBox)PictureWrap.FindName(CheckSwap);
+            CheckBox LockCheckBox = (CheckBox)PictureWrap.FindName(CheckSwap);
             string Gcombo8 = System.Text.RegularExpressions.Regex.Replace(Bn, "____l_Image_l____", "____l_Gcombo_l____");
             ComboBox ccombo = (ComboBox)PictureWrap.FindName(Gcombo8);
-            string FileName = System.Text.RegularExpressions.Regex.Replace(Bn, @"(\d*$)", "");
-            // FileName is the preset part of Bn, with the marker and the trailing number removed.
-            FileName = System.Text.RegularExpressions.Regex.Replace(FileName, "____l_Image_l____", "");
+            string PresetName = System.Text.RegularExpressions.Regex.Replace(Bn, @"(\d*$)", "");
+            // PresetName is the preset part of Bn, with the marker and the trailing number removed.
+            PresetName = System.Text.RegularExpressions.Regex.Replace(PresetName, "____l_Image_l____", "");
 
             //Ctlrクリックしてチェックプレイリストに登録してなければ登録
-            bool checkslorip0 = false;
+            bool AlreadySelected = false;
             //チェックIF文(LPmode)
             //LP:1始まり、2,3と数えて
             var TargetArray = EditLocalFile_List.Items.Cast<string>().ToArray();
@@ -672,28 +672,28 @@ namespace Pix_Lunch
             {
                 if (loopItems == LocalNameBn)
                 {
-                    checkslorip0 = true;
+                    AlreadySelected = true;
                 }
             }
             int playlistCount = EditLocalFile_List.Items.Count;
             // Tiles whose check box is ticked cannot be selected. Only a notice is logged for
             // them.
-            if (checkslorip0 == false)
+            if (AlreadySelected == false)
             {
                 //ロック状態のものは選択できないようにロック
-                if (CheckBlock2.IsChecked == true)
+                if (LockCheckBox.IsChecked == true)
                 {
                     string info = System.Text.RegularExpressions.Regex.Replace(Bn, "____l_Image_l____", " ");
                     PlayLogIndex_List.Items.Insert(0, info + " はロックチェックされているアイテムです、選択できません");
                 }
-                else if (CheckBlock2.IsChecked == false)
+                else if (LockCheckBox.IsChecked == false)
                 {
                     // The first selection also sets the edit background colour. When MultiShowMode
                     // is on, it fixes the preset that later selections must belong to.
                     if (playlistCount == 0)
                     {
                         //ピクチャーラップ背景を起動時の色に変更
-                        StackPanel2.Background = System.Windows.Media.Brushes.Red;
+                        TileGrid.Background = System.Windows.Media.Brushes.Red;
                         var bgcol2 = System.Drawing.ColorTranslator.FromHtml("#FFCDFFCD");
                         TopMenu.Background = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(bgcol2.A, bgcol2.R, bgcol2.G, bgcol2.B));
                         PictureDock.Background = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(bgcol2.A, bgcol2.R, bgcol2.G, bgcol2.B));
@@ -702,8 +702,8 @@ namespace Pix_Lunch
                         //複数LPにした場合、プレイログを1しかない場合２のモードに自動認識
                         if (MultiShowMode.IsChecked == true)
                         {
-                            Edit_ManyLPpreset_Select.Text = FileName;
-                            LoadPresetList.Text = FileName;
+                            Edit_ManyLPpreset_Select.Text = PresetName;
+                            LoadPresetList.Text = PresetName;
                         }
                     }
                     else if (playlistCount >= 1)
@@ -712,9 +712,9 @@ namespace Pix_Lunch
                         {
                             // When MultiShowMode is on, only tiles from the preset fixed by the
                             // first selection are accepted.
-                            if (FileName == Edit_ManyLPpreset_Select.Text)
+                            if (PresetName == Edit_ManyLPpreset_Select.Text)
                             {
-                                StackPanel2.Background = System.Windows.Media.Brushes.Red;
+                                TileGrid.Background = System.Windows.Media.Brushes.Red;
                                 EditLocalFile_List.Items.Add(LocalNameBn);
                                 MultiCheckCounter_Lab.Content = EditLocalFile_List.Items.Count + " 選択";
                             }
@@ -725,21 +725,21 @@ namespace Pix_Lunch
                         }
                         else
                         {
-                            StackPanel2.Background = System.Windows.Media.Brushes.Red;
+                            TileGrid.Background = System.Windows.Media.Brushes.Red;
                             EditLocalFile_List.Items.Add(LocalNameBn);
                             MultiCheckCounter_Lab.Content = EditLocalFile_List.Items.Count + " 選択";
                         }
                     }
                 }
             }
-            else if (checkslorip0 == true)
+            else if (AlreadySelected == true)
             {
                 // Deselecting restores the colour derived from the tile's current path.
                 EditLocalFile_List.Items.Remove(LocalNameBn);
                 //選択解除したグリッドの背景を戻す
-                string Test_Ilist4 = GtagName2_r;
-                string Test_Ilist5 = TextBlock2.Text;
-                SetGridColort_func(ref Test_Ilist4, ref Test_Ilist5);
+                string GridColor_f = GtagName2_r;
+                string GridColor_S = PassTextBox.Text;
+                SetGridColort_func(ref GridColor_f, ref GridColor_S);
                 MultiCheckCounter_Lab.Content = EditLocalFile_List.Items.Count + " 選択";
             }
             //ローカルパラメータ更新
@@ -782,11 +782,11 @@ namespace Pix_Lunch
                 PictureDock.Background = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(bgcol1.A, bgcol1.R, bgcol1.G, bgcol1.B));
                 if (MultiShowMode.IsChecked == true)
                 {
-                    if (FileName == Edit_ManyLPpreset_Select.Text)
+                    if (PresetName == Edit_ManyLPpreset_Select.Text)
                     {
                         //ローカルパラメータの同期
-                        Edit_ManyLPpreset_Select.Text = FileName;
-                        LoadPresetList.Text = FileName;
+                        Edit_ManyLPpreset_Select.Text = PresetName;
+                        LoadPresetList.Text = PresetName;
                         //１つのみ登録されているプレイリストに合わせて候補を除くためにコンボボックスをロック
                         Edit_ManyLPpreset_Select.IsEnabled = false;
                     }
@@ -797,13 +797,13 @@ namespace Pix_Lunch
                 }
             }
             //グループ特有の更新作業、キーワード名作成
-            string GnameNokWname = LoadPresetList.Text + "____l_GroupGrid_l____";
+            string GroupGridName = LoadPresetList.Text + "____l_GroupGrid_l____";
             // LoadPresetList may have just been reset above, so the group lookup below uses the
             // preset of the clicked tile.
-            WrapPanel wrapGgrid_data = (WrapPanel)PictureWrap.FindName(GnameNokWname);
+            WrapPanel wrapGgrid_data = (WrapPanel)PictureWrap.FindName(GroupGridName);
             //グループ情報のひかく
-            string GtagName_r = LoadPresetList.Text + "____l_TittleStack_l____";
-            StackPanel stackTitle_data = (StackPanel)wrapGgrid_data.FindName(GtagName_r);
+            string TitleStackName = LoadPresetList.Text + "____l_TittleStack_l____";
+            StackPanel stackTitle_data = (StackPanel)wrapGgrid_data.FindName(TitleStackName);
             //グループ名取得
             var GAtotal_data = LoadPresetList.Text + "____l_GTPtext_l____";
             TextBox GAtotal = (TextBox)stackTitle_data.FindName(GAtotal_data);
