@@ -79,7 +79,7 @@ namespace Pix_Lunch
                 // runs.
                 string nameOut = "" + PictureLabel_Out.Content;
 
-                Match m1 = rPlaceNo.Match(nameOut ?? "");
+                Match m1 = rPlaceNo.Match(nameOut);
                 // Keeps only the text after the number, so the number stays with its tile while
                 // the rest moves to the other tile.
                 nameOut = Regex.Replace(nameOut, @"(^\d*)", "");
@@ -93,7 +93,7 @@ namespace Pix_Lunch
 
                 string nameIn = "" + PictureLabel_2.Content;
 
-                Match m2 = rPlaceNo.Match(nameIn ?? "");
+                Match m2 = rPlaceNo.Match(nameIn);
                 nameIn = Regex.Replace(nameIn, @"(^\d*)", "");
 
 
@@ -229,7 +229,7 @@ namespace Pix_Lunch
                     Label Temp_label2 = (Label)PictureWrap.FindName(TempListGroup_value + "____l_Label_l____");
                     string nametemp = "" + Temp_label2.Content;
 
-                    Match m3 = rPlaceNo.Match(nametemp ?? "");
+                    Match m3 = rPlaceNo.Match(nametemp);
 
                     TempList.Add(m3 + " " + TempListGroup_value);
                 }
@@ -276,11 +276,9 @@ namespace Pix_Lunch
                 Image TempImage = (Image)sender;
                 string TempImageName = TempImage.Name;
 
-                Image TempImage2 = (Image)PictureWrap.FindName(TempImageName);
                 string TempImageName2 = Regex.Replace(TempImage.Name, "____l_Image_l____", "");
 
-                string PictureGroup_Image_Name   = TempImageName;
-                string PictureGroup_Grid_Name = Regex.Replace(PictureGroup_Image_Name, "____l_Image_l____", "____l_Grid_l____");
+                string PictureGroup_Grid_Name = Regex.Replace(TempImageName, "____l_Image_l____", "____l_Grid_l____");
 
 
 
@@ -407,7 +405,6 @@ namespace Pix_Lunch
                 //一旦コンボボックスを空にしてから
                 LoadingPassList_Combo.Items.Clear();
 
-                string   ParentGroupGrid = this.LoadPresetList.Text + "____l_GroupGrid_l____";
                 string   TittleNamesubSP = this.LoadPresetList.Text + "____l_TittleSub_l____";
                 // The path combo is looked up inside the clicked tile's panel. The cast throws if
                 // the tile has no title panel.
@@ -436,14 +433,13 @@ namespace Pix_Lunch
 
             if (ItemNum10 > OpenLocalSetupNum10)
             {
-                int OpenLocalSetupNum11 = OpenLocalSetupNum10;
 
                 string[] ItemNameList11 = PicThumb_NotOrEnos_ListBox.Items.Cast<string>().ToArray();
                 int ListPosition = 0;
 
                 foreach (var item4 in ItemNameList11)
                 {
-                    if (ListPosition == OpenLocalSetupNum11)
+                    if (ListPosition == OpenLocalSetupNum10)
                     {
                         InText__p.Text = item4 + "____l_Image_l____";
 
@@ -490,7 +486,7 @@ namespace Pix_Lunch
                 TotalLoadItemsAllCountTextStr = Regex.Replace(TotalLoadItemsAllCountTextStr,    @"(^\w*)", "");
                 TotalLoadItemsAllCountTextStr = Regex.Replace(TotalLoadItemsAllCountTextStr,    @"(^\s*)", "");
                 Match m22 = rNameRe.Match(
-                            TotalLoadItemsAllCountTextStr ?? "");
+                            TotalLoadItemsAllCountTextStr);
 
             int LoadedItemCount = Int32.Parse(m22 + "");
 
@@ -606,7 +602,7 @@ namespace Pix_Lunch
                 PictureLabel_Name = Regex.Replace(PictureLabel_Name, @"(^\s*)", "");
 
                 Match m2 = rName.Match(              
-                        PictureLabel_Name ?? "");
+                        PictureLabel_Name);
 
                 if ( "" + m2 == "未読込")
                 {
