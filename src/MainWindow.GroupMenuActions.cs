@@ -45,10 +45,7 @@ namespace Pix_Lunch
             // becomes 120.
             Regex r1 = new Regex(@"(^\S*)", RegexOptions.IgnoreCase);
             Match m1 = r1.Match(text);
-            Regex r11 = new Regex(@"(\S*$)", RegexOptions.IgnoreCase);
-            Match m11 = r11.Match(text);
 
-            string cachelatest0 = "" + m1;
             // The leading number and its spaces are stripped so that r1 then matches the state
             // token. \w in .NET also matches Japanese characters, so line 56 strips the whole
             // state word.
@@ -546,7 +543,6 @@ namespace Pix_Lunch
                         str.Close();
 
                         //フォーダ名をかえる
-                        string Foldername = dir + "\\MM\\SamP\\" + list_name__ + "\\" + list_name__ + ".txt";
                         // The preset text file is renamed while it is still inside the old folder.
                         // Only after that is the folder itself moved to the new name. The reverse
                         // order would look for the file under a path that no longer exists.
@@ -677,7 +673,6 @@ namespace Pix_Lunch
                 string filepath = dir + "\\MM\\SysF\\@PresetListGroup.txt";
                 string todo = "";
                 System.IO.StreamReader str1 = new System.IO.StreamReader(filepath, System.Text.Encoding.GetEncoding("shift_jis"));
-                System.Collections.ArrayList tmp = new System.Collections.ArrayList();
                 while ((todo = str1.ReadLine()) != null)
                 {
                     // Every line equal to the preset name is dropped, so duplicate entries are
