@@ -55,8 +55,6 @@ namespace Pix_Lunch
             // Loops stop when the counter reaches this value, so they cover tiles 1 to CountTotal
             // inclusive.
             int CounttotalPlus = CountTotal + 1;
-            //ピクチャーラップのグリッドラップ情報を取得
-            wrapGgrid_data = (WrapPanel)PictureWrap.FindName(GroupGridName);
             //判定文字列init
             string SelectWord_Judgment = "oPass";
             //カウント用valuint
@@ -236,7 +234,6 @@ namespace Pix_Lunch
             }
             if (DelOrSort == "Del")
             {
-                int TestLen = ListDataU.Count;
                 //該当のインデックスを消去ついでに消去して数をずらす
                 ListDataU.RemoveAt(SortO * 5 - 1);
                 ListDataU.RemoveAt(SortO * 5 - 2);
@@ -323,12 +320,10 @@ namespace Pix_Lunch
                 SortNameSwap = SortName_parseInt * 5 - 1;
                 OutPNameSwap = OutPName_parseInt * 5 - 1;
                 ListDataU.RemoveAt(SortNameSwap);
-                object changesCT3 = changes5.Content;
                 // "as string" gives null when a check box's content is not a string.
-                ListDataU.Insert(SortNameSwap, changesCT3 as string);
+                ListDataU.Insert(SortNameSwap, changes5.Content as string);
                 ListDataU.RemoveAt(OutPNameSwap);
-                object originCT3 = origin5.Content;
-                ListDataU.Insert(OutPNameSwap, originCT3 as string);
+                ListDataU.Insert(OutPNameSwap, origin5.Content as string);
             }
             //基本のデータ収集
             SelectCounterI0 = 1;
@@ -412,12 +407,10 @@ namespace Pix_Lunch
                     //看板ID割り当て２（ピクチャーボックスの隣の看板ID
                     Cbox_F1_Tx2 = (CheckBox)wrapGgrid_data.FindName(LoadPresetList.Text + "____l_Check_l____" + SelectCounterI0);
                     //ソート時に看板IDをもう一度割り当て
-                    string Element_UnskipNumber = SelectCounterI0 + "";
-                    object Tboxchek3Content = Cbox_F1_Tx2.Content;
                     // Removes any leading run of digits. Content with no leading digits is kept
                     // whole, with the new number placed in front of it.
                     string UnskipNumber = Regex.Replace(Element_LoopWords, @"(^\d*)", "");
-                    int parseInt_EUnS = int.Parse(Element_UnskipNumber);
+                    int parseInt_EUnS = SelectCounterI0;
                     string ZeroCounter = null;
                     // Pads the number to three digits. Values of 100 and above are left as they
                     // are, and a value of 0 or less leaves ZeroCounter null.
@@ -468,7 +461,6 @@ namespace Pix_Lunch
                 if (CopyNameMode__p.IsChecked == false)
                 {
                     //コピー１回目
-                    string OutKWname = LoadPresetList.Text;
                     //カーソル変更（非表示にしてコピー２まで押させないようにポインタを変更しておく）
                     System.Windows.Input.Mouse.OverrideCursor = System.Windows.Input.Cursors.UpArrow;
                     //コピー１アウトプット
@@ -479,8 +471,6 @@ namespace Pix_Lunch
                 else if (CopyNameMode__p.IsChecked == true)
                 {
                     //コピー２回目
-                    string OutKWname = LoadPresetList.Text;
-                    string UNCpath = Environment.CurrentDirectory;
                     //コピーモードチェックをもとにもどす
                     CopyNameMode__p.IsChecked = false;
                     //Mouseポインタを元に戻す
@@ -506,13 +496,6 @@ namespace Pix_Lunch
                     //今回の場合内部インデックスの入れ替えと，DBレコードの入れ替えが必要なので
                     //DelとInsertを併用しないといけない
                     System.Windows.Input.Mouse.OverrideCursor = System.Windows.Input.Cursors.UpArrow;
-                    System.Text.RegularExpressions.Regex regex = new System.Text.RegularExpressions.Regex("(\\d*$)",
-                    System.Text.RegularExpressions.RegexOptions.IgnoreCase);
-                    System.Text.RegularExpressions.Match a = regex.Match(Bn);
-                    string Num = $"{ a }";
-                    //サムネイルのボタン部分の最後の数字のみを削除
-                    string BnbeforeNum = System.Text.RegularExpressions.Regex.Replace(Bn, @"(\d*$)", "");
-                    string Name_KWUrippo = System.Text.RegularExpressions.Regex.Replace(BnbeforeNum, "____l_Image_l____", "");
                     //グループコンボボックスのxname作成
                     string ComboNamegri = System.Text.RegularExpressions.Regex.Replace(Bn, "____l_Image_l____", "____l_Gcombo_l____");
                     ComboBox ComboBox1 = (ComboBox)PictureWrap.FindName(ComboNamegri);
@@ -525,13 +508,8 @@ namespace Pix_Lunch
                     //コピー２回目
                     CopyNameMode__p.IsChecked = false;
                     System.Windows.Input.Mouse.OverrideCursor = System.Windows.Input.Cursors.Arrow;
-                    System.Text.RegularExpressions.Regex regex = new System.Text.RegularExpressions.Regex("(\\d*$)",
-                    System.Text.RegularExpressions.RegexOptions.IgnoreCase);
-                    System.Text.RegularExpressions.Match a = regex.Match(Bn);
-                    string Num = $"{ a }";
                     //サムネイルのボタン部分の最後の数字のみを削除
                     string BnbeforeNum = System.Text.RegularExpressions.Regex.Replace(Bn, @"(\d*$)", "");
-                    string Name_KWUrippo = System.Text.RegularExpressions.Regex.Replace(BnbeforeNum, "____l_Image_l____", "");
                     //グループコンボボックスのxname作成
                     string ComboNamegri = System.Text.RegularExpressions.Regex.Replace(Bn, "____l_Image_l____", "____l_Gcombo_l____");
                     ComboBox ComboBox1 = (ComboBox)PictureWrap.FindName(ComboNamegri);
@@ -544,7 +522,6 @@ namespace Pix_Lunch
                     string TotalCountName = System.Text.RegularExpressions.Regex.Replace(BnbeforeNum, "____l_Image_l____", "____l_TPtext_l____");
                     TextBox TotalCountBox = (TextBox)GroupGrid.FindName(TotalCountName);
                     //左クリックしたらSortNameとOutNameを入れ替え
-                    string RemGrid = System.Text.RegularExpressions.Regex.Replace(BnbeforeNum, "____l_Image_l____", "____l_Grid_l____");
                     string OutNameCombo = System.Text.RegularExpressions.Regex.Replace(BnbeforeNum, "____l_Image_l____", "____l_Gcombo_l____");
                     // The loop runs from the total count down to 1, and every tile with either
                     // group number gets the other one. This swaps the two groups for all tiles in
@@ -553,8 +530,6 @@ namespace Pix_Lunch
                     int G__n0 = 0;
                     while (G__n0 < TileNumber)
                     {
-                        // This lookup is done on every pass but its result is not read.
-                        WrapPanel replacGrid = (WrapPanel)GroupGrid.FindName(RemGrid + TileNumber);
                         ComboBox compareText = (ComboBox)GroupGrid.FindName(OutNameCombo + TileNumber);
 
                         // The if/else makes sure a tile that matches the first group is not
