@@ -47,7 +47,7 @@ namespace Pix_Lunch
             Match m1 = r1.Match(text);
 
             // The leading number and its spaces are stripped so that r1 then matches the state
-            // token. \w in .NET also matches Japanese characters, so line 56 strips the whole
+            // token. \w in .NET also matches Japanese characters, so the (^\w*) replace below strips the whole
             // state word.
             text = Regex.Replace(text, @"(^\d*)", "");
             text = Regex.Replace(text, @"(^\s*)", "");
@@ -657,7 +657,7 @@ namespace Pix_Lunch
             if (result == MessageBoxResult.Yes)
             {
                 string dir = Environment.CurrentDirectory;
-                // The list file path is built twice, once here and again at line 593, and both
+                // The list file path is built twice, once here and again below, and both
                 // point to the same file.
                 string myPath2 = dir + "\\MM\\SysF\\@PresetListGroup.txt";
                 string delFolderpath = dir + "\\MM\\SamP\\" + list_name__;
