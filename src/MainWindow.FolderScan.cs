@@ -151,11 +151,11 @@ namespace Pix_Lunch
             ListBox ListMoving = (ListBox)CheckF_Wrap.FindName(oList);
             // The matching input box name comes from swapping "ListBox" for "textBox". For
             // example, "Tag_A_ListBox" becomes "Tag_A_textBox". The match is case-sensitive.
-            string oLists = Regex.Replace(oList, "ListBox", "textBox");
+            string TextBoxName = Regex.Replace(oList, "ListBox", "textBox");
 
             #region 専用の条件用部分集合を発生させる
 
-            TextBox NewTextBox = (TextBox)CheckF_Wrap.FindName(oLists);
+            TextBox NewTextBox = (TextBox)CheckF_Wrap.FindName(TextBoxName);
             string NewItemAdd = NewTextBox.Text;
 
             #endregion 専用の条件用部分集合を発生させる
@@ -306,10 +306,10 @@ namespace Pix_Lunch
             }
 
             //Tag_B_ListBox内でカタ
-            Button F_Tag_B_BUTTON = (Button)FindName(TargetList + "_Save");
+            Button SaveButton = (Button)FindName(TargetList + "_Save");
             // The target is marked unsaved even when nothing was added.
-            F_Tag_B_BUTTON.Content = "未保存";
-            F_Tag_B_BUTTON.Foreground = Brushes.Red;
+            SaveButton.Content = "未保存";
+            SaveButton.Foreground = Brushes.Red;
         }
         //共通タグの追加
         private void Insert_B_tagItems_Click(object sender, RoutedEventArgs e)
@@ -408,9 +408,9 @@ namespace Pix_Lunch
                 }
 
                 //Tag_B_ListBox内でカタ
-                Button F_Tag_B_BUTTON = (Button)FindName(TargetList + "_Save");
-                F_Tag_B_BUTTON.Content = "未保存";
-                F_Tag_B_BUTTON.Foreground = Brushes.Red;
+                Button SaveButton = (Button)FindName(TargetList + "_Save");
+                SaveButton.Content = "未保存";
+                SaveButton.Foreground = Brushes.Red;
             }
             else if (result2 == MessageBoxResult.No)
             {
@@ -758,35 +758,35 @@ namespace Pix_Lunch
                             SearchValue.Add("" + m);
                             SearchValue2 = Regex.Replace(SearchValue2, @"(^\S*)", "");
                         }
-                        int LoopTF = 0;
+                        int MatchCount = 0;
                         foreach (string value in SearchValue)
                         {
                             string FileGetW = Path.GetFileName(Fpa);
                             //除外ファイル名
                             if (Regex.IsMatch(FileGetW, value))
                             {
-                                LoopTF = LoopTF + 1;
+                                MatchCount = MatchCount + 1;
                             }
                             else if
                             (Regex.IsMatch(FileGetW, " ") && value == ".SPACE")
                             {
-                                LoopTF = LoopTF + 1;
+                                MatchCount = MatchCount + 1;
                             }
                             else if
                             (Regex.IsMatch(FileGetW, "　") && value == ".SPACE")
                             {
-                                LoopTF = LoopTF + 1;
+                                MatchCount = MatchCount + 1;
                             }
                             else if (value == ".FOLDER")
                             {
                                 bool fa = System.IO.Directory.Exists(Fpa);
                                 if (fa)
                                 {
-                                    LoopTF = LoopTF + 1;
+                                    MatchCount = MatchCount + 1;
                                 }
                             }
                         }
-                        if (LoopTF == 0)
+                        if (MatchCount == 0)
                         {
                             AddFolderListBox.Items.Remove(Fpa);
                         }
@@ -850,9 +850,9 @@ namespace Pix_Lunch
 
                 foreach (string CompRemov in Remove_Pass2)
                 {
-                    foreach (string CompEvents in Remove_Pass3)
+                    foreach (string LoadedPath in Remove_Pass3)
                     {
-                        if (CompRemov == CompEvents)
+                        if (CompRemov == LoadedPath)
                         {
                             CheckSameFile = CheckSameFile + 1;
                         }
@@ -864,7 +864,7 @@ namespace Pix_Lunch
                         string LastWrapPass = "";
 
                         //拡張子が不明な場合Missなどを代替ファイルの表示する処理入れる
-                        bool RB1 = true;
+                        bool IsNewPath = true;
 
                         //フォルダー判定用
                         bool checkFolder = System.IO.Directory.Exists(CompRemov);
@@ -883,17 +883,17 @@ namespace Pix_Lunch
                             while (v <= v2)
                             {
                                 string Grids_NameG1 = LoadPresetList.Text + "____l_Grid_l____" + v;
-                                WrapPanel Nview_Wrap = (WrapPanel)myWrap.FindName(Grids_NameG1);
+                                WrapPanel ItemWrap = (WrapPanel)myWrap.FindName(Grids_NameG1);
                                 string Passs_NameG1 = LoadPresetList.Text + "____l_Pass_l____" + v;
-                                TextBox Npsn1 = (TextBox)Nview_Wrap.FindName(Passs_NameG1);
-                                if (CompRemov == Npsn1.Text)
+                                TextBox PathBox = (TextBox)ItemWrap.FindName(Passs_NameG1);
+                                if (CompRemov == PathBox.Text)
                                 {
-                                    RB1 = false;
+                                    IsNewPath = false;
                                 }
                                 v = v + 1;
                             }
                         }
-                        if (RB1 == true)
+                        if (IsNewPath == true)
                         {
                             string fName = CompRemov;
                             // The placeholder icon path is relative. It is joined to the working
@@ -935,11 +935,11 @@ namespace Pix_Lunch
 
                             //メタリセット
                             MetaChange_Lt MetaChange_LtMeta = new MetaChange_Lt();
-                            string Stex = MetaChange_Lt.setMeta(LastWrapPass2);
-                            string A1 = "All";
-                            string Nobi = "";
-                            string sousai = "AllUpdate";
-                            CreateThumb(ref LastWrapPass2, ref Stex, ref FNBname, ref A1, ref Nobi, ref sousai);
+                            string MetaName = MetaChange_Lt.setMeta(LastWrapPass2);
+                            string ImageMode = "All";
+                            string OwnMetaName = "";
+                            string UpDateType = "AllUpdate";
+                            CreateThumb(ref LastWrapPass2, ref MetaName, ref FNBname, ref ImageMode, ref OwnMetaName, ref UpDateType);
                         }
                     }
                     //除外カウンターを恒等演算子【0】に戻す
