@@ -861,7 +861,6 @@ namespace Pix_Lunch
                     if (CheckSameFile == 0)
                     {
                         //Wrap内から読み込んだ最終データの番号を取得
-                        string LastWrapPass = "";
 
                         //拡張子が不明な場合Missなどを代替ファイルの表示する処理入れる
                         bool IsNewPath = true;
@@ -898,7 +897,7 @@ namespace Pix_Lunch
                             string fName = CompRemov;
                             // The placeholder icon path is relative. It is joined to the working
                             // directory further down.
-                            string iconpass = "" + @"\@SystemIcon\" + "NoData.jpg";
+                            string iconpass = @"\@SystemIcon\" + "NoData.jpg";
                             string Rubbi = "File解説入力欄";
                             string OpTextFile = "False                    NoData NoData 2 000";
                             int Number = LNumbering;
@@ -909,8 +908,8 @@ namespace Pix_Lunch
                             //MicroMiniファイルに拡張子jpgのみフォルダシステムアイコンsaveする作業
                             string DirW = Environment.CurrentDirectory;
                             string DPass = LoadPresetList.Text;
-                            string ToPass = "" + DirW + iconpass;
-                            string ToPassMM = "" + DirW + @"\MM\SamP\" + DPass + @"\@SystemIcon￥" + "NoData.jpg" + ".jpg";
+                            string ToPass = DirW + iconpass;
+                            string ToPassMM = DirW + @"\MM\SamP\" + DPass + @"\@SystemIcon￥" + "NoData.jpg" + ".jpg";
                             // The placeholder image is copied into the preset's image folder only
                             // once, and existing copies are left alone.
                             if (File.Exists(ToPassMM))
@@ -934,7 +933,6 @@ namespace Pix_Lunch
                             string LastWrapPass2 = PassNumberID_Box.Text;
 
                             //メタリセット
-                            MetaChange_Lt MetaChange_LtMeta = new MetaChange_Lt();
                             string MetaName = MetaChange_Lt.setMeta(LastWrapPass2);
                             string ImageMode = "All";
                             string OwnMetaName = "";
@@ -1233,7 +1231,6 @@ namespace Pix_Lunch
             {
                 AddFolderListBox.Items.Add(value);
             }
-            string[] PeT = AddFolderListBox.Items.Cast<string>().ToArray();
 
             #endregion PassToファイル
         }
