@@ -733,7 +733,7 @@ namespace Pix_Lunch
 
             string[] Remove_Pass = AddFolderListBox.Items.Cast<string>().ToArray();
 
-            #region ファイル拡張子かファイルben名で除外する
+            #region ファイル拡張子かファイル名で除外する
 
             // 検索語と除外名は正規表現として使う、使えない語なら読込を止めて知らせる
             try
