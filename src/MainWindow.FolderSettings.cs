@@ -87,8 +87,8 @@ namespace Pix_Lunch {
                     string[] LoadingPassList_old = PassText_get.Items.Cast<String>().ToArray();
                     string[] LoadingPassList_new = AddFolderListBox.Items.Cast<String>().ToArray();
 
-                    int a = LoadingPassList_old.Length;
-                    int a2 = a;
+                    int OldCount = LoadingPassList_old.Length;
+                    int MatchCountdown = OldCount;
                     int PictureNum = 0;
                     int OldBoxData = PictureNum;
 
@@ -101,13 +101,13 @@ namespace Pix_Lunch {
                         PictureNum = PictureNum + 1;
                         foreach (String LoadPassList_new in LoadingPassList_new)
                         {
-                            // a2 starts at the old list length and drops by one for each entry in
-                            // AddFolderListBox that equals this old entry. So a2 == a means the
-                            // entry matched none of them. Duplicate matches lower a2 by more than
+                            // MatchCountdown starts at the old list length and drops by one for each entry in
+                            // AddFolderListBox that equals this old entry. So MatchCountdown == OldCount means the
+                            // entry matched none of them. Duplicate matches lower MatchCountdown by more than
                             // one, but any match at all keeps the picture.
-                            if (LoadPassList_new == LoadPassList_old) { a2 = a2 - 1; }
+                            if (LoadPassList_new == LoadPassList_old) { MatchCountdown = MatchCountdown - 1; }
                         }
-                        if (a2 == a)
+                        if (MatchCountdown == OldCount)
                         {
                             string str = LoadPresetList.Text;
                             InText__p.Text = str + "____l_Image_l____" + PictureNum;
@@ -126,7 +126,7 @@ namespace Pix_Lunch {
                         }
                         // The counter is reset here so that matches for one old entry never carry
                         // over to the next.
-                        a2 = a;
+                        MatchCountdown = OldCount;
                     }
 
                     string DeleteMode = "DeleteMode";
@@ -222,12 +222,12 @@ namespace Pix_Lunch {
             if (AddFolderMode_GroupNum_combo.Text == "") { AddFolderMode_GroupNum_combo.Text = "1"; }
 
             string mynum = AddFolderMode_GroupNum_combo.Text;
-            string myype = AddFolderMode_0Comp.Text;
+            string myfilter = AddFolderMode_0Comp.Text;
 
             // The two-space separators must match the parsing in the update handlers. An empty
             // filter text would leave a run of spaces, and the parsing would then read the path as
             // the second field.
-            string mycache = mynum + "  " + myype + "  " + mypath;
+            string mycache = mynum + "  " + myfilter + "  " + mypath;
 
             string GridNameEdit_ST = LoadPresetList.Text + "____l_GroupGrid_l____";
             WrapPanel GridNameEdit_GET = (WrapPanel)PictureWrap.FindName(GridNameEdit_ST);
