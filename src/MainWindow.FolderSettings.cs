@@ -90,7 +90,6 @@ namespace Pix_Lunch {
                     int OldCount = LoadingPassList_old.Length;
                     int MatchCountdown = OldCount;
                     int PictureNum = 0;
-                    int OldBoxData = PictureNum;
 
                     // PictureNum is the 1-based position in the old path list, and it also serves
                     // as the numeric suffix in control names such as "<preset>____l_Check_l____3".
@@ -209,13 +208,11 @@ namespace Pix_Lunch {
         private void AddLoadFolderSetting_Btn_Click(object sender, RoutedEventArgs e)
         {
             string mypath = inputSearchPass_text.Text;
-            string str1 = mypath;
 
             // Replace strips every quote in the string, not only the outer ones. A path copied as
             // "C:\a b" becomes C:\a b.
-            if (str1.StartsWith("\"")) { str1 = str1.Replace("\"", ""); }
-            if (str1.EndsWith("\"")) { str1 = str1.Replace("\"", ""); }
-            mypath = str1;
+            if (mypath.StartsWith("\"")) { mypath = mypath.Replace("\"", ""); }
+            if (mypath.EndsWith("\"")) { mypath = mypath.Replace("\"", ""); }
 
             // If the group is empty it defaults to "1", so the entry always has a first field for
             // the space-based split to find.
@@ -452,7 +449,6 @@ namespace Pix_Lunch {
         //それぞれ設定できるまでの個数を参照して、番号名の整合性を付ける関数
         private void AutoIndexName_Btn_Click(object sender, RoutedEventArgs e)
         {
-            string str = LoadPresetList.Text;
             string GridNameEdit_ST = LoadPresetList.Text + "____l_GroupGrid_l____";
             WrapPanel GridNameEdit_ST_get = (WrapPanel)PictureWrap.FindName(GridNameEdit_ST);
             string StackNameEdit = LoadPresetList.Text + "____l_TittleStack_l____";
