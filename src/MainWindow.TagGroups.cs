@@ -27,11 +27,11 @@ namespace Pix_Lunch
             tGroup.Background = Brushes.AliceBlue;
             string LocalDirectory = System.Environment.CurrentDirectory;
             // @TotalNum.txt is read as Shift_JIS, and only its first two lines are used.
-            string ImagesPath =  @"\MM\SamP\" + ooNameLine + @"\" + @"@TotalNum.txt";
-            string ImagesFolder = LocalDirectory + ImagesPath;
+            string TotalNumFile =  @"\MM\SamP\" + ooNameLine + @"\" + @"@TotalNum.txt";
+            string TotalNumPath = LocalDirectory + TotalNumFile;
             string tNum = ""; string tNum1 = ""; string tNum2 = "";
             // ② テキストファイルから内容を１行づつ読み込みます
-            StreamReader NumReader = new StreamReader(ImagesFolder, System.Text.Encoding.GetEncoding("shift_jis"));
+            StreamReader NumReader = new StreamReader(TotalNumPath, System.Text.Encoding.GetEncoding("shift_jis"));
             int Num = 1;
             // Lines after the second are read but ignored, and a file with fewer lines leaves
             // tNum1 or tNum2 empty.
@@ -46,18 +46,18 @@ namespace Pix_Lunch
             // TotalCount is zero-padded to the digit count of the group list size so the labels
             // line up, e.g. 150 groups and TotalCount 7 give "007", and 42 groups with 7 give
             // "07".
-            int topLoadValue = Group_ListBox.Items.Count;
-            if (topLoadValue < 10)
+            int GroupCount = Group_ListBox.Items.Count;
+            if (GroupCount < 10)
             {
                 // With fewer than ten groups no padding is needed, so the count is shown as is.
                 if (TotalCount < 10) { miMarkTotalCount = $"{ TotalCount }"; }
             }
-            else if (topLoadValue >= 10 && topLoadValue < 100)
+            else if (GroupCount >= 10 && GroupCount < 100)
             {
                if (TotalCount < 10) { miMarkTotalCount = $"0{ TotalCount }"; }
                else if (TotalCount >= 10){ miMarkTotalCount = $"{ TotalCount }"; }
             }
-            else if (topLoadValue >= 100 && topLoadValue < 1000)
+            else if (GroupCount >= 100 && GroupCount < 1000)
             {
                 if (TotalCount < 10) { miMarkTotalCount = $"00{ TotalCount }"; }
                 else if (TotalCount >= 10 && TotalCount < 100) { miMarkTotalCount = $"0{ TotalCount }"; }
@@ -82,8 +82,8 @@ namespace Pix_Lunch
             tGtext.TextWrapping = System.Windows.TextWrapping.Wrap;
             tGtext.HorizontalContentAlignment = System.Windows.HorizontalAlignment.Center;
             tGtext.Text = ooNameLine;
-            System.Windows.Thickness zcMargin = new Thickness(2,-4, 0, 0);
-            tGtext.Margin = zcMargin;
+            System.Windows.Thickness textMargin = new Thickness(2,-4, 0, 0);
+            tGtext.Margin = textMargin;
 
             Image tGimage = new Image();
             // The image, label and text box share the group name with different suffixes, so they
@@ -143,13 +143,13 @@ namespace Pix_Lunch
             // These lookups walk from the preset grid to its title stack to the counter text box,
             // whose text gives the index of the item just added.
             string firstImageName = LoadPresetList.Text + "____l_GroupGrid_l____";
-            WrapPanel firstImage = (WrapPanel)PictureWrap.FindName(firstImageName);
+            WrapPanel PresetGrid = (WrapPanel)PictureWrap.FindName(firstImageName);
 
             string textboxname = LoadPresetList.Text + "____l_TittleStack_l____";
-            StackPanel textbox = (StackPanel)firstImage.FindName(textboxname);
+            StackPanel TitleStack = (StackPanel)PresetGrid.FindName(textboxname);
 
             string textname = LoadPresetList.Text + "____l_TPtext_l____";
-            TextBox textboxValue = (TextBox)textbox.FindName(textname);
+            TextBox textboxValue = (TextBox)TitleStack.FindName(textname);
 
             // Image and path box names end with the item index, so the new item is addressed by
             // the counter text read above.
@@ -160,7 +160,7 @@ namespace Pix_Lunch
             string filepath2 = @"\" + $"{ LoadPresetList.Text }" + @"\";
             string filepath3 = $"{LocalDirectory}" + @"\@SystemIcon";
             string passName = LoadPresetList.Text + "____l_Pass_l____" + $"{ textboxValue.Text }";
-            TextBox textboxValue2 = (TextBox)firstImage.FindName(passName);
+            TextBox textboxValue2 = (TextBox)PresetGrid.FindName(passName);
             string loadImagesPath2 = "";
             if (VoidType == "File")
             {
@@ -265,7 +265,7 @@ namespace Pix_Lunch
                 MessageBoxResult result = MessageBox.Show("「はい」上書き「いいえ」キャンセル" , "同名のタググループが存在します、上書きしますか？" ,MessageBoxButton.YesNo);
                 if (result == MessageBoxResult.Yes){
                     var slist = new List<string>();
-                    string  Jtest = GroupTagList_Edit_Txt.Text ;
+                    string  EditName = GroupTagList_Edit_Txt.Text ;
                     // The overwrite is built from the edit list rather than from the file,
                     // replacing every entry whose name matches and keeping the others in order.
                     string[] myarray = GroupTagList_Edit_List.Items.Cast<string>().ToArray();
@@ -273,7 +273,7 @@ namespace Pix_Lunch
                     {
                         string gaiurz = s;
                         Match p = r.Match(s);
-                        if (Jtest == $"{p}")
+                        if (EditName == $"{p}")
                         {
                             slist.Add(wGroupTagList);
                         }
@@ -399,12 +399,12 @@ namespace Pix_Lunch
                 Regex r2 = new Regex("(^\\S*)", RegexOptions.IgnoreCase);
                 Regex r3 = new Regex("(^\\s*)", RegexOptions.IgnoreCase);
                 string chalk_1 = "";
-                string chalk_2 = "";
-                string chalk_3 = "";
-                string chalk_4 = "";
-                string chalk_5 = "";
-                string chalk_6 = "";
-                string chalk_7 = "";
+                string FoundTagA = "";
+                string FoundTagB = "";
+                string FoundTagC = "";
+                string FoundTagD = "";
+                string FoundTagE = "";
+                string FoundTagF = "";
                 string[] myarray = GroupTagList_Edit_List.Items.Cast<string>().ToArray();
                 foreach(string s in myarray)
                 {
@@ -423,24 +423,24 @@ namespace Pix_Lunch
                             Match t1 = r2.Match(GdefineValue);
                             GdefineValue = Regex.Replace(GdefineValue, @"(^\S*)", ""); GdefineValue = Regex.Replace(GdefineValue, @"(^\s*)", "");
                             Match t2 = r2.Match(GdefineValue);
-                            if ($"{t1}" == "[タグA]"){TagList_A.Text = $"{ t2 }";chalk_2 = "TagName_Micro";}
-                            else if ($"{t1}" == "[タグB]"){TagList_B.Text = $"{ t2 }";chalk_3 = "TagName_Micro";}
-                            else if ($"{t1}" == "[タグC]"){TagList_C.Text = $"{ t2 }";chalk_4 = "TagName_Micro";}
-                            else if ($"{t1}" == "[タグD]"){TagList_D.Text = $"{ t2 }";chalk_5 = "TagName_Micro";}
-                            else if ($"{t1}" == "[タグE]"){TagList_E.Text = $"{ t2 }";chalk_6 = "TagName_Micro";}
-                            else if ($"{t1}" == "[タグF]"){TagList_F.Text = $"{ t2 }";chalk_7 = "TagName_Micro";}
+                            if ($"{t1}" == "[タグA]"){TagList_A.Text = $"{ t2 }";FoundTagA = "TagName_Micro";}
+                            else if ($"{t1}" == "[タグB]"){TagList_B.Text = $"{ t2 }";FoundTagB = "TagName_Micro";}
+                            else if ($"{t1}" == "[タグC]"){TagList_C.Text = $"{ t2 }";FoundTagC = "TagName_Micro";}
+                            else if ($"{t1}" == "[タグD]"){TagList_D.Text = $"{ t2 }";FoundTagD = "TagName_Micro";}
+                            else if ($"{t1}" == "[タグE]"){TagList_E.Text = $"{ t2 }";FoundTagE = "TagName_Micro";}
+                            else if ($"{t1}" == "[タグF]"){TagList_F.Text = $"{ t2 }";FoundTagF = "TagName_Micro";}
                             GdefineValue = Regex.Replace(GdefineValue, @"(^\S*)", ""); GdefineValue = Regex.Replace(GdefineValue, @"(^\s*)", "");
                         }
                     }
                 }
                 // A tag box whose marker was never seen is emptied, so tags left from the previous
                 // group do not filter.
-                if (chalk_2 == ""){ TagList_A.Text = ""; }
-                if(chalk_3 == ""){ TagList_B.Text = ""; }
-                if(chalk_4 == ""){ TagList_C.Text = ""; }
-                if(chalk_5 == ""){ TagList_D.Text = ""; }
-                if(chalk_6 == ""){ TagList_E.Text = ""; }
-                if(chalk_7 == ""){ TagList_F.Text = ""; }
+                if (FoundTagA == ""){ TagList_A.Text = ""; }
+                if(FoundTagB == ""){ TagList_B.Text = ""; }
+                if(FoundTagC == ""){ TagList_C.Text = ""; }
+                if(FoundTagD == ""){ TagList_D.Text = ""; }
+                if(FoundTagE == ""){ TagList_E.Text = ""; }
+                if(FoundTagF == ""){ TagList_F.Text = ""; }
             }
             else if (GroupTagList_Combo.Text == ""){return;}
         }
@@ -536,13 +536,13 @@ namespace Pix_Lunch
         private void PlusMinusComboCounterCommon_func()
         {
             string firstImageName = LoadPresetList.Text + "____l_GroupGrid_l____";
-            WrapPanel firstImage = (WrapPanel)PictureWrap.FindName(firstImageName);
+            WrapPanel PresetGrid = (WrapPanel)PictureWrap.FindName(firstImageName);
 
             string textboxname = LoadPresetList.Text + "____l_TittleStack_l____";
-            StackPanel textbox = (StackPanel)firstImage.FindName(textboxname);
+            StackPanel TitleStack = (StackPanel)PresetGrid.FindName(textboxname);
 
             string textname = LoadPresetList.Text + "____l_TPtext_l____";
-            TextBox textboxValue = (TextBox)textbox.FindName(textname);
+            TextBox textboxValue = (TextBox)TitleStack.FindName(textname);
 
             int currentValue1 = int.Parse(textboxValue.Text);
             int currentValue2 = 1;
@@ -552,7 +552,7 @@ namespace Pix_Lunch
             while (!(currentValue1 + 1 == currentValue2))
             {
                 string groupComboValue = LoadPresetList.Text + "____l_Gcombo_l____" + $"{currentValue2}";
-                ComboBox groupCombo = (ComboBox)firstImage.FindName(groupComboValue);
+                ComboBox groupCombo = (ComboBox)PresetGrid.FindName(groupComboValue);
 
                 int gcBoxValue1 = groupCombo.Items.Count;
                 int gcValue1 = PluMinCombo.Items.Count;
@@ -594,13 +594,13 @@ namespace Pix_Lunch
         {
             // プラスマイナスの最大数変更処理
             string firstImageName = LoadPresetList.Text + "____l_GroupGrid_l____";
-            WrapPanel firstImage = (WrapPanel)PictureWrap.FindName(firstImageName);
+            WrapPanel PresetGrid = (WrapPanel)PictureWrap.FindName(firstImageName);
 
             string textboxname = LoadPresetList.Text + "____l_TittleStack_l____";
-            StackPanel textbox = (StackPanel)firstImage.FindName(textboxname);
+            StackPanel TitleStack = (StackPanel)PresetGrid.FindName(textboxname);
 
             string textname = LoadPresetList.Text + "____l_GTPtext_l____";
-            TextBox textboxValue = (TextBox)textbox.FindName(textname);
+            TextBox textboxValue = (TextBox)TitleStack.FindName(textname);
 
             int gcBoxValue1 = PluMinCombo.Items.Count;
             if (gcBoxValue1 == 0)
@@ -636,13 +636,13 @@ namespace Pix_Lunch
                 gcBoxValue1 = PluMinCombo.Items.Count;
                 PluMinCombo.SelectedIndex = gcBoxValue1 - 1;
                 string firstImageName = LoadPresetList.Text + "____l_GroupGrid_l____";
-                WrapPanel firstImage = (WrapPanel)PictureWrap.FindName(firstImageName);
+                WrapPanel PresetGrid = (WrapPanel)PictureWrap.FindName(firstImageName);
 
                 string textboxname = LoadPresetList.Text + "____l_TittleStack_l____";
-                StackPanel textbox = (StackPanel)firstImage.FindName(textboxname);
+                StackPanel TitleStack = (StackPanel)PresetGrid.FindName(textboxname);
 
                 string textname = LoadPresetList.Text + "____l_GTPtext_l____";
-                TextBox textboxValue = (TextBox)textbox.FindName(textname);
+                TextBox textboxValue = (TextBox)TitleStack.FindName(textname);
 
                 textboxValue.Text = $"{gcBoxValue1}";
 
@@ -708,17 +708,17 @@ namespace Pix_Lunch
         /// </summary>
         private void NewBtn_Delete_func(ref string oList)
         {
-            WrapPanel GListEditA = (WrapPanel)System_Wrap.FindName(oList + "_Wrap");
-            ListBox xbox1 = (ListBox)GListEditA.FindName(oList);
-            if (xbox1.SelectedItems.Count == 0) { return; }
-            object oTest = xbox1.SelectedItems[0];
+            WrapPanel ListWrap = (WrapPanel)System_Wrap.FindName(oList + "_Wrap");
+            ListBox TagList = (ListBox)ListWrap.FindName(oList);
+            if (TagList.SelectedItems.Count == 0) { return; }
+            object oTest = TagList.SelectedItems[0];
             if (oTest as string == ""){ MessageBox.Show("それをすてるなんてとんでもない！");return;}
             else
             {
-                xbox1.Items.Remove(xbox1.SelectedItems[0]);
-                System.Windows.Controls.Button GListSaveA = (System.Windows.Controls.Button)GListEditA.FindName(oList + "_Save");
-                GListSaveA.Content = "未保存";
-                GListSaveA.Foreground = Brushes.Red;
+                TagList.Items.Remove(TagList.SelectedItems[0]);
+                Button SaveButton = (Button)ListWrap.FindName(oList + "_Save");
+                SaveButton.Content = "未保存";
+                SaveButton.Foreground = Brushes.Red;
             }
         }
 
