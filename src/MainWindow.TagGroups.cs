@@ -19,7 +19,7 @@ namespace Pix_Lunch
             WrapPanel tGroup = new WrapPanel();
             // The "____l_Grid_l____" suffix is the same key PresetLoad_Btn_func appends to a group
             // name to show or hide this tile.
-            tGroup.Name = ooNameLine + "____l_Grid_l____"; string oName = tGroup.Name;
+            tGroup.Name = ooNameLine + "____l_Grid_l____";
             tGroup.Width = 173;
             tGroup.Height = 195;
             System.Windows.Thickness pMargin = new Thickness(8, 5, 0, 0);
@@ -88,7 +88,7 @@ namespace Pix_Lunch
             Image tGimage = new Image();
             // The image, label and text box share the group name with different suffixes, so they
             // must be registered under distinct names in the same scope.
-            tGimage.Name = ooNameLine + "____l_Image_l____"; string eName = tGimage.Name;
+            tGimage.Name = ooNameLine + "____l_Image_l____";
             string loadValue = @"\MM\SamP\" + ooNameLine + @"\" + "folder.jpg";
             string loadImagesPath = LocalDirectory + loadValue;
             // ② 画像を読み込む
@@ -173,7 +173,6 @@ namespace Pix_Lunch
             {
                 loadImagesPath2 = LocalDirectory + @"\@SystemIcon\VoidFolder.jpg";
                 AttcthThumnail(ref loadImagesPath2, ref findGimagename, ref addValue);
-                MetaChange_Lt cls = new MetaChange_Lt();
                 // The folder or text name is run through setMeta before it is used as a file name,
                 // and FolderName itself is shown unchanged in the path box.
                 string oText = MetaChange_Lt.setMeta(FolderName);
@@ -184,7 +183,6 @@ namespace Pix_Lunch
             {
                 loadImagesPath2 = LocalDirectory + @"\@SystemIcon\voidText.jpg";
                 AttcthThumnail(ref loadImagesPath2, ref findGimagename, ref addValue);
-                MetaChange_Lt cls = new MetaChange_Lt();
                 string oText = MetaChange_Lt.setMeta(FolderName);
                 System.IO.File.Copy($"{filepath3}" + @"\voidText.jpg", $"{filepath1}{ filepath2 }" + $"{oText}"+ ".jpg", true);
                 textboxValue2.Text = FolderName;
@@ -244,7 +242,6 @@ namespace Pix_Lunch
             // open.
             if (File.Exists(GTLoadImagesPath)){}else{ StreamWriter writer = new StreamWriter(GTLoadImagesPath); writer.Close(); }
             string  rGline = "";
-            System.Collections.ArrayList oLoadGroup = new System.Collections.ArrayList();
             StreamReader rGReader = new StreamReader(GTLoadImagesPath, System.Text.Encoding.GetEncoding("shift_jis"));
             while ((rGline = rGReader.ReadLine()) != null){list.Add(rGline);}
             rGReader.Close();
@@ -271,7 +268,6 @@ namespace Pix_Lunch
                     string[] myarray = GroupTagList_Edit_List.Items.Cast<string>().ToArray();
                     foreach (string s in myarray)
                     {
-                        string gaiurz = s;
                         Match p = r.Match(s);
                         if (EditName == $"{p}")
                         {
@@ -377,7 +373,6 @@ namespace Pix_Lunch
             string GTLoadImagesPath = GCDirectory + GTagLoadValue;
             StreamReader GroupsReader = new StreamReader(GTLoadImagesPath, System.Text.Encoding.GetEncoding("shift_jis"));
             string GTLine = "";
-            System.Collections.ArrayList oLoadGroup = new System.Collections.ArrayList();
             Regex r = new Regex("(^\\S*)", RegexOptions.IgnoreCase);
             while ((GTLine = GroupsReader.ReadLine()) != null) //グループタグ設定
             {
@@ -397,8 +392,6 @@ namespace Pix_Lunch
             if (GroupTagList_Combo.Text != "")
             {
                 Regex r2 = new Regex("(^\\S*)", RegexOptions.IgnoreCase);
-                Regex r3 = new Regex("(^\\s*)", RegexOptions.IgnoreCase);
-                string chalk_1 = "";
                 string FoundTagA = "";
                 string FoundTagB = "";
                 string FoundTagC = "";
@@ -409,7 +402,6 @@ namespace Pix_Lunch
                 foreach(string s in myarray)
                 {
                     Match m = r2.Match(s);
-                    chalk_1 = $"{m}";
                     if ($"{ m }" == GroupTagList_Combo.Text)
                     {
                         string GdefineValue = s;
@@ -566,7 +558,6 @@ namespace Pix_Lunch
                         // The items are the ints 1..n, so the current count equals the last item's
                         // value and removing it by value drops the top number.
                         int comboSelfIndex = groupCombo.Items.Count;
-                        comboSelfIndex = groupCombo.Items.Count;
                         int groupComboText = int.Parse(groupCombo.Text);
                         // If the selected value is about to be removed, the selection falls back
                         // to the first entry. Parsing fails if the combo text is not a number.
