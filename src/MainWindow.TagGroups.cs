@@ -137,7 +137,7 @@ namespace Pix_Lunch
             string LocalDirectory = System.Environment.CurrentDirectory;
             string PresetLoadList = LoadPresetList.Text;
             string Filepath = LocalDirectory + loadImagesPath;
-            string TargetfPath = LocalDirectory + @"\MM\SamP\" + $"{PresetLoadList}" + @"\￥@SystemIcon￥NoData.jpg" + ".jpg";
+            string TargetfPath = LocalDirectory + @"\MM\SamP\" + PresetLoadList + @"\￥@SystemIcon￥NoData.jpg" + ".jpg";
             if (File.Exists(TargetfPath)){ }else{ System.IO.File.Copy(Filepath, TargetfPath, true); }
 
             // These lookups walk from the preset grid to its title stack to the counter text box,
@@ -153,20 +153,20 @@ namespace Pix_Lunch
 
             // Image and path box names end with the item index, so the new item is addressed by
             // the counter text read above.
-            string findGimagename = LoadPresetList.Text + "____l_Image_l____" + $"{ textboxValue.Text }";
+            string findGimagename = LoadPresetList.Text + "____l_Image_l____" + textboxValue.Text;
             string addValue = "All";
             LocalDirectory = System.Environment.CurrentDirectory;
-            string filepath1 = $"{LocalDirectory}" + @"\MM\SamP";
-            string filepath2 = @"\" + $"{ LoadPresetList.Text }" + @"\";
-            string filepath3 = $"{LocalDirectory}" + @"\@SystemIcon";
-            string passName = LoadPresetList.Text + "____l_Pass_l____" + $"{ textboxValue.Text }";
+            string filepath1 = LocalDirectory + @"\MM\SamP";
+            string filepath2 = @"\" + LoadPresetList.Text + @"\";
+            string filepath3 = LocalDirectory + @"\@SystemIcon";
+            string passName = LoadPresetList.Text + "____l_Pass_l____" + textboxValue.Text;
             TextBox textboxValue2 = (TextBox)PresetGrid.FindName(passName);
             string loadImagesPath2 = "";
             if (VoidType == "File")
             {
                 loadImagesPath2 = LocalDirectory + @"\@SystemIcon\NoData.jpg";
                 AttcthThumnail(ref loadImagesPath2, ref findGimagename, ref addValue);
-                System.IO.File.Copy($"{filepath3}" + @"\NoData.jpg", $"{filepath1}{ filepath2 }" + "NoData.jpg", true);
+                System.IO.File.Copy(filepath3 + @"\NoData.jpg", filepath1 + filepath2 + "NoData.jpg", true);
                 textboxValue2.Text = "NoData";
             }
             else if(VoidType == "Folder")
@@ -176,7 +176,7 @@ namespace Pix_Lunch
                 // The folder or text name is run through setMeta before it is used as a file name,
                 // and FolderName itself is shown unchanged in the path box.
                 string oText = MetaChange_Lt.setMeta(FolderName);
-                System.IO.File.Copy($"{filepath3}" + @"\VoidFolder.jpg", $"{filepath1}{ filepath2 }" + $"{oText}"+ ".jpg", true);
+                System.IO.File.Copy(filepath3 + @"\VoidFolder.jpg", filepath1 + filepath2 + oText+ ".jpg", true);
                 textboxValue2.Text = FolderName;
             }
             else if (VoidType == "VoidText")
@@ -184,7 +184,7 @@ namespace Pix_Lunch
                 loadImagesPath2 = LocalDirectory + @"\@SystemIcon\voidText.jpg";
                 AttcthThumnail(ref loadImagesPath2, ref findGimagename, ref addValue);
                 string oText = MetaChange_Lt.setMeta(FolderName);
-                System.IO.File.Copy($"{filepath3}" + @"\voidText.jpg", $"{filepath1}{ filepath2 }" + $"{oText}"+ ".jpg", true);
+                System.IO.File.Copy(filepath3 + @"\voidText.jpg", filepath1 + filepath2 + oText+ ".jpg", true);
                 textboxValue2.Text = FolderName;
             }
         }
@@ -224,13 +224,13 @@ namespace Pix_Lunch
             // Line format: name, then each tag as "[タグX] value", separated by three spaces, e.g.
             // "Trip   [タグA] sea   [タグB] 2019". A tag value containing whitespace would be split
             // when the line is parsed again.
-            string wGroupTagList = $"{ GtagName }" + "   "
-                                 + $"{ tagTextA }" + "   "
-                                 + $"{ tagTextB }" + "   "
-                                 + $"{ tagTextC }" + "   "
-                                 + $"{ tagTextD }" + "   "
-                                 + $"{ tagTextE }" + "   "
-                                 + $"{ tagTextF }";
+            string wGroupTagList = GtagName + "   "
+                                 + tagTextA + "   "
+                                 + tagTextB + "   "
+                                 + tagTextC + "   "
+                                 + tagTextD + "   "
+                                 + tagTextE + "   "
+                                 + tagTextF;
             var list = new List<string>();
             // The new line goes into the list first, so a new group is written at the top of the
             // file.
@@ -479,9 +479,8 @@ namespace Pix_Lunch
                 {
                     // Empty lines are skipped before the tag comparison, so empty tag boxes cannot
                     // match blank lines.
-                    if ($"{Pline}" == "" || $"{Pline}" == "" || $"{Pline}" == "" || $"{Pline}" == "" || $"{Pline}" == "") { continue; }
-                    else if ($"{Pline}" == "") { continue; }
-                    else if ($"{Pline}" == ALoad || $"{Pline}" == BLoad || $"{Pline}" == CLoad || $"{Pline}" == DLoad || $"{Pline}" == ELoad || $"{Pline}" == FLoad)
+                    if (Pline == "") { continue; }
+                    else if (Pline == ALoad || Pline == BLoad || Pline == CLoad || Pline == DLoad || Pline == ELoad || Pline == FLoad)
                     {
                         WrapPanel GLoadGroup = (WrapPanel)PictureWrap.FindName(s + "____l_Grid_l____");
                         GLoadGroup.Visibility = Visibility.Visible;
