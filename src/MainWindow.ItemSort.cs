@@ -34,7 +34,6 @@ namespace Pix_Lunch
             GroupGridName = LoadPresetList.Text + "____l_GroupGrid_l____"; WrapPanel GroupGrid_name = (WrapPanel)PictureWrap.FindName(GroupGridName);
             TittileStaName = LoadPresetList.Text + "____l_TittleStack_l____"; StackPanel TittleSta_name = (StackPanel)GroupGrid_name.FindName(TittileStaName);
             PTextName = LoadPresetList.Text + "____l_TPtext_l____"; TextBox PTHbox = (TextBox)TittleSta_name.FindName(PTextName);
-            DayTimeChange DayData = new DayTimeChange();
             // The count box holds the number of items in the group. int.Parse throws on anything
             // that is not a whole number.
             PT_Int = int.Parse(PTHbox.Text);
@@ -191,7 +190,6 @@ namespace Pix_Lunch
             }
 
             System.Text.RegularExpressions.Regex divi = new Regex(@"(^\S*)", RegexOptions.IgnoreCase);
-            System.Text.RegularExpressions.Regex DoubleQuotationReplace = new Regex(@"("")("")", RegexOptions.IgnoreCase);
 
             int int1 = 1; 
             int DecreasePB_Int = 0;
@@ -202,8 +200,8 @@ namespace Pix_Lunch
                 // Each step takes the leading non-space token and strips it plus the following
                 // whitespace. The order of these steps must match the field order built at line
                 // 151.
-                Match sort1_0 = divi.Match(lpCopy); lpCopy = Regex.Replace(lpCopy, @"(^\S*)(\s*)", ""); 
-                Match sort1_1 = divi.Match(lpCopy); lpCopy = Regex.Replace(lpCopy, @"(^\S*)(\s*)", ""); 
+                lpCopy = Regex.Replace(lpCopy, @"(^\S*)(\s*)", ""); 
+                lpCopy = Regex.Replace(lpCopy, @"(^\S*)(\s*)", ""); 
                 Match sort1_2 = divi.Match(lpCopy); lpCopy = Regex.Replace(lpCopy, @"(^\S*)(\s*)", ""); 
                 Match sort1_3 = divi.Match(lpCopy); lpCopy = Regex.Replace(lpCopy, @"(^\S*)(\s*)", ""); 
                 Match sort1_4 = divi.Match(lpCopy); lpCopy = Regex.Replace(lpCopy, @"(^\S*)(\s*)", ""); 
@@ -246,7 +244,6 @@ namespace Pix_Lunch
                         MatchChecker = true;
                         PHboxFix.Text = lpCopy;
 
-                        MetaChange ImageData = new MetaChange();
                         string temp = MetaChange.setMeta(lpCopy, LoadPresetList.Text); 
                         string GridListNameFix = LoadPresetList.Text + "____l_Grid_l____" + int1; string TestTemp2 = GridListNameFix; string TestTemp3 = PHboxFix.Text; SetGridColort_func(ref TestTemp2, ref TestTemp3);
                         string ListImageFix = LoadPresetList.Text + "____l_Image_l____" + int1; string modeSet = "All"; AttcthThumnail(ref temp, ref ListImageFix, ref modeSet);
@@ -254,7 +251,7 @@ namespace Pix_Lunch
                         // The title is renumbered with three-digit padding for the new slot, e.g.
                         // 5 → "005" and 42 → "042". Line 49 strips leading digits from the title
                         // before storing, so the old number is not carried over.
-                        string pdfChangeNameDubug = LoadPresetList.Text + "____l_Check_l____" + int1; CheckBox pdfnn_2 = (CheckBox)PictureWrap.FindName(pdfChangeNameDubug); object aaa = pdfnn_2.Content; string Num_Item = null;
+                        string pdfChangeNameDubug = LoadPresetList.Text + "____l_Check_l____" + int1; CheckBox pdfnn_2 = (CheckBox)PictureWrap.FindName(pdfChangeNameDubug); string Num_Item = null;
                         if ((1 <= int1) && (int1 < 10)) { Num_Item = "00" + int1; }
                         else if ((10 <= int1) && (int1 < 100)) { Num_Item = "0" + int1; }
                         else if ((100 <= int1)) { Num_Item = int1 + ""; }
@@ -444,7 +441,6 @@ namespace Pix_Lunch
         /// </summary>
         private void TempTestButton_Click(object sender, RoutedEventArgs e)
         {
-            string TempLoad = LoadPresetList.Text;
                     string MG_name = LoadPresetList.Text + "____l_GroupGrid_l____"; WrapPanel MGG_name = (WrapPanel)PictureWrap.FindName(MG_name);
                     string SS_Name = LoadPresetList.Text + "____l_TittleStack_l____"; StackPanel SSN_name = (StackPanel)MGG_name.FindName(SS_Name); 
                     string ListTab_PLtext_nameFix = LoadPresetList.Text + "____l_PLtext_l____"; TextBox ListTPLtext_HBox = (TextBox)SSN_name.FindName(ListTab_PLtext_nameFix);
@@ -452,7 +448,6 @@ namespace Pix_Lunch
                         int PLint = int.Parse(ListTPTtext_HBox.Text);
                         string PL_tar = ListTPLtext_HBox.Text;
 
-            Regex divip = new Regex(@"(^\S*)", RegexOptions.IgnoreCase);
                     // Visits items 1 through the count from the group's count box.
                     for (int Num = 1; (PLint + 1) != Num; Num++)
                     {

@@ -439,7 +439,6 @@ new ScaleTransform(nv2, nv2);
             double im_Height = xim.Height;
 
             EditGroupCheckCombo.Items.Clear();
-            int cc = PluMinCombo.Items.Count;
             int ccx = 1;
             // The loop runs for ccx = 1..OPcount, and a count of 0 skips it. Every cell in that
             // range must exist, because a missing one makes FindName return null.

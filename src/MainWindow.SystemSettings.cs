@@ -54,7 +54,6 @@ namespace Pix_Lunch
             //リストボックスに追加するマクロファイルを取得する
             StreamReader addMacroList = new StreamReader(filename, Encoding.GetEncoding("shift_jis"));
             string strLine_item = "";
-            ArrayList strResult_item = new ArrayList();
             while ((strLine_item = addMacroList.ReadLine()) != null)
             {
                 Macro_LPpreset_Result_ListBox.Items.Add(strLine_item);
@@ -194,7 +193,6 @@ namespace Pix_Lunch
 
             double ScrollSet0 = -1;
             double MainTop = MainGrid.TranslatePoint(new Point(0, 0), PictureDock).Y;
-            MyRoundOff_A rndffff = new MyRoundOff_A();
             // The measured top is passed through MyRoundOff_A.setMeta before comparing, so it can
             // match the rounded offset read earlier.
             double newff = MyRoundOff_A.setMeta(MainTop);
@@ -232,7 +230,6 @@ namespace Pix_Lunch
                 WrapPanel MainGrid2 = (WrapPanel)PictureWrap.FindName(MainGridName2);
                 double ScrollSet1 = -1;
                 double MainTop2 = MainGrid2.TranslatePoint(new Point(0, 0), PictureDock).Y;
-                MyRoundOff_A rndffff2 = new MyRoundOff_A();
                 double newff2 = MyRoundOff_A.setMeta(MainTop2);
                 ScrollSet1 = newff2;
 
