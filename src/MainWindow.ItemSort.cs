@@ -122,7 +122,7 @@ namespace Pix_Lunch
                     string TestTemp1 = tittile_HBox.Content + "";
                     sortIndex = Regex.Replace(TestTemp1, @"(\S*$)", "");
                     sortIndex = Regex.Replace(sortIndex, @"(\s*$)", "");
-                    Match Temp1 = FabType.Match(sortIndex); sortIndex = Temp1 + "";
+                    sortIndex = FabType.Match(sortIndex) + "";
                     if (Reverse)
                     {
                         // The rating key is a single digit compared as a string. Reversing maps x
@@ -142,7 +142,7 @@ namespace Pix_Lunch
                     // The first two tokens of the caption are dropped and the next token becomes
                     // the key.
                     sortIndex = Regex.Replace(TestTemp1, @"(^\S*)(\s*)(\S*)(\s*)", "");
-                    Match Temp1 = Title_part.Match(sortIndex); sortIndex = Temp1 + "";
+                    sortIndex = Title_part.Match(sortIndex) + "";
                 }
                 else if (SortType == "GroupSort") { 
                     // int.Parse throws if the group box is not a whole number. Values 1 to 999 are
@@ -245,7 +245,7 @@ namespace Pix_Lunch
                         PHboxFix.Text = lpCopy;
 
                         string temp = MetaChange.setMeta(lpCopy, LoadPresetList.Text); 
-                        string GridListNameFix = LoadPresetList.Text + "____l_Grid_l____" + int1; string TestTemp2 = GridListNameFix; string TestTemp3 = PHboxFix.Text; SetGridColort_func(ref TestTemp2, ref TestTemp3);
+                        string GridListNameFix = LoadPresetList.Text + "____l_Grid_l____" + int1; string TestTemp3 = PHboxFix.Text; SetGridColort_func(ref GridListNameFix, ref TestTemp3);
                         string ListImageFix = LoadPresetList.Text + "____l_Image_l____" + int1; string modeSet = "All"; AttcthThumnail(ref temp, ref ListImageFix, ref modeSet);
 
                         // The title is renumbered with three-digit padding for the new slot, e.g.
@@ -576,8 +576,7 @@ namespace Pix_Lunch
 
                     string SearchPass = inputSearchPass_text.Text;
                     // If the path starts or ends with a quote, all quotes in it are removed.
-                    string SearchPass2 = SearchPass; if (SearchPass2.StartsWith("\"")) { SearchPass2 = SearchPass2.Replace("\"", ""); } if (SearchPass2.EndsWith("\"")) { SearchPass2 = SearchPass2.Replace("\"", ""); }
-                    SearchPass = SearchPass2;
+                    if (SearchPass.StartsWith("\"")) { SearchPass = SearchPass.Replace("\"", ""); } if (SearchPass.EndsWith("\"")) { SearchPass = SearchPass.Replace("\"", ""); }
 
                     // An empty group defaults to "1" so the stored entry always has a group token.
                     if (AddFolderMode_GroupNum_combo.Text == "")

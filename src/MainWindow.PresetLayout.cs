@@ -397,8 +397,7 @@ namespace Pix_Lunch
             //myImgの反転写真
             if (xtr == "反転 ")
             {
-                String x1 = xt;
-                double n1 = double.Parse(x1);
+                double n1 = double.Parse(xt);
                 // The flipped form negates only Y. For example, k = 1.5 gives ScaleTransform(1.5,
                 // -1.5), which mirrors the panel upside down at the same size.
                 xt = "-" + xt;

@@ -195,8 +195,7 @@ namespace Pix_Lunch
             double MainTop = MainGrid.TranslatePoint(new Point(0, 0), PictureDock).Y;
             // The measured top is passed through MyRoundOff_A.setMeta before comparing, so it can
             // match the rounded offset read earlier.
-            double newff = MyRoundOff_A.setMeta(MainTop);
-            ScrollSet0 = newff;
+            ScrollSet0 = MyRoundOff_A.setMeta(MainTop);
 
 
 
@@ -230,8 +229,7 @@ namespace Pix_Lunch
                 WrapPanel MainGrid2 = (WrapPanel)PictureWrap.FindName(MainGridName2);
                 double ScrollSet1 = -1;
                 double MainTop2 = MainGrid2.TranslatePoint(new Point(0, 0), PictureDock).Y;
-                double newff2 = MyRoundOff_A.setMeta(MainTop2);
-                ScrollSet1 = newff2;
+                ScrollSet1 = MyRoundOff_A.setMeta(MainTop2);
 
 
                 int var_repeat = 0;
