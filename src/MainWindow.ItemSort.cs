@@ -26,23 +26,23 @@ namespace Pix_Lunch
             System.Text.RegularExpressions.Regex FabType = new Regex(@"(\S*$)", RegexOptions.IgnoreCase);
             AddFolderListBox.Items.Clear();
 
-            int numi = 1; bool MatchChecker = false;
-            string GroupGridName; string TittileStaName; string PTextName; int PT_Int;
+            int numi = 1; bool pathChanged = false;
+            string GroupGridName; string TittileStaName; string PTextName; int itemCount;
 
             // Controls are found by name: the preset name plus a fixed marker, with the item
             // number appended for per-item controls.
             GroupGridName = LoadPresetList.Text + "____l_GroupGrid_l____"; WrapPanel GroupGrid_name = (WrapPanel)PictureWrap.FindName(GroupGridName);
             TittileStaName = LoadPresetList.Text + "____l_TittleStack_l____"; StackPanel TittleSta_name = (StackPanel)GroupGrid_name.FindName(TittileStaName);
-            PTextName = LoadPresetList.Text + "____l_TPtext_l____"; TextBox PTHbox = (TextBox)TittleSta_name.FindName(PTextName);
+            PTextName = LoadPresetList.Text + "____l_TPtext_l____"; TextBox itemCountBox = (TextBox)TittleSta_name.FindName(PTextName);
             // The count box holds the number of items in the group. int.Parse throws on anything
             // that is not a whole number.
-            PT_Int = int.Parse(PTHbox.Text);
+            itemCount = int.Parse(itemCountBox.Text);
 
             List<string> itemlist = new List<string>();
 
-            // Visits items 1 through PT_Int in order. numi also becomes each record's padded item
+            // Visits items 1 through itemCount in order. numi also becomes each record's padded item
             // number.
-            for (int int0 = PT_Int + 1; int0 != numi; )
+            for (int int0 = itemCount + 1; int0 != numi; )
             {
                 string buNameFix = LoadPresetList.Text + "____l_ButtonA_l____" + numi; Button buA_HBox = (Button)PictureWrap.FindName(buNameFix);
 
@@ -192,7 +192,7 @@ namespace Pix_Lunch
             System.Text.RegularExpressions.Regex divi = new Regex(@"(^\S*)", RegexOptions.IgnoreCase);
 
             int int1 = 1; 
-            int DecreasePB_Int = 0;
+            int deletedCount = 0;
             
             foreach (string SortedItem in itemlist)
             {
@@ -202,19 +202,19 @@ namespace Pix_Lunch
                 // 151.
                 lpCopy = Regex.Replace(lpCopy, @"(^\S*)(\s*)", ""); 
                 lpCopy = Regex.Replace(lpCopy, @"(^\S*)(\s*)", ""); 
-                Match sort1_2 = divi.Match(lpCopy); lpCopy = Regex.Replace(lpCopy, @"(^\S*)(\s*)", ""); 
-                Match sort1_3 = divi.Match(lpCopy); lpCopy = Regex.Replace(lpCopy, @"(^\S*)(\s*)", ""); 
-                Match sort1_4 = divi.Match(lpCopy); lpCopy = Regex.Replace(lpCopy, @"(^\S*)(\s*)", ""); 
-                Match sort1_5 = divi.Match(lpCopy); lpCopy = Regex.Replace(lpCopy, @"(^\S*)(\s*)", ""); 
-                Match sort1_6 = divi.Match(lpCopy); lpCopy = Regex.Replace(lpCopy, @"(^\S*)(\s*)", ""); 
+                Match checkedToken = divi.Match(lpCopy); lpCopy = Regex.Replace(lpCopy, @"(^\S*)(\s*)", ""); 
+                Match titleToken1 = divi.Match(lpCopy); lpCopy = Regex.Replace(lpCopy, @"(^\S*)(\s*)", ""); 
+                Match titleToken2 = divi.Match(lpCopy); lpCopy = Regex.Replace(lpCopy, @"(^\S*)(\s*)", ""); 
+                Match titleToken3 = divi.Match(lpCopy); lpCopy = Regex.Replace(lpCopy, @"(^\S*)(\s*)", ""); 
+                Match titleToken4 = divi.Match(lpCopy); lpCopy = Regex.Replace(lpCopy, @"(^\S*)(\s*)", ""); 
                 // Tokens 3 to 7 are rebuilt as the title, with a wide gap after the first. The
                 // item number is prefixed again at line 215.
-                Match sort1_7 = divi.Match(lpCopy); lpCopy = Regex.Replace(lpCopy, @"(^\S*)(\s*)", ""); string Title = sort1_3 + "                    " + sort1_4 + " " + sort1_5 + " " + sort1_6 + " " + sort1_7;
+                Match titleToken5 = divi.Match(lpCopy); lpCopy = Regex.Replace(lpCopy, @"(^\S*)(\s*)", ""); string Title = titleToken1 + "                    " + titleToken2 + " " + titleToken3 + " " + titleToken4 + " " + titleToken5;
 
-                Match sort1_8 = divi.Match(lpCopy); lpCopy = Regex.Replace(lpCopy, @"(^\S*)(\s*)", ""); 
+                Match groupToken = divi.Match(lpCopy); lpCopy = Regex.Replace(lpCopy, @"(^\S*)(\s*)", ""); 
                 // After the memo is taken, whatever remains is the path. Because it is the tail of
                 // the record, it may contain spaces.
-                Match sort1_9 = divi.Match(lpCopy); string sort1_9_5 = (sort1_9 + "").Substring(1); string dQR = Regex.Replace(sort1_9_5, "\"", " "); lpCopy = Regex.Replace(lpCopy, @"(^\S*)(\s*)", "");
+                Match memoToken = divi.Match(lpCopy); string memoText = (memoToken + "").Substring(1); string memo = Regex.Replace(memoText, "\"", " "); lpCopy = Regex.Replace(lpCopy, @"(^\S*)(\s*)", "");
 
                 string ListTextNameFix = LoadPresetList.Text + "____l_Text_l____" + int1; TextBox TexthboxFix = (TextBox)PictureWrap.FindName(ListTextNameFix);
 
@@ -226,14 +226,14 @@ namespace Pix_Lunch
                 if (lpCopy != "DeleteObjectDeleteObjectDeleteObjectDeleteObjectDeleteObjectDeleteObjectDeleteObjectDeleteObject")
                 {
                     string GListNameFix = LoadPresetList.Text + "____l_Gcombo_l____" + int1; ComboBox GListBox = (ComboBox)PictureWrap.FindName(GListNameFix);
-                    if (GListBox.Text != (sort1_8 + ""))
+                    if (GListBox.Text != (groupToken + ""))
                     {
-                        GListBox.Text = sort1_8 + "";
+                        GListBox.Text = groupToken + "";
                     }
 
-                    if (TexthboxFix.Text != (dQR ?? ""))
+                    if (TexthboxFix.Text != (memo ?? ""))
                     {
-                        TexthboxFix.Text = (dQR ?? "");
+                        TexthboxFix.Text = (memo ?? "");
                     }
 
                     // Metadata, thumbnail, grid colour, title and background are refreshed only
@@ -241,7 +241,7 @@ namespace Pix_Lunch
                     // visuals.
                     if (PHboxFix.Text != lpCopy)
                     {
-                        MatchChecker = true;
+                        pathChanged = true;
                         PHboxFix.Text = lpCopy;
 
                         string temp = MetaChange.setMeta(lpCopy, LoadPresetList.Text); 
@@ -251,12 +251,12 @@ namespace Pix_Lunch
                         // The title is renumbered with three-digit padding for the new slot, e.g.
                         // 5 → "005" and 42 → "042". Line 49 strips leading digits from the title
                         // before storing, so the old number is not carried over.
-                        string pdfChangeNameDubug = LoadPresetList.Text + "____l_Check_l____" + int1; CheckBox pdfnn_2 = (CheckBox)PictureWrap.FindName(pdfChangeNameDubug); string Num_Item = null;
+                        string titleCheckName = LoadPresetList.Text + "____l_Check_l____" + int1; CheckBox titleCheck = (CheckBox)PictureWrap.FindName(titleCheckName); string Num_Item = null;
                         if ((1 <= int1) && (int1 < 10)) { Num_Item = "00" + int1; }
                         else if ((10 <= int1) && (int1 < 100)) { Num_Item = "0" + int1; }
                         else if ((100 <= int1)) { Num_Item = int1 + ""; }
                         string tempDynamyc = Num_Item + Title;
-                        pdfnn_2.Content = tempDynamyc;
+                        titleCheck.Content = tempDynamyc;
 
                         // The rating is the second-to-last token of the checkbox caption: the last
                         // token is removed, then trailing space, then the final token is taken.
@@ -326,30 +326,30 @@ namespace Pix_Lunch
                     string Tittle_Data_Gp = "";
                     if (tittile_HBox.IsChecked == true) { Tittle_Data_Gp = "True"; }
                     else if (tittile_HBox.IsChecked == false) { Tittle_Data_Gp = "False"; }
-                    if (Tittle_Data_Gp != sort1_2 + "")
+                    if (Tittle_Data_Gp != checkedToken + "")
                     {
-                        if ((sort1_2 + "") == "False") { tittile_HBox.IsChecked = false; }
-                        else if ((sort1_2 + "") == "True") { tittile_HBox.IsChecked = true; }
+                        if ((checkedToken + "") == "False") { tittile_HBox.IsChecked = false; }
+                        else if ((checkedToken + "") == "True") { tittile_HBox.IsChecked = true; }
                     }
 
                     // Only written-back records advance the target slot. Kept entries therefore
                     // fill slots 1..n in sorted order, and the surplus slots are left at the tail.
                     int1++;
                 }
-                else { DecreasePB_Int++; }
+                else { deletedCount++; }
             }
 
             string Del_Mode = "One"; string del_target_Load = LoadPresetList.Text;
             // Deletes from the current last index one at a time and keeps the count box in step.
             // This must run after the write-back, so only the tail slots are removed.
-            while (DecreasePB_Int != 0)
+            while (deletedCount != 0)
             {
-                DeleteItems(ref del_target_Load, ref PT_Int, ref Del_Mode);
-                PT_Int--; DecreasePB_Int--; PTHbox.Text = "" + PT_Int;
+                DeleteItems(ref del_target_Load, ref itemCount, ref Del_Mode);
+                itemCount--; deletedCount--; itemCountBox.Text = "" + itemCount;
             }
 
             // The preset is marked unsaved only if at least one slot's path changed.
-            if (MatchChecker)
+            if (pathChanged)
             {
                 NOT_SAVE_PRESET();
             }
@@ -452,9 +452,9 @@ namespace Pix_Lunch
                     for (int Num = 1; (PLint + 1) != Num; Num++)
                     {
                         string TittileOpt = "New";
-                        string TitCheckName_FopB_HBox = LoadPresetList.Text + "____l_Check_l____" + Num; string GcomboName_FopB_HBox = LoadPresetList.Text + "____l_Pass_l____" + Num;
+                        string CheckName = LoadPresetList.Text + "____l_Check_l____" + Num; string PassName = LoadPresetList.Text + "____l_Pass_l____" + Num;
                         string GroupGrid_Target = MG_name;
-                        NewCreate_LpContentTextWrite_func(ref TitCheckName_FopB_HBox, ref GcomboName_FopB_HBox, ref GroupGrid_Target, ref TittileOpt);
+                        NewCreate_LpContentTextWrite_func(ref CheckName, ref PassName, ref GroupGrid_Target, ref TittileOpt);
                     }
                 NOT_SAVE_PRESET();
         }
@@ -497,12 +497,12 @@ namespace Pix_Lunch
             // The group's exclusion combo is rebuilt from the list after every attempt, including
             // rejected ones, so it always mirrors the list.
             string tabGroupGrid = LoadPresetList.Text + "____l_GroupGrid_l____"; WrapPanel tab_GropGrid = (WrapPanel)PictureWrap.FindName(tabGroupGrid);
-            string gccombo = LoadPresetList.Text + "____l_DisSearchExt_l____"; ComboBox testR = (ComboBox)tab_GropGrid.FindName(gccombo);
+            string gccombo = LoadPresetList.Text + "____l_DisSearchExt_l____"; ComboBox excludeExtCombo = (ComboBox)tab_GropGrid.FindName(gccombo);
 
-            testR.Items.Clear(); string[] LitsStr = UnLoadExtensionSet_List.Items.Cast<string>().ToArray();
+            excludeExtCombo.Items.Clear(); string[] LitsStr = UnLoadExtensionSet_List.Items.Cast<string>().ToArray();
             foreach (string itemP in LitsStr)
             {
-                testR.Items.Add(itemP);
+                excludeExtCombo.Items.Add(itemP);
             }
         }
 
@@ -519,12 +519,12 @@ namespace Pix_Lunch
 
             // Resynchronises the group combo whether or not the entry was removed.
             string tabGroupGrid = LoadPresetList.Text + "____l_GroupGrid_l____"; WrapPanel tab_GropGrid = (WrapPanel)PictureWrap.FindName(tabGroupGrid);
-            string gccombo = LoadPresetList.Text + "____l_DisSearchExt_l____"; ComboBox testR = (ComboBox)tab_GropGrid.FindName(gccombo);
+            string gccombo = LoadPresetList.Text + "____l_DisSearchExt_l____"; ComboBox excludeExtCombo = (ComboBox)tab_GropGrid.FindName(gccombo);
 
-            testR.Items.Clear(); string[] LitsStr = UnLoadExtensionSet_List.Items.Cast<string>().ToArray();
+            excludeExtCombo.Items.Clear(); string[] LitsStr = UnLoadExtensionSet_List.Items.Cast<string>().ToArray();
             foreach (string itemP in LitsStr)
             {
-                testR.Items.Add(itemP);
+                excludeExtCombo.Items.Add(itemP);
             }
         }
 
@@ -534,7 +534,7 @@ namespace Pix_Lunch
         /// </summary>
         private void LoadingPassList_Combo_MouseLeftButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            Regex LP_SqrtKick2 = new Regex(@"(^\S*)", RegexOptions.IgnoreCase); bool LoadPassEqualCheck = false;
+            Regex firstTokenRegex = new Regex(@"(^\S*)", RegexOptions.IgnoreCase); bool LoadPassEqualCheck = false;
             
             if (LoadingPassList_Combo.SelectedItems.Count == 0) return;
             object selectedItem = LoadingPassList_Combo.SelectedItems[0];
@@ -559,10 +559,10 @@ namespace Pix_Lunch
                 string getTextWrite = LoadingPassList_Combo.Items[index] + "";
                 // Takes the first two tokens (group, then comp) and leaves the rest as the path,
                 // so paths containing spaces survive.
-                Match LP_WriteBk0 = LP_SqrtKick2.Match(getTextWrite ?? ""); getTextWrite = Regex.Replace(getTextWrite, @"(^\S*)", ""); getTextWrite = Regex.Replace(getTextWrite, @"(^\s*)", "");
-                Match LP_WriteBk1 = LP_SqrtKick2.Match(getTextWrite ?? ""); getTextWrite = Regex.Replace(getTextWrite, @"(^\S*)", ""); getTextWrite = Regex.Replace(getTextWrite, @"(^\s*)", "");
+                Match groupToken = firstTokenRegex.Match(getTextWrite ?? ""); getTextWrite = Regex.Replace(getTextWrite, @"(^\S*)", ""); getTextWrite = Regex.Replace(getTextWrite, @"(^\s*)", "");
+                Match compToken = firstTokenRegex.Match(getTextWrite ?? ""); getTextWrite = Regex.Replace(getTextWrite, @"(^\S*)", ""); getTextWrite = Regex.Replace(getTextWrite, @"(^\s*)", "");
 
-                AddFolderMode_GroupNum_combo.Text = LP_WriteBk0 + ""; AddFolderMode_0Comp.Text = LP_WriteBk1 + ""; inputSearchPass_text.Text = getTextWrite; LoadPassEqualCheck = false;
+                AddFolderMode_GroupNum_combo.Text = groupToken + ""; AddFolderMode_0Comp.Text = compToken + ""; inputSearchPass_text.Text = getTextWrite; LoadPassEqualCheck = false;
             }
             else if (Clicked_EditPath_TypeInsert.IsChecked == true)
             {

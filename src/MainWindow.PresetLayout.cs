@@ -509,9 +509,9 @@ new ScaleTransform(nv2, nv2);
             MessageBoxResult result = MessageBox.Show("現在読み込まれてるローカルプリセットを全て保存しますか？" + Layout_message, "確認画面", MessageBoxButton.YesNo);
             if (result == MessageBoxResult.Yes)
             {
-                string XSAVEmanyLPIset = "SAVE";
+                string SaveMode = "SAVE";
                 string LPname = null;
-                Macro_LPpreset_NotLayoutSetting_func(ref XSAVEmanyLPIset, ref LPname);
+                Macro_LPpreset_NotLayoutSetting_func(ref SaveMode, ref LPname);
             }
             else if (result == MessageBoxResult.No)
             {
@@ -545,17 +545,17 @@ new ScaleTransform(nv2, nv2);
                 ALLSettings = Regex.Replace(ALLSettings, @"(^\s*)", @"");//先頭の空白削除
                 Match m8y;
                 m8y = reg8.Match(ALLSettings);
-                string xLoadLoad = m8y.Value;
+                string layoutMode = m8y.Value;
                 ALLSettings = Regex.Replace(ALLSettings, @"(^\S*)", @"");
                 ALLSettings = Regex.Replace(ALLSettings, @"(^\s*)", @"");//先頭の空白削除
                 Match m8x3;
                 m8x3 = reg8.Match(ALLSettings);
-                string xLoadLoad3 = m8x3.Value;
+                string flipPrefix = m8x3.Value;
                 ALLSettings = Regex.Replace(ALLSettings, @"(^\S*)", @"");
                 ALLSettings = Regex.Replace(ALLSettings, @"(^\s*)", @"");//先頭の空白削除
                 Match m8x4;
                 m8x4 = reg8.Match(ALLSettings);
-                string xLoadLoad4 = m8x4.Value;
+                string scaleText = m8x4.Value;
                 ALLSettings = Regex.Replace(ALLSettings, @"(^\S*)", @"");
                 ALLSettings = Regex.Replace(ALLSettings, @"(^\s*)", @"");//先頭の空白削除
 
@@ -577,11 +577,11 @@ new ScaleTransform(nv2, nv2);
                         {
                             // The prefix and scale tokens are joined back into the layout text
                             // form, such as "通常 1倍", before they are applied.
-                            LayoutScaleEdit_txt.Text = "" + xLoadLoad3 + " " + xLoadLoad4;
+                            LayoutScaleEdit_txt.Text = "" + flipPrefix + " " + scaleText;
                             String ButtonType = "Now";
                             LocalPreset_LayoutEdit_func(ref ButtonType);
 
-                            Thumb_OnlyOrAll_ChangeLayout.Content = "" + xLoadLoad;
+                            Thumb_OnlyOrAll_ChangeLayout.Content = "" + layoutMode;
 
                             LPitem_All_ImageOnlyLayout();
                         }
@@ -600,13 +600,13 @@ new ScaleTransform(nv2, nv2);
                     else if (xt7 == true)
                     {
                         LoadPresetList.Text = "" + LoadLPname;
-                        if ("" + xLoadLoad == "サムネのみ表示")
+                        if ("" + layoutMode == "サムネのみ表示")
                         {
                             // In the no-layout save, the display mode is set to the opposite of
                             // the stored one before saving.
                             Thumb_OnlyOrAll_ChangeLayout.Content = "標準レイアウト";
                         }
-                        else if ("" + xLoadLoad == "標準レイアウト")
+                        else if ("" + layoutMode == "標準レイアウト")
                         {
                             Thumb_OnlyOrAll_ChangeLayout.Content = "サムネのみ表示";
                         }
@@ -616,10 +616,10 @@ new ScaleTransform(nv2, nv2);
                         // combo) are kept. Five tokens are stripped in total, and the stored
                         // prefix and scale are put back in place of the layout part. Whatever
                         // remains is appended with no separating space.
-                        Match mz8x = reg8.Match(ALLSettings2);
+                        Match checkStatesToken = reg8.Match(ALLSettings2);
                         ALLSettings2 = Regex.Replace(ALLSettings2, @"(^\S*)", @"");
                         ALLSettings2 = Regex.Replace(ALLSettings2, @"(^\s*)", @"");//先頭の空白削除
-                        Match mz8y = reg8.Match(ALLSettings2);
+                        Match searchComboToken = reg8.Match(ALLSettings2);
                         ALLSettings2 = Regex.Replace(ALLSettings2, @"(^\S*)", @"");
                         ALLSettings2 = Regex.Replace(ALLSettings2, @"(^\s*)", @"");//先頭の空白削除
                         ALLSettings2 = Regex.Replace(ALLSettings2, @"(^\S*)", @"");
@@ -629,7 +629,7 @@ new ScaleTransform(nv2, nv2);
                         ALLSettings2 = Regex.Replace(ALLSettings2, @"(^\S*)", @"");
                         ALLSettings2 = Regex.Replace(ALLSettings2, @"(^\s*)", @"");//先頭の空白削除
 
-                        targetTextW.Text = mz8x + "  " + mz8y + "  " + xLoadLoad3 + " " + xLoadLoad4 + ALLSettings2;
+                        targetTextW.Text = checkStatesToken + "  " + searchComboToken + "  " + flipPrefix + " " + scaleText + ALLSettings2;
 
                         SaveLocalPreset();
                     }
@@ -641,7 +641,7 @@ new ScaleTransform(nv2, nv2);
                         // This matches the exact record text, including its leading space.
                         // Regex.Escape makes a name containing regex characters match literally,
                         // and Replace removes every match.
-                        string Targetitem = " " + LoadLPname + " " + xLoadLoad + " " + xLoadLoad3 + " " + xLoadLoad4;
+                        string Targetitem = " " + LoadLPname + " " + layoutMode + " " + flipPrefix + " " + scaleText;
                         // A record whose spacing differs from single spaces will not match and
                         // stays in the storage text.
                         string Result = Regex.Replace(ReturnOrigin_LayoutStorage_Txt.Text, Regex.Escape(Targetitem), "");
@@ -694,10 +694,10 @@ new ScaleTransform(nv2, nv2);
                     PictureDock.ScrollToVerticalOffset(0);
 
                     string Read = "SHOW";
-                    String xxx = null;
+                    String DelObject = null;
                     // The saved layout is reapplied only when Layout_FirstSetteing_Check is
                     // checked, because of the check inside the macro.
-                    Macro_LPpreset_NotLayoutSetting_func(ref Read, ref xxx);
+                    Macro_LPpreset_NotLayoutSetting_func(ref Read, ref DelObject);
 
                     OptimizationLocalPreset_Light();
 

@@ -61,7 +61,7 @@ namespace Pix_Lunch
             }
             addMacroList.Close();
             //取得した取得件数
-            var countAla = List_Always_FileName.Count;
+            var macroLineCount = List_Always_FileName.Count;
 
 
             //最大10個まで設定可能、10以上はメッセージを出す
@@ -99,7 +99,7 @@ namespace Pix_Lunch
             {
 
                 //10プリセットまで作成可能
-                if (countAla >= 10)
+                if (macroLineCount >= 10)
                 {
                     PlayLogIndex_List.Items.Insert(0, "ローカルプリセットの最大起動数は10までです");//loglistに情報を残す
                 }
@@ -348,22 +348,22 @@ namespace Pix_Lunch
 
 
 
-            var QFilt = Path.GetExtension(CopyPass);
+            var extension = Path.GetExtension(CopyPass);
             // The comparison is case-sensitive, so a path ending in ".EXE" is rejected.
-            if (QFilt != ".exe")//.exe以外は登録しない
+            if (extension != ".exe")//.exe以外は登録しない
             {
                 MessageBox.Show("パスがソフトではありません");
             }
 
-            else if (QFilt == ".exe")
+            else if (extension == ".exe")
             {
                 var result = MessageBox.Show("外部ソフト  [  " + CopyPass + "  ]  を追加しますか", "確認画面", MessageBoxButton.YesNo);
                 if (result == MessageBoxResult.Yes)
                 {
                     //ソフト一覧に表示の全ての名前を読み込み
                     List<string> dblist = new List<string>();
-                    string[] DataGridEXITEMSARRAY_exsoft_beforerrr = ExternalSoft_ListCombo.Items.Cast<string>().ToArray();
-                    foreach (string valData in DataGridEXITEMSARRAY_exsoft_beforerrr)
+                    string[] exSoftItemsArray = ExternalSoft_ListCombo.Items.Cast<string>().ToArray();
+                    foreach (string valData in exSoftItemsArray)
                     {
                         dblist.Add(valData);
                     }
@@ -436,10 +436,10 @@ namespace Pix_Lunch
             WrapPanel MainGrid = (WrapPanel)PictureWrap.FindName(labelname);
             string Substackname = LoadPresetList.Text + "____l_TittleSubSub_l____";
             StackPanel mesStackP = (StackPanel)MainGrid.FindName(Substackname);
-            string Textname = LoadPresetList.Text + "____l_LocalSoftSet_l____";
+            string softSetComboName = LoadPresetList.Text + "____l_LocalSoftSet_l____";
 
 
-            ComboBox mestextBox = (ComboBox)mesStackP.FindName(Textname);
+            ComboBox softSetCombo = (ComboBox)mesStackP.FindName(softSetComboName);
             string label_slecbox = LocalOpenSoftSet_Combo1.Text;//何の設定をいじっているか
 
 
@@ -456,10 +456,10 @@ namespace Pix_Lunch
                 if (label_slecbox == exPP)
                 {
                     LocalOpenSoftSet_Txt1.Text = vald;
-                    mestextBox.Items.Clear();
-                    mestextBox.Items.Add(LocalOpenSoftSet_Txt1.Text);
-                    mestextBox.Items.Add(LocalOpenSoftSet_Txt2.Text);
-                    mestextBox.Items.Add(LocalOpenSoftSet_Txt3.Text);
+                    softSetCombo.Items.Clear();
+                    softSetCombo.Items.Add(LocalOpenSoftSet_Txt1.Text);
+                    softSetCombo.Items.Add(LocalOpenSoftSet_Txt2.Text);
+                    softSetCombo.Items.Add(LocalOpenSoftSet_Txt3.Text);
                 }
             }
         }
@@ -474,9 +474,9 @@ namespace Pix_Lunch
             WrapPanel MainGrid = (WrapPanel)PictureWrap.FindName(labelname);
             string Substackname = LoadPresetList.Text + "____l_TittleSubSub_l____";
             StackPanel mesStackP = (StackPanel)MainGrid.FindName(Substackname);
-            string Textname = LoadPresetList.Text + "____l_LocalSoftSet_l____";
+            string softSetComboName = LoadPresetList.Text + "____l_LocalSoftSet_l____";
 
-            ComboBox mestextBox = (ComboBox)mesStackP.FindName(Textname);
+            ComboBox softSetCombo = (ComboBox)mesStackP.FindName(softSetComboName);
             string label_slecbox = LocalOpenSoftSet_Combo2.Text;//何の設定をいじっているか
 
 
@@ -491,10 +491,10 @@ namespace Pix_Lunch
                 if (label_slecbox == exPP)
                 {
                     LocalOpenSoftSet_Txt2.Text = vald;
-                    mestextBox.Items.Clear();
-                    mestextBox.Items.Add(LocalOpenSoftSet_Txt1.Text);
-                    mestextBox.Items.Add(LocalOpenSoftSet_Txt2.Text);
-                    mestextBox.Items.Add(LocalOpenSoftSet_Txt3.Text);
+                    softSetCombo.Items.Clear();
+                    softSetCombo.Items.Add(LocalOpenSoftSet_Txt1.Text);
+                    softSetCombo.Items.Add(LocalOpenSoftSet_Txt2.Text);
+                    softSetCombo.Items.Add(LocalOpenSoftSet_Txt3.Text);
                 }
             }
         }
@@ -508,10 +508,10 @@ namespace Pix_Lunch
             WrapPanel MainGrid = (WrapPanel)PictureWrap.FindName(labelname);
             string Substackname = LoadPresetList.Text + "____l_TittleSubSub_l____";
             StackPanel mesStackP = (StackPanel)MainGrid.FindName(Substackname);
-            string Textname = LoadPresetList.Text + "____l_LocalSoftSet_l____";
+            string softSetComboName = LoadPresetList.Text + "____l_LocalSoftSet_l____";
 
 
-            ComboBox mestextBox = (ComboBox)mesStackP.FindName(Textname);
+            ComboBox softSetCombo = (ComboBox)mesStackP.FindName(softSetComboName);
             string label_slecbox = LocalOpenSoftSet_Combo3.Text;//何の設定をいじっているか
 
 
@@ -526,10 +526,10 @@ namespace Pix_Lunch
                 if (label_slecbox == exPP)
                 {
                     LocalOpenSoftSet_Txt3.Text = vald;
-                    mestextBox.Items.Clear();
-                    mestextBox.Items.Add(LocalOpenSoftSet_Txt1.Text);
-                    mestextBox.Items.Add(LocalOpenSoftSet_Txt2.Text);
-                    mestextBox.Items.Add(LocalOpenSoftSet_Txt3.Text);
+                    softSetCombo.Items.Clear();
+                    softSetCombo.Items.Add(LocalOpenSoftSet_Txt1.Text);
+                    softSetCombo.Items.Add(LocalOpenSoftSet_Txt2.Text);
+                    softSetCombo.Items.Add(LocalOpenSoftSet_Txt3.Text);
                 }
             }
         }
