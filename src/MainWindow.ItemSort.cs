@@ -52,7 +52,7 @@ namespace Pix_Lunch
 
                 // Spaces in the memo become double quotes so the memo stays a single
                 // whitespace-free token when the record is split again, and the "_" prefix keeps
-                // an empty memo a token too. Line 181 strips the prefix and turns the quotes back
+                // an empty memo a token too. The write-back loop strips the prefix and turns the quotes back
                 // into spaces.
                 string TextNameFix = LoadPresetList.Text + "____l_Text_l____" + numi; TextBox TexthboxFix = (TextBox)PictureWrap.FindName(TextNameFix); string PLtext_data = "_" + TexthboxFix.Text; PLtext_data = Regex.Replace(PLtext_data, " ", "\"");
                 PLtext_data = Regex.Replace(PLtext_data, "　", "\"");
@@ -198,8 +198,7 @@ namespace Pix_Lunch
             {
                 string lpCopy = SortedItem;
                 // Each step takes the leading non-space token and strips it plus the following
-                // whitespace. The order of these steps must match the field order built at line
-                // 151.
+                // whitespace. The order of these steps must match the field order built above.
                 lpCopy = Regex.Replace(lpCopy, @"(^\S*)(\s*)", ""); 
                 lpCopy = Regex.Replace(lpCopy, @"(^\S*)(\s*)", ""); 
                 Match checkedToken = divi.Match(lpCopy); lpCopy = Regex.Replace(lpCopy, @"(^\S*)(\s*)", ""); 
@@ -208,7 +207,7 @@ namespace Pix_Lunch
                 Match titleToken3 = divi.Match(lpCopy); lpCopy = Regex.Replace(lpCopy, @"(^\S*)(\s*)", ""); 
                 Match titleToken4 = divi.Match(lpCopy); lpCopy = Regex.Replace(lpCopy, @"(^\S*)(\s*)", ""); 
                 // Tokens 3 to 7 are rebuilt as the title, with a wide gap after the first. The
-                // item number is prefixed again at line 215.
+                // item number is prefixed again when the caption is rewritten.
                 Match titleToken5 = divi.Match(lpCopy); lpCopy = Regex.Replace(lpCopy, @"(^\S*)(\s*)", ""); string Title = titleToken1 + "                    " + titleToken2 + " " + titleToken3 + " " + titleToken4 + " " + titleToken5;
 
                 Match groupToken = divi.Match(lpCopy); lpCopy = Regex.Replace(lpCopy, @"(^\S*)(\s*)", ""); 
@@ -249,7 +248,7 @@ namespace Pix_Lunch
                         string ListImageFix = LoadPresetList.Text + "____l_Image_l____" + int1; string modeSet = "All"; AttcthThumnail(ref temp, ref ListImageFix, ref modeSet);
 
                         // The title is renumbered with three-digit padding for the new slot, e.g.
-                        // 5 → "005" and 42 → "042". Line 49 strips leading digits from the title
+                        // 5 → "005" and 42 → "042". The record builder strips leading digits from the title
                         // before storing, so the old number is not carried over.
                         string titleCheckName = LoadPresetList.Text + "____l_Check_l____" + int1; CheckBox titleCheck = (CheckBox)PictureWrap.FindName(titleCheckName); string Num_Item = null;
                         if ((1 <= int1) && (int1 < 10)) { Num_Item = "00" + int1; }
