@@ -537,7 +537,7 @@ namespace Pix_Lunch
             
             if (LoadingPassList_Combo.SelectedItems.Count == 0) return;
             object selectedItem = LoadingPassList_Combo.SelectedItems[0];
-    　　　　　int selectNum = LoadingPassList_Combo.Items.IndexOf(selectedItem);
+            int selectNum = LoadingPassList_Combo.Items.IndexOf(selectedItem);
             int ItemCountNum = LoadingPassList_Combo.Items.Count;
 
             if (Clicked_EditPath_TypeDelete.IsChecked == true)
