@@ -84,15 +84,15 @@ namespace Pix_Lunch
                 TargetName = Regex.Replace(TargetName, @"(^\S*)", "");
                 TargetName = Regex.Replace(TargetName, @"(^\s*)", "");//^の位置注意
                                                                        //前方同サイズ空白削除
-                Match LPNaMatch = Inreg.Match(TargetName);
+                Match LayoutMatch = Inreg.Match(TargetName);
                 TargetName = Regex.Replace(TargetName, @"(^\S*)", "");
                 TargetName = Regex.Replace(TargetName, @"(^\s*)", "");
 
-                Match ScaleMatch = Inreg.Match(TargetName);
+                Match RevModeMatch = Inreg.Match(TargetName);
                 TargetName = Regex.Replace(TargetName, @"(^\S*)", "");
                 TargetName = Regex.Replace(TargetName, @"(^\s*)", "");
 
-                Match ScaleScaleSizeMatch = Inreg.Match(TargetName);
+                Match ScaleSizeMatch = Inreg.Match(TargetName);
                 TargetName = Regex.Replace(TargetName, @"(^\S*)", "");
                 TargetName = Regex.Replace(TargetName, @"(^\s*)", "");//^の位置注意
                                                                        //前方同サイズ空白削除
@@ -101,14 +101,14 @@ namespace Pix_Lunch
                 TargetName = Regex.Replace(TargetName, @"(^\S*)", "");
                 TargetName = Regex.Replace(TargetName, @"(^\s*)", "");
                 
-                Match ValueModeMatch = Inreg.Match(TargetName);
+                Match SortOrderMatch = Inreg.Match(TargetName);
                 TargetName = Regex.Replace(TargetName, @"(^\S*)", "");
                 TargetName = Regex.Replace(TargetName, @"(^\s*)", "");
                 
                 // A line with fewer fields gives empty matches from here on, and none of the
                 // branches below compare equal to an empty string, so missing fields apply
                 // nothing.
-                Match TagModeMatch = Inreg.Match(TargetName);
+                Match SearchTypeMatch = Inreg.Match(TargetName);
 
                 LoadPresetList.Text = MacroNaMatch.ToString();
                 // Inserting at index 0 lists the loaded presets in reverse file order. The count
@@ -124,30 +124,30 @@ namespace Pix_Lunch
 
 
                 //変更なしでない場合は読み込み
-                if (ScaleMatch.ToString() != "変更なし")
+                if (RevModeMatch.ToString() != "変更なし")
                 {
                     // The layout text is the reverse mode plus the scale token, for example "通常
                     // 1.5倍".
-                    LayoutScaleEdit_txt.Text = ScaleMatch.ToString() + " " + ScaleScaleSizeMatch.ToString();
+                    LayoutScaleEdit_txt.Text = RevModeMatch.ToString() + " " + ScaleSizeMatch.ToString();
 
                     string ValueScaleCalc = "Now";
                     LocalPreset_LayoutEdit_func(ref ValueScaleCalc);
 
-                    Thumb_OnlyOrAll_ChangeLayout.Content = LPNaMatch.ToString();
+                    Thumb_OnlyOrAll_ChangeLayout.Content = LayoutMatch.ToString();
                     LPitem_All_ImageOnlyLayout();
                 }
 
                 // Any direction other than "(降順)" sorts ascending.
-                bool Move = false;
+                bool Reverse = false;
 
                 ////ソート系
-                if (ValueModeMatch.ToString() == "(昇順)")
+                if (SortOrderMatch.ToString() == "(昇順)")
                 {
-                    Move = false;
+                    Reverse = false;
                 }
-                else if (ValueModeMatch.ToString() == "(降順)")
+                else if (SortOrderMatch.ToString() == "(降順)")
                 {
-                    Move = true;
+                    Reverse = true;
                 }
                 // The fifth field names the sort kind and maps to the key passed to
                 // LocalItemsSort_func. "ソートしない" and unknown values leave the order unchanged.
@@ -156,40 +156,40 @@ namespace Pix_Lunch
                 }
                 else if (SortModeMatch.ToString() == "グループ順ソート"){
                     sortTypes = "GroupSort";
-                    LocalItemsSort_func(ref sortTypes, ref Move);
+                    LocalItemsSort_func(ref sortTypes, ref Reverse);
                 }
                 else if (SortModeMatch.ToString() == "名前順ソート"){
                     sortTypes = "ABCDE";
-                    LocalItemsSort_func(ref sortTypes, ref Move);
+                    LocalItemsSort_func(ref sortTypes, ref Reverse);
                 }
                 else if (SortModeMatch.ToString() == "更新日時順ソート"){
                     sortTypes = "Days";
-                    LocalItemsSort_func(ref sortTypes, ref Move);
+                    LocalItemsSort_func(ref sortTypes, ref Reverse);
                 }
                 else if (SortModeMatch.ToString() == "作成日時順ソート"){
                     sortTypes = "CreateDays";
-                    LocalItemsSort_func(ref sortTypes, ref Move);
+                    LocalItemsSort_func(ref sortTypes, ref Reverse);
                 }
                 else if (SortModeMatch.ToString() == "種類別ソート"){
                     sortTypes = "FileType";
-                    LocalItemsSort_func(ref sortTypes, ref Move);
+                    LocalItemsSort_func(ref sortTypes, ref Reverse);
                 }
                 else if (SortModeMatch.ToString() == "LP作成日時順ソート"){
                     sortTypes = "CreateLPitems";
-                    LocalItemsSort_func(ref sortTypes, ref Move);
+                    LocalItemsSort_func(ref sortTypes, ref Reverse);
                 }
                 else if (SortModeMatch.ToString() == "好き評価順ソート"){
                     sortTypes = "FabType";
-                    LocalItemsSort_func(ref sortTypes, ref Move);
+                    LocalItemsSort_func(ref sortTypes, ref Reverse);
                 }
                 string sortInText = null;
                 // The filter levels 3 to 7 are the values passed to SortFab_Btn_CommonFunc for
                 // each favourite filter text. Unknown filter text applies nothing.
                 int fabosendType = 6;
-                if (TagModeMatch.ToString() == "検索しない")
+                if (SearchTypeMatch.ToString() == "検索しない")
                 {
                 }
-                else if (TagModeMatch.ToString() == "「PicUp!」のみ表示")
+                else if (SearchTypeMatch.ToString() == "「PicUp!」のみ表示")
                 {
                     // The preset name is put in the search box before filtering, so each filter
                     // works on this preset's items.
@@ -197,31 +197,31 @@ namespace Pix_Lunch
                     fabosendType = 7;
                     SortFab_Btn_CommonFunc(ref fabosendType);
                 }
-                else if (TagModeMatch.ToString() == "「一番好きっ！！」のみ表示")
+                else if (SearchTypeMatch.ToString() == "「一番好きっ！！」のみ表示")
                 {
                     InText.Text = LoadPresetList.Text;
                     fabosendType = 6;
                     SortFab_Btn_CommonFunc(ref fabosendType);
                 }
-                else if (TagModeMatch.ToString() == "「超好き！！」以上表示")
+                else if (SearchTypeMatch.ToString() == "「超好き！！」以上表示")
                 {
                     InText.Text = LoadPresetList.Text;
                     fabosendType = 5;
                     SortFab_Btn_CommonFunc(ref fabosendType);
                 }
-                else if (TagModeMatch.ToString() == "「好き！」以上表示")
+                else if (SearchTypeMatch.ToString() == "「好き！」以上表示")
                 {
                     InText.Text = LoadPresetList.Text;
                     fabosendType = 4;
                     SortFab_Btn_CommonFunc(ref fabosendType);
                 }
-                else if (TagModeMatch.ToString() == "「まあ好き」以上表示")
+                else if (SearchTypeMatch.ToString() == "「まあ好き」以上表示")
                 {
                     InText.Text = LoadPresetList.Text;
                     fabosendType = 3;
                     SortFab_Btn_CommonFunc(ref fabosendType);
                 }
-                else if (TagModeMatch.ToString() == "フォルダのみ表示")
+                else if (SearchTypeMatch.ToString() == "フォルダのみ表示")
                 {
                     InText.Text = LoadPresetList.Text;
                     sortInText = "Folder";
@@ -524,9 +524,9 @@ namespace Pix_Lunch
         private void Macro_LPpreset_UpMove_Check_Click(object sender, RoutedEventArgs e)
         {
             CheckBox chk = (CheckBox)sender;
-            string agchkna = chk.Name;
+            string checkName = chk.Name;
 
-            if (agchkna == "Macro_LPpreset_UpMove_Check")
+            if (checkName == "Macro_LPpreset_UpMove_Check")
             {
                 Macro_LPpreset_UpMove_Check.IsChecked = true;
                 Macro_LPpreset_DownMove_Check.IsChecked = false;
@@ -534,7 +534,7 @@ namespace Pix_Lunch
                 Macro_LPpreset_ReEdit_Check.IsChecked = false;
                 Macro_LPpreset_Insert_Check.IsChecked = false;
             }
-            else if (agchkna == "Macro_LPpreset_DownMove_Check")
+            else if (checkName == "Macro_LPpreset_DownMove_Check")
             {
                 Macro_LPpreset_UpMove_Check.IsChecked = false;
                 Macro_LPpreset_DownMove_Check.IsChecked = true;
@@ -542,7 +542,7 @@ namespace Pix_Lunch
                 Macro_LPpreset_ReEdit_Check.IsChecked = false;
                 Macro_LPpreset_Insert_Check.IsChecked = false;
             }
-            else if (agchkna == "Macro_LPpreset_ReEdit_Check")
+            else if (checkName == "Macro_LPpreset_ReEdit_Check")
             {
                 Macro_LPpreset_UpMove_Check.IsChecked = false;
                 Macro_LPpreset_DownMove_Check.IsChecked = false;
@@ -550,7 +550,7 @@ namespace Pix_Lunch
                 Macro_LPpreset_ReEdit_Check.IsChecked = true;
                 Macro_LPpreset_Insert_Check.IsChecked = false;
             }
-            else if (agchkna == "Macro_LPpreset_Insert_Check")
+            else if (checkName == "Macro_LPpreset_Insert_Check")
             {
                 Macro_LPpreset_UpMove_Check.IsChecked = false;
                 Macro_LPpreset_DownMove_Check.IsChecked = false;
@@ -558,7 +558,7 @@ namespace Pix_Lunch
                 Macro_LPpreset_ReEdit_Check.IsChecked = false;
                 Macro_LPpreset_Insert_Check.IsChecked = true;
             }
-            else if (agchkna == "Macro_LPpreset_Delete_Check")
+            else if (checkName == "Macro_LPpreset_Delete_Check")
             {
                 Macro_LPpreset_UpMove_Check.IsChecked = false;
                 Macro_LPpreset_DownMove_Check.IsChecked = false;
@@ -581,7 +581,7 @@ namespace Pix_Lunch
             {
                 object tyushutu = Macro_LPpreset_Result_ListBox.SelectedItems[0];
                 int enableIndex = Macro_LPpreset_Result_ListBox.SelectedIndex;
-                int enables = Macro_LPpreset_Result_ListBox.Items.Count;
+                int itemCount = Macro_LPpreset_Result_ListBox.Items.Count;
 
                 bool revsavevalue = false;
 
@@ -636,7 +636,7 @@ namespace Pix_Lunch
                 else if (Macro_LPpreset_DownMove_Check.IsChecked == true)
                 {
                     // The last item cannot move down. The first cannot move up, as checked above.
-                    if (enableIndex == enables - 1) return;
+                    if (enableIndex == itemCount - 1) return;
 
                     // Inserting at index+2 and then removing the original at index moves the item
                     // down by one. For example, [A,B,C] at index 0 gives [A,B,A,C], then [B,A,C].
@@ -713,8 +713,8 @@ namespace Pix_Lunch
                     // parse failure ends up in the catch.
                     if (ScaleValueposition.ToString() != "指定倍率")
                     {
-                        string Numeric_XXXXXXXrateString = Regex.Replace(ScaleValueposition.ToString(), "倍", "");
-                        double Numeric_Double = double.Parse(Numeric_XXXXXXXrateString);
+                        string scaleNumberText = Regex.Replace(ScaleValueposition.ToString(), "倍", "");
+                        double Numeric_Double = double.Parse(scaleNumberText);
                         Macro_LPpreset__ThumbSize_Slider.Value = Numeric_Double;
                     }
 
@@ -723,16 +723,16 @@ namespace Pix_Lunch
                     framein1 = Regex.Replace(framein1, @"(^\S*)", "");
                     framein1 = Regex.Replace(framein1, @"(^\s*)", "");
 
-                    Match SortOrderModeMatch = Inreg.Match(framein1);
+                    Match SortModeMatch = Inreg.Match(framein1);
 
                     //前方同サイズ空白削除
                     framein1 = Regex.Replace(framein1, @"(^\S*)", "");
                     framein1 = Regex.Replace(framein1, @"(^\s*)", "");
 
-                    Match SortModeMatch = Inreg.Match(framein1);
+                    Match SortOrderMatch = Inreg.Match(framein1);
 
 
-                    Macro_LPpreset__SortType_Cmd.Text = SortOrderModeMatch.ToString() + "  " + SortModeMatch.ToString();
+                    Macro_LPpreset__SortType_Cmd.Text = SortModeMatch.ToString() + "  " + SortOrderMatch.ToString();
 
 
 
@@ -741,9 +741,9 @@ namespace Pix_Lunch
                     framein1 = Regex.Replace(framein1, @"(^\S*)", "");
                     framein1 = Regex.Replace(framein1, @"(^\s*)", "");
 
-                    Match ValueModeMatch = Inreg.Match(framein1);
+                    Match SearchTypeMatch = Inreg.Match(framein1);
 
-                    Macro_LPpreset__SearchType_Cmd.Text = ValueModeMatch.ToString();
+                    Macro_LPpreset__SearchType_Cmd.Text = SearchTypeMatch.ToString();
 
                 }
                 //リスト途中挿入
