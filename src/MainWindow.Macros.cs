@@ -60,7 +60,6 @@ namespace Pix_Lunch
             var Reader = new StreamReader(FullPath, System.Text.Encoding.GetEncoding("shift_jis"));
 
             string aLine = "";
-            ArrayList a1 = new ArrayList();
 
             while ((aLine = Reader.ReadLine()) != null)
             {
@@ -377,7 +376,6 @@ namespace Pix_Lunch
             var Reader = new StreamReader(FullPath, System.Text.Encoding.GetEncoding("shift_jis"));
 
             string aLine = "";
-            ArrayList a1 = new ArrayList();
 
             while ((aLine = Reader.ReadLine()) != null)
             {
