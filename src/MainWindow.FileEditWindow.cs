@@ -190,52 +190,52 @@ namespace Pix_Lunch
 
                 // Tile controls share a base name and differ only by a role marker, so swapping
                 // "____l_Image_l____" for "____l_Check_l____" gives the checkbox of the same tile.
-                string E__Name_0 = System.Text.RegularExpressions.Regex.Replace(InText__p.Text, "____l_Image_l____", "____l_Check_l____");
-                System.Windows.Controls.CheckBox Check_get_Target = (System.Windows.Controls.CheckBox)PictureWrap.FindName(E__Name_0);
+                string checkBoxName = System.Text.RegularExpressions.Regex.Replace(InText__p.Text, "____l_Image_l____", "____l_Check_l____");
+                System.Windows.Controls.CheckBox Check_get_Target = (System.Windows.Controls.CheckBox)PictureWrap.FindName(checkBoxName);
                 String Indexname_0 = Check_get_Target.Content + "";
                 // The label is read from the end backwards: the last token and its trailing space
-                // are dropped, then mc0 takes the token before it. For a label ending "... 5
-                // 2023/01/02 x", mc0 is "5".
+                // are dropped, then favLevelMatch takes the token before it. For a label ending
+                // "... 2023/01/02 5 000", favLevelMatch is "5".
                 Indexname_0 = System.Text.RegularExpressions.Regex.Replace(Indexname_0, @"(\S*$)", "");
                 Indexname_0 = System.Text.RegularExpressions.Regex.Replace(Indexname_0, @"(\s*$)", "");
-                System.Text.RegularExpressions.Match mc0 = r0.Match(Indexname_0);
+                System.Text.RegularExpressions.Match favLevelMatch = r0.Match(Indexname_0);
                
-                // The same peel is repeated, so mc1 is the token two places before the end, and it
+                // The same peel is repeated, so lpDateMatch is the token before favLevelMatch, and it
                 // is shown as the current LP creation data.
                 Indexname_0 = System.Text.RegularExpressions.Regex.Replace(Indexname_0, @"(\S*$)", "");
                 Indexname_0 = System.Text.RegularExpressions.Regex.Replace(Indexname_0, @"(\s*$)", "");
-                System.Text.RegularExpressions.Match mc1 = r0.Match(Indexname_0);
+                System.Text.RegularExpressions.Match lpDateMatch = r0.Match(Indexname_0);
 
-                win.NowLPcreatedata_Txt.Text = mc1 + "";
+                win.NowLPcreatedata_Txt.Text = lpDateMatch + "";
 
                 // Only levels 2 to 7 tick a box; any other token, including an empty one, leaves
                 // every favourite box unticked.
-                if(mc0 + "" == "6")
+                if(favLevelMatch + "" == "6")
                 {
                     win.FavCheck_Lv6.IsChecked = true;
                 }
-                else if (mc0 + "" == "5")
+                else if (favLevelMatch + "" == "5")
                 {
                     win.FavCheck_Lv5.IsChecked = true;
                 }
-                else if (mc0 + "" == "4")
+                else if (favLevelMatch + "" == "4")
                 {
                     win.FavCheck_Lv4.IsChecked = true;
                 }
-                else if (mc0 + "" == "3")
+                else if (favLevelMatch + "" == "3")
                 {
                     win.FavCheck_Lv3.IsChecked = true;
                 }
-                else if (mc0 + "" == "2")
+                else if (favLevelMatch + "" == "2")
                 {
                     win.FavCheck_Lv2.IsChecked = true;
                 }
-                else if (mc0 + "" == "7")
+                else if (favLevelMatch + "" == "7")
                 {
                     win.FavCheck_Lv7.IsChecked = true;
                 }
 
-                Regex Yea = new Regex(@"(^\d*)", RegexOptions.IgnoreCase);
+                Regex leadingDigits = new Regex(@"(^\d*)", RegexOptions.IgnoreCase);
                 Regex CurrenTime = new Regex(@"(^\S*)", RegexOptions.IgnoreCase);
 
                 // The date fields are cut out of the culture-formatted DateTime.Now string by
@@ -245,29 +245,29 @@ namespace Pix_Lunch
                 DateTime dt = DateTime.Now;
                 String dts = dt + "";
 
-                System.Text.RegularExpressions.Match match_Yea = Yea.Match(dts);
+                System.Text.RegularExpressions.Match match_Yea = leadingDigits.Match(dts);
                 win.LPTime_Year_Txt.Text = match_Yea + "";
 
                 dts = System.Text.RegularExpressions.Regex.Replace(dts, @"(^\d*)(\D*)", "");
-                System.Text.RegularExpressions.Match match_Month = Yea.Match(dts);
+                System.Text.RegularExpressions.Match match_Month = leadingDigits.Match(dts);
                 win.LPTime_Month_Txt.Text = match_Month + "";
 
                 dts = System.Text.RegularExpressions.Regex.Replace(dts, @"(^\d*)(\D*)", "");
-                System.Text.RegularExpressions.Match match_Days = Yea.Match(dts);
+                System.Text.RegularExpressions.Match match_Days = leadingDigits.Match(dts);
                 win.LPTime_Days_Txt.Text = match_Days + "";
 
                 // The date and time are split by whitespace, so this step strips the rest of the
                 // date token together with the space before the hour.
                 dts = System.Text.RegularExpressions.Regex.Replace(dts, @"(^\S*)(\s*)", "");
-                System.Text.RegularExpressions.Match match_hour = Yea.Match(dts);
+                System.Text.RegularExpressions.Match match_hour = leadingDigits.Match(dts);
                 win.LPTime_Hour_Txt.Text = match_hour + "";
 
                 dts = System.Text.RegularExpressions.Regex.Replace(dts, @"(^\d*)(\D*)", "");
-                System.Text.RegularExpressions.Match match_minute = Yea.Match(dts);
+                System.Text.RegularExpressions.Match match_minute = leadingDigits.Match(dts);
                 win.LPTime_Minute_Txt.Text = match_minute + "";
 
                 dts = System.Text.RegularExpressions.Regex.Replace(dts, @"(^\d*)(\D*)", "");
-                System.Text.RegularExpressions.Match match_second = Yea.Match(dts);
+                System.Text.RegularExpressions.Match match_second = leadingDigits.Match(dts);
                 win.LPTime_Second_Txt.Text = match_second + "";
 
                 dts = System.Text.RegularExpressions.Regex.Replace(dts, @"(^\d*)(\D*)", "");
