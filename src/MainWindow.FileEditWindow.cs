@@ -236,7 +236,6 @@ namespace Pix_Lunch
                 }
 
                 Regex leadingDigits = new Regex(@"(^\d*)", RegexOptions.IgnoreCase);
-                Regex CurrenTime = new Regex(@"(^\S*)", RegexOptions.IgnoreCase);
 
                 // The date fields are cut out of the culture-formatted DateTime.Now string by
                 // taking the leading digits and then stripping digits plus separators. The field
