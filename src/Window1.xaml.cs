@@ -67,10 +67,10 @@ namespace Pix_Lunch
             // from it would throw.
             String[] itemarray = RootForm.EditLocalFile_List.Items.Cast<String>().ToArray();
             double DoCount0_Max = itemarray.Length;
-            double DoCount0 = 0;
-            // DoCount1 counts down from the item total, so serial rename numbers the first listed
+            double progressPercent = 0;
+            // serialNumber counts down from the item total, so serial rename numbers the first listed
             // item highest and the last listed item 1.
-            double DoCount1 = DoCount0_Max;
+            double serialNumber = DoCount0_Max;
 
             
             // Each item has its own try. A failure shows one message for that item and the loop
@@ -156,7 +156,7 @@ namespace Pix_Lunch
                         string SertCounter = null;
                         // Example: with 12 items, the first item gets "_12" and the ninth gets
                         // "_04". With 150 items, the counter 7 becomes "_007".
-                        string GetCounter = "" + DoCount1;
+                        string GetCounter = "" + serialNumber;
                         // A counter length that fits no branch leaves SertCounter null. The name
                         // then has no number suffix, for example 5 digits when there are 10000 or
                         // more items.
@@ -213,7 +213,7 @@ namespace Pix_Lunch
                         else { System.IO.File.Move(MoveOrCopySource_FilePass, NewLPPass); }
                         // The counter goes down as soon as the item is renamed, so a failed item
                         // leaves its number for the next item and a failed thumbnail move does not.
-                        DoCount1--;
+                        serialNumber--;
                         MainWindow.MetaChange_Lt MetaChange_Lt = new MainWindow.MetaChange_Lt();
                         // The key for the cached thumbnail is computed from the old path before
                         // the path text is overwritten. The thumbnail then moves to the key of the
@@ -332,8 +332,8 @@ namespace Pix_Lunch
 
                     // Progress is the item count over the total. For example, 3 of 8 gives 37.5,
                     // which is floored to 37%.
-                    DoCount0 = ((counter / DoCount0_Max) * 100);
-                    double DoCount = Math.Floor(DoCount0);
+                    progressPercent = ((counter / DoCount0_Max) * 100);
+                    double DoCount = Math.Floor(progressPercent);
 
                     if(EditMode == "CopyMode")
                     {
@@ -441,8 +441,8 @@ namespace Pix_Lunch
                     // Items marked with the delete marker are cleared from the layout by the sort
                     // routine in "DeleteMode".
                     string iLocalItemsSort_Mode = "DeleteMode";
-                    bool iRun_ONLY = false;
-                    RootForm.LocalItemsSort_func(ref iLocalItemsSort_Mode, ref iRun_ONLY);
+                    bool iReverse = false;
+                    RootForm.LocalItemsSort_func(ref iLocalItemsSort_Mode, ref iReverse);
 
                     System.Windows.MessageBox.Show("" + counter + "個のファイルを " + "移動" + " しました");
 
@@ -453,8 +453,8 @@ namespace Pix_Lunch
                 else if (EditMode == "RemoveMode")
                 {
                     string iLocalItemsSort_Mode = "DeleteMode";
-                    bool iRun_ONLY = false;
-                    RootForm.LocalItemsSort_func(ref iLocalItemsSort_Mode, ref iRun_ONLY);
+                    bool iReverse = false;
+                    RootForm.LocalItemsSort_func(ref iLocalItemsSort_Mode, ref iReverse);
 
                     System.Windows.MessageBox.Show("" + counter + "個のファイルを " + "登録除外" + " しました");
 
@@ -465,8 +465,8 @@ namespace Pix_Lunch
                 else if (EditMode == "DeleteMode")
                 {
                     string iLocalItemsSort_Mode = "DeleteMode";
-                    bool iRun_ONLY = false;
-                    RootForm.LocalItemsSort_func(ref iLocalItemsSort_Mode, ref iRun_ONLY);
+                    bool iReverse = false;
+                    RootForm.LocalItemsSort_func(ref iLocalItemsSort_Mode, ref iReverse);
 
                     System.Windows.MessageBox.Show("" + counter + "個のファイルを " + "削除" + " しました");
 
@@ -612,16 +612,16 @@ namespace Pix_Lunch
 
         private void ReplaceRename_Btn_Click(object sender, RoutedEventArgs e)
         {
-            string ifuzen = RenameTextBox_A.Text;
+            string renamePattern = RenameTextBox_A.Text;
             // RenameTextBox_A later goes to Regex.Replace as a pattern. A leading bracket is
             // escaped so that a lone "(" or ")" does not make the pattern invalid. Only a bracket
             // at the very start is handled.
-            if (ifuzen.StartsWith("("))
+            if (renamePattern.StartsWith("("))
             {
                 MessageBox.Show("前エラーカッコあり");
                 RenameTextBox_A.Text = System.Text.RegularExpressions.Regex.Replace(RenameTextBox_A.Text, @"^\(", @"\(");
             }
-            else if (ifuzen.StartsWith(")"))
+            else if (renamePattern.StartsWith(")"))
             {
                 MessageBox.Show("後ろエラーカッコあり");
                 RenameTextBox_A.Text = System.Text.RegularExpressions.Regex.Replace(RenameTextBox_A.Text, @"^\)", @"\)");
@@ -755,7 +755,7 @@ namespace Pix_Lunch
             // The preview uses the same counting-down serial numbers as the real rename, so the
             // numbers shown are the numbers that will be applied.
             double DoCount0_Max = itemarray.Length;
-            double DoCount1 = DoCount0_Max;
+            double serialNumber = DoCount0_Max;
             
 
             foreach (var value in itemarray)
@@ -774,7 +774,7 @@ namespace Pix_Lunch
                 if (EditMode == "SerialNumberRenameMode")
                 {
                     string SertCounter = null;
-                    string GetCounter = "" + DoCount1;
+                    string GetCounter = "" + serialNumber;
                     if (DoCount0_Max < 100)
                     {
                         if (GetCounter.Length == 1)
@@ -823,7 +823,7 @@ namespace Pix_Lunch
                     // Only the new file name is shown, not the full path the real rename builds.
                     string NewLPPass = (RenameTextBox_A.Text + SertCounter + GetExtension);
                     FainalResultList_Listbox.Items.Add((GetFileAndExtension + "  →  " + NewLPPass));
-                    DoCount1--;
+                    serialNumber--;
                 }
                 else if (EditMode == "ReplaceRenameMode")
                 {
@@ -1070,12 +1070,12 @@ namespace Pix_Lunch
             }
 
 
-            string U_Value = EditTargetPass_text.Text;
-            string GetRoot = Path.GetDirectoryName(U_Value);
-            string GetExtension = Path.GetExtension(U_Value);
+            string oldPath = EditTargetPass_text.Text;
+            string GetRoot = Path.GetDirectoryName(oldPath);
+            string GetExtension = Path.GetExtension(oldPath);
             // The original extension is added again, so the user types only the base name. Folders
             // normally have an empty extension.
-            bool isFolder = System.IO.Directory.Exists(U_Value);
+            bool isFolder = System.IO.Directory.Exists(oldPath);
             string NewLPPass = (GetRoot + "\\" + RenameTextBox_A.Text + GetExtension);
 
 
@@ -1125,11 +1125,11 @@ namespace Pix_Lunch
                 {
                     if (!isFolder)
                     {
-                        System.IO.File.Move(U_Value, NewLPPass);
+                        System.IO.File.Move(oldPath, NewLPPass);
                     }
                     else if (isFolder)
                     {
-                        System.IO.Directory.Move(U_Value, NewLPPass);
+                        System.IO.Directory.Move(oldPath, NewLPPass);
                     }
 
                     MainWindow.MetaChange_Lt MetaChange_Lt = new MainWindow.MetaChange_Lt();
@@ -1364,12 +1364,12 @@ namespace Pix_Lunch
                 string MM = LPTime_Month_Txt.Text;
                 string DD = LPTime_Days_Txt.Text;
                 string h = LPTime_Hour_Txt.Text;
-                string m2 = LPTime_Minute_Txt.Text;
+                string minute = LPTime_Minute_Txt.Text;
                 string s = LPTime_Second_Txt.Text;
 
                 // Built as "YYYY/MM/DD_h時m分s.秒" exactly as typed. No number check is done, so
                 // empty or non-numeric boxes are written into the caption unchanged.
-                string ChangeTime = "" + YYYY + "/" + MM + "/" + DD + "_" + h + "時" + m2 + "分" + s + "" + ".秒";
+                string ChangeTime = "" + YYYY + "/" + MM + "/" + DD + "_" + h + "時" + minute + "分" + s + "" + ".秒";
 
                 // The new date takes the old date's place, and the two saved trailing fields are
                 // put back after it in their original order.
