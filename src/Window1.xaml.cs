@@ -22,8 +22,6 @@ namespace Pix_Lunch
     {
         private MainWindow RootWindow;
 
-        public String ResultText = "";
-
         public Window1()
         {
             InitializeComponent();
@@ -80,7 +78,6 @@ namespace Pix_Lunch
                 try
                 {
                     counter++;
-                    string Target__Pass2 = System.Text.RegularExpressions.Regex.Replace(value, "____l_Pass_l____", "____l_Grid_l____");
 
                     TextBox gTarget_Pass_Value = (TextBox)RootForm.PictureWrap.FindName(value);
                     string GetRoot = Path.GetDirectoryName(gTarget_Pass_Value.Text);
@@ -214,7 +211,6 @@ namespace Pix_Lunch
                         // The counter goes down as soon as the item is renamed, so a failed item
                         // leaves its number for the next item and a failed thumbnail move does not.
                         serialNumber--;
-                        MainWindow.MetaChange_Lt MetaChange_Lt = new MainWindow.MetaChange_Lt();
                         // The key for the cached thumbnail is computed from the old path before
                         // the path text is overwritten. The thumbnail then moves to the key of the
                         // new path.
@@ -227,7 +223,6 @@ namespace Pix_Lunch
                         string MetaSamp_PassCH = "" + MyPresetPass + LP_Name + set_Meta + ".jpg";
 
                         gTarget_Pass_Value.Text = NewLPPass;
-                        MainWindow.MetaChange_Lt MetaChange_Lt2 = new MainWindow.MetaChange_Lt();
                         string set_Meta_2 = MainWindow.MetaChange_Lt.setMeta(NewLPPass);
                         string MetaSamp_Pass2_Folder = "" + MyPresetPass + LP_Name + set_Meta_2 + ".jpg";
                         // This thumbnail move runs after the real file has already been renamed.
@@ -250,21 +245,18 @@ namespace Pix_Lunch
                         else { System.IO.File.Move(OldLPPass, NewLPPass); }
 
 
-                        MainWindow.MetaChange_Lt MetaChange_Lt = new MainWindow.MetaChange_Lt();
                         string set_Meta = MainWindow.MetaChange_Lt.setMeta(gTarget_Pass_Value.Text);
                         string curDir = Environment.CurrentDirectory;
                         string MyPresetPass = "" + curDir + "\\MM\\SamP";
                         string LP_Name = "\\" + RootForm.LoadPresetList.Text + "\\";
                         string MetaSamp_PassCH = "" + MyPresetPass + LP_Name + set_Meta + ".jpg";
                         gTarget_Pass_Value.Text = NewLPPass;
-                        MainWindow.MetaChange_Lt MetaChange_Lt2 = new MainWindow.MetaChange_Lt();
                         string set_Meta_2 = MainWindow.MetaChange_Lt.setMeta(NewLPPass);
                         string MetaSamp_Pass2_Folder = "" + MyPresetPass + LP_Name + set_Meta_2 + ".jpg";
                         System.IO.File.Move(MetaSamp_PassCH, MetaSamp_Pass2_Folder);
                     }
                     else if (EditMode == "LastStringRenameMode")
                     {
-                        string OldBaseRootName = GetFileAndExtension;
                         // The suffix is inserted before the extension. For example, with "_x",
                         // "a.jpg" becomes "a_x.jpg".
                         string buGetRootName = GetFile + RenameTextBox_A.Text + GetExtension;
@@ -275,21 +267,18 @@ namespace Pix_Lunch
                         else { System.IO.File.Move(OldLPPass, NewLPPass); }
 
 
-                        MainWindow.MetaChange_Lt MetaChange_Lt = new MainWindow.MetaChange_Lt();
                         string set_Meta = MainWindow.MetaChange_Lt.setMeta(gTarget_Pass_Value.Text);
                         string curDir = Environment.CurrentDirectory;
                         string MyPresetPass = "" + curDir + "\\MM\\SamP";
                         string LP_Name = "\\" + RootForm.LoadPresetList.Text + "\\";
                         string MetaSamp_PassCH = "" + MyPresetPass + LP_Name + set_Meta + ".jpg";
                         gTarget_Pass_Value.Text = NewLPPass;
-                        MainWindow.MetaChange_Lt MetaChange_Lt2 = new MainWindow.MetaChange_Lt();
                         string set_Meta_2 = MainWindow.MetaChange_Lt.setMeta(NewLPPass);
                         string MetaSamp_Pass2_Folder = "" + MyPresetPass + LP_Name + set_Meta_2 + ".jpg";
                         System.IO.File.Move(MetaSamp_PassCH, MetaSamp_Pass2_Folder);
                     }
                     else if (EditMode == "FirstStringRenameMode")
                     {
-                        string OldBaseRootName = GetFileAndExtension;
                         // The prefix goes in front of the name. For example, with "x_", "a.jpg"
                         // becomes "x_a.jpg".
                         string buGetRootName = RenameTextBox_A.Text + GetFile + GetExtension;
@@ -299,14 +288,12 @@ namespace Pix_Lunch
                         if (Directory.Exists(OldLPPass)) { System.IO.Directory.Move(OldLPPass, NewLPPass); }
                         else { System.IO.File.Move(OldLPPass, NewLPPass); }
 
-                        MainWindow.MetaChange_Lt MetaChange_Lt = new MainWindow.MetaChange_Lt();
                         string set_Meta = MainWindow.MetaChange_Lt.setMeta(gTarget_Pass_Value.Text);
                         string curDir = Environment.CurrentDirectory;
                         string MyPresetPass = "" + curDir + "\\MM\\SamP";
                         string LP_Name = "\\" + RootForm.LoadPresetList.Text + "\\";
                         string MetaSamp_PassCH = "" + MyPresetPass + LP_Name + set_Meta + ".jpg";
                         gTarget_Pass_Value.Text = NewLPPass;
-                        MainWindow.MetaChange_Lt MetaChange_Lt2 = new MainWindow.MetaChange_Lt();
                         string set_Meta_2 = MainWindow.MetaChange_Lt.setMeta(NewLPPass);
                         string MetaSamp_Pass2_Folder = "" + MyPresetPass + LP_Name + set_Meta_2 + ".jpg";
                         System.IO.File.Move(MetaSamp_PassCH, MetaSamp_Pass2_Folder);
@@ -739,7 +726,6 @@ namespace Pix_Lunch
         /// </summary>
         public void FileEdit_FinalYesNo_Func(ref String EditMode)
         {
-            String nothing = "";
             FinalYesNo_Stack.Visibility = Visibility.Visible;
             FainalResultList_Listbox.Items.Clear();
 
@@ -749,7 +735,6 @@ namespace Pix_Lunch
             Target__Pass1 = System.Text.RegularExpressions.Regex.Replace(Target__Pass1, "____l_Image_l____", "____l_Pass_l____");
             TextBox gTarget_Pass_WaKu = (TextBox)RootForm.PictureWrap.FindName(Target__Pass1);
             string MoveOrCopy_FolderPass = gTarget_Pass_WaKu.Text;
-            double counter = 0;
 
             String[] itemarray = RootForm.EditLocalFile_List.Items.Cast<String>().ToArray();
             // The preview uses the same counting-down serial numbers as the real rename, so the
@@ -760,16 +745,12 @@ namespace Pix_Lunch
 
             foreach (var value in itemarray)
             {
-                counter++;
-                string Target__Pass2 = System.Text.RegularExpressions.Regex.Replace(value, "____l_Pass_l____", "____l_Grid_l____");
 
                 TextBox gTarget_Pass_Value = (TextBox)RootForm.PictureWrap.FindName(value);
                 string GetRoot = Path.GetDirectoryName(gTarget_Pass_Value.Text);
                 string GetFileAndExtension = Path.GetFileName(gTarget_Pass_Value.Text);
                 string GetFile = Path.GetFileNameWithoutExtension(gTarget_Pass_Value.Text);
                 string GetExtension = Path.GetExtension(gTarget_Pass_Value.Text);
-                String MoveOrCopySource_FilePass = gTarget_Pass_Value.Text;
-                string thisMoveOrCopy_FilePass = MoveOrCopy_FolderPass + "\\" + GetFileAndExtension;
 
                 if (EditMode == "SerialNumberRenameMode")
                 {
@@ -835,14 +816,12 @@ namespace Pix_Lunch
                 }
                 else if (EditMode == "LastStringRenameMode")
                 {
-                    string OldBaseRootName = GetFileAndExtension;
                     string buGetRootName = GetFile + RenameTextBox_A.Text + GetExtension;
 
                     FainalResultList_Listbox.Items.Add((GetFileAndExtension + "  →  " + buGetRootName));
                 }
                 else if (EditMode == "FirstStringRenameMode")
                 {
-                    string OldBaseRootName = GetFileAndExtension;
                     string buGetRootName = RenameTextBox_A.Text + GetFile + GetExtension;
                     FainalResultList_Listbox.Items.Add((GetFileAndExtension + "  →  " + buGetRootName));
                 }
@@ -932,7 +911,7 @@ namespace Pix_Lunch
 
                     if(CreateType == "Folder")
                     {
-                        System.IO.DirectoryInfo di = System.IO.Directory.CreateDirectory(
+                        System.IO.Directory.CreateDirectory(
                         NewRootName);
                         AddType = "Folder";
                     }
@@ -1079,7 +1058,6 @@ namespace Pix_Lunch
             string NewLPPass = (GetRoot + "\\" + RenameTextBox_A.Text + GetExtension);
 
 
-            string Target__Pass2 = System.Text.RegularExpressions.Regex.Replace(EditTargetPass_WaKu.Text, "____l_Pass_l____", "____l_Grid_l____");
             TextBox gTarget_Pass_Value = (TextBox)RootForm.PictureWrap.FindName(EditTargetPass_WaKu.Text);
             bool GetItemCheck = false;
             if (isFolder)
@@ -1132,7 +1110,6 @@ namespace Pix_Lunch
                         System.IO.Directory.Move(oldPath, NewLPPass);
                     }
 
-                    MainWindow.MetaChange_Lt MetaChange_Lt = new MainWindow.MetaChange_Lt();
                     // The thumbnail key is computed from the old path before the TextBox is
                     // updated, so the cached .jpg can be moved to the key of the new path.
                     string set_Meta = MainWindow.MetaChange_Lt.setMeta(gTarget_Pass_Value.Text);
@@ -1141,7 +1118,6 @@ namespace Pix_Lunch
                     string LP_Name = "\\" + RootForm.LoadPresetList.Text + "\\";
                     string MetaSamp_PassCH = "" + MyPresetPass + LP_Name + set_Meta + ".jpg";
                     gTarget_Pass_Value.Text = NewLPPass;
-                    MainWindow.MetaChange_Lt MetaChange_Lt2 = new MainWindow.MetaChange_Lt();
                     string set_Meta_2 = MainWindow.MetaChange_Lt.setMeta(NewLPPass);
                     string MetaSamp_Pass2_Folder = "" + MyPresetPass + LP_Name + set_Meta_2 + ".jpg";
                     // If the thumbnail move fails, the item has already been renamed on disk and
@@ -1198,7 +1174,6 @@ namespace Pix_Lunch
 
             // Sibling controls of the item share one key and differ only in the tag between the
             // underscores, so each one is found by swapping the "Pass" tag.
-            string tagt_Gr = System.Text.RegularExpressions.Regex.Replace(EditTargetPass_WaKu.Text, "____l_Pass_l____", "____l_Grid_l____");
             string tagt_Ck = System.Text.RegularExpressions.Regex.Replace(EditTargetPass_WaKu.Text, "____l_Pass_l____", "____l_Check_l____");
             string tagt_tx = System.Text.RegularExpressions.Regex.Replace(EditTargetPass_WaKu.Text, "____l_Pass_l____", "____l_Text_l____");
             CheckBox t_Ck = (CheckBox)gMW.PictureWrap.FindName(tagt_Ck);
@@ -1339,9 +1314,7 @@ namespace Pix_Lunch
                     RootForm.OptimizationLocalPreset_Light();
                 }
 
-                string tagt_Gr = System.Text.RegularExpressions.Regex.Replace(EditTargetPass_WaKu.Text, "____l_Pass_l____", "____l_Grid_l____");
                 string tagt_Ck = System.Text.RegularExpressions.Regex.Replace(EditTargetPass_WaKu.Text, "____l_Pass_l____", "____l_Check_l____");
-                string tagt_tx = System.Text.RegularExpressions.Regex.Replace(EditTargetPass_WaKu.Text, "____l_Pass_l____", "____l_Text_l____");
                 CheckBox t_Ck = (CheckBox)RootForm.PictureWrap.FindName(tagt_Ck);
 
                 String copytmpContent = "" + t_Ck.Content;
