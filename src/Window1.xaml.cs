@@ -854,8 +854,7 @@ namespace Pix_Lunch
             RenameTextBox_A_value = System.Text.RegularExpressions.Regex.Replace(RenameTextBox_A_value, ">", "");
             RenameTextBox_A.Text = RenameTextBox_A_value;
 
-            string EditTargetPass_text_value = EditTargetPass_text.Text;
-            string GetRoot = Path.GetDirectoryName(EditTargetPass_text_value);
+            string GetRoot = Path.GetDirectoryName(EditTargetPass_text.Text);
             string NewRootName = GetRoot + "\\" + RenameTextBox_A.Text;
             bool GetItemCheck = false;
             if (CreateType == "Folder")
@@ -949,9 +948,7 @@ namespace Pix_Lunch
                     RootForm.IndexNameAutoSetting_func(ref NameAutoName);
 
                     DateTime dt = DateTime.Now;
-                    MainWindow.DayTimeChange dytChange = new MainWindow.DayTimeChange();
-                    string set_ftinm = MainWindow.DayTimeChange.setDayTime("" + dt);
-                    string FtInfo = set_ftinm;
+                    string FtInfo = MainWindow.DayTimeChange.setDayTime("" + dt);
 
 
                     string CheckBoxFileType = null;
@@ -1278,7 +1275,7 @@ namespace Pix_Lunch
 
             // m keeps the caption's final field so that it can be put back unchanged after the
             // level in front of it is replaced.
-            Match m = r.Match(ComContent ?? "");
+            Match m = r.Match(ComContent);
             ComContent = System.Text.RegularExpressions.Regex.Replace(ComContent, @"(\S*$)", "");
             ComContent = System.Text.RegularExpressions.Regex.Replace(ComContent, @"(\s*$)", "");
             ComContent = System.Text.RegularExpressions.Regex.Replace(ComContent, @"(\S*$)", "");
@@ -1342,7 +1339,7 @@ namespace Pix_Lunch
 
                 // Built as "YYYY/MM/DD_h時m分s.秒" exactly as typed. No number check is done, so
                 // empty or non-numeric boxes are written into the caption unchanged.
-                string ChangeTime = "" + YYYY + "/" + MM + "/" + DD + "_" + h + "時" + minute + "分" + s + "" + ".秒";
+                string ChangeTime = YYYY + "/" + MM + "/" + DD + "_" + h + "時" + minute + "分" + s + ".秒";
 
                 // The new date takes the old date's place, and the two saved trailing fields are
                 // put back after it in their original order.
