@@ -49,8 +49,6 @@ namespace Pix_Lunch
 
         public class MetaChange
         {
-            //設定路徑
-
             /// <summary>
             /// Strips every non-word character, then whitespace, so only letters, digits and
             /// underscores are left. Over 60 characters, modifier and titlecase letters are dropped
@@ -88,8 +86,6 @@ namespace Pix_Lunch
 
         public class MetaChange_Lt
         {
-            //設定路徑
-
             /// <summary>
             /// This uses the same filtering and 55-character tail rule as MetaChange.setMeta, but
             /// returns the bare name with no folder or extension.
@@ -159,8 +155,6 @@ namespace Pix_Lunch
                 hourSeconds = hours * 3600;
                 minuteSeconds = minutes * 60;
                 #endregion
-
-                // 换算得到的秒 
 
                 // Minutes and seconds are added without range checks, so "0:90:0" gives 5400.
                 double lastResult = hourSeconds + minuteSeconds + seconds;
@@ -237,8 +231,6 @@ namespace Pix_Lunch
 
         public class MyRoundOff_A
         {
-
-
             /// <summary>
             /// The value is truncated to one decimal place, not rounded. For example, 3.78 becomes
             /// 3.7 and -2.56 becomes -2.5. A value with no "." in its text, such as 5, becomes 5.0.
