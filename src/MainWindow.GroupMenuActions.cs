@@ -44,11 +44,10 @@ namespace Pix_Lunch
             // then an item count. For "3 読込済 120", LoadState becomes "読込済" and GroupItemCount
             // becomes 120.
             Regex r1 = new Regex(@"(^\S*)", RegexOptions.IgnoreCase);
-            Match m1 = r1.Match(text);
 
             // The leading number and its spaces are stripped so that r1 then matches the state
-            // token. \w in .NET also matches Japanese characters, so the (^\w*) replace below strips the whole
-            // state word.
+            // token. \w in .NET also matches Japanese characters, so the (^\w*) replace below
+            // strips the whole state word.
             text = Regex.Replace(text, @"(^\d*)", "");
             text = Regex.Replace(text, @"(^\s*)", "");
 

@@ -433,7 +433,6 @@ namespace Pix_Lunch
 
             if (ItemNum10 > OpenLocalSetupNum10)
             {
-
                 string[] ItemNameList11 = PicThumb_NotOrEnos_ListBox.Items.Cast<string>().ToArray();
                 int ListPosition = 0;
 

@@ -24,7 +24,6 @@ namespace Pix_Lunch
 
         {
 
-
             // Every control of a group is found by the group name plus a "____l_Kind_l____"
             // suffix, and item controls add a 1-based index. Each lookup must resolve, or the next
             // member access fails.
@@ -918,8 +917,6 @@ namespace Pix_Lunch
 
             var SortLoadCombo_Loadings_Indextxt_name = Regex.Replace(ThisBtn, "____l_SortCombo_l____", "____l_TPtext_l____");
             TextBox SortChangeCombo_Index = (TextBox)SortLoadCombo_Loadings_KeyDown_Group.FindName(SortLoadCombo_Loadings_Indextxt_name);
-
-
 
             ComboBox SortCombo_KeyDown_Combo = (ComboBox)SortLoadCombo_Loadings_KeyDown_Group.FindName(ThisBtn);
             Regex FindMetaStr = new Regex("(^\\S*)", RegexOptions.IgnoreCase);

@@ -604,8 +604,6 @@ namespace Pix_Lunch
             //ローカルプリ軽型重処理 focuse処理激重
             OptimizationLocalPreset_Heavery();
 
-
-
             //削除実行用リレートアドレス計算
             string _addRouteOF = _deepFolder.Text;
   

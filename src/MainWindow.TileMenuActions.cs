@@ -70,7 +70,6 @@ namespace Pix_Lunch
             System.Windows.Controls.Image PictureControl = (System.Windows.Controls.Image)TempImageGrid.FindName(NewImageControl.Name);
             PictureControl.Source = bt;
 
-
             // フォルダのアイテム数取得
             string ItemCnt_TempText = null;
             bool isFolder = System.IO.Directory.Exists(PassTB.Text);
@@ -179,7 +178,6 @@ namespace Pix_Lunch
 
             PictureControl = (System.Windows.Controls.Image)PictureWrap.FindName(B_Name_Out);
             PictureControl.Source = capturedBitmap;
-
 
             var TempImageName = LoadPresetList.Text + "____l_TempImage_l____";
             System.Windows.Controls.Image TempPictureControl = (System.Windows.Controls.Image)TempImageGrid.FindName(TempImageName);
@@ -792,7 +790,6 @@ namespace Pix_Lunch
                         //FileStreamクラスでファイルを開く
                         using (System.IO.FileStream frDec = File.OpenRead(TempTrimPath))
                         {
-
                             // 「TempF」フォルダ内のクリップ画像を表示するために開く
                             System.Windows.Media.Imaging.BitmapDecoder decoder = System.Windows.Media.Imaging.BitmapDecoder.Create(frDec,
                                 System.Windows.Media.Imaging.BitmapCreateOptions.PreservePixelFormat,
