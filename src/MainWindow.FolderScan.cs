@@ -860,8 +860,6 @@ namespace Pix_Lunch
                     //CheckSameFileが0だったら
                     if (CheckSameFile == 0)
                     {
-                        //Wrap内から読み込んだ最終データの番号を取得
-
                         //拡張子が不明な場合Missなどを代替ファイルの表示する処理入れる
                         bool IsNewPath = true;
 

@@ -100,10 +100,10 @@ namespace Pix_Lunch {
                         PictureNum = PictureNum + 1;
                         foreach (String LoadPassList_new in LoadingPassList_new)
                         {
-                            // MatchCountdown starts at the old list length and drops by one for each entry in
-                            // AddFolderListBox that equals this old entry. So MatchCountdown == OldCount means the
-                            // entry matched none of them. Duplicate matches lower MatchCountdown by more than
-                            // one, but any match at all keeps the picture.
+                            // MatchCountdown starts at the old list length and drops by one for each
+                            // entry in AddFolderListBox that equals this old entry. So MatchCountdown ==
+                            // OldCount means the entry matched none of them. Duplicate matches lower
+                            // MatchCountdown by more than one, but any match at all keeps the picture.
                             if (LoadPassList_new == LoadPassList_old) { MatchCountdown = MatchCountdown - 1; }
                         }
                         if (MatchCountdown == OldCount)
