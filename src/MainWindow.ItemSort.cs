@@ -52,8 +52,8 @@ namespace Pix_Lunch
 
                 // Spaces in the memo become double quotes so the memo stays a single
                 // whitespace-free token when the record is split again, and the "_" prefix keeps
-                // an empty memo a token too. The write-back loop strips the prefix and turns the quotes back
-                // into spaces.
+                // an empty memo a token too. The write-back loop strips the prefix and turns the
+                // quotes back into spaces.
                 string TextNameFix = LoadPresetList.Text + "____l_Text_l____" + numi; TextBox TexthboxFix = (TextBox)PictureWrap.FindName(TextNameFix); string PLtext_data = "_" + TexthboxFix.Text; PLtext_data = Regex.Replace(PLtext_data, " ", "\"");
                 PLtext_data = Regex.Replace(PLtext_data, "　", "\"");
 
@@ -248,8 +248,8 @@ namespace Pix_Lunch
                         string ListImageFix = LoadPresetList.Text + "____l_Image_l____" + int1; string modeSet = "All"; AttcthThumnail(ref temp, ref ListImageFix, ref modeSet);
 
                         // The title is renumbered with three-digit padding for the new slot, e.g.
-                        // 5 → "005" and 42 → "042". The record builder strips leading digits from the title
-                        // before storing, so the old number is not carried over.
+                        // 5 → "005" and 42 → "042". The record builder strips leading digits from the
+                        // title before storing, so the old number is not carried over.
                         string titleCheckName = LoadPresetList.Text + "____l_Check_l____" + int1; CheckBox titleCheck = (CheckBox)PictureWrap.FindName(titleCheckName); string Num_Item = null;
                         if ((1 <= int1) && (int1 < 10)) { Num_Item = "00" + int1; }
                         else if ((10 <= int1) && (int1 < 100)) { Num_Item = "0" + int1; }
