@@ -66,8 +66,8 @@ namespace Pix_Lunch
             String[] itemarray = RootForm.EditLocalFile_List.Items.Cast<String>().ToArray();
             double DoCount0_Max = itemarray.Length;
             double progressPercent = 0;
-            // serialNumber counts down from the item total, so serial rename numbers the first listed
-            // item highest and the last listed item 1.
+            // serialNumber counts down from the item total, so serial rename numbers the first
+            // listed item highest and the last listed item 1.
             double serialNumber = DoCount0_Max;
 
             
@@ -745,7 +745,6 @@ namespace Pix_Lunch
 
             foreach (var value in itemarray)
             {
-
                 TextBox gTarget_Pass_Value = (TextBox)RootForm.PictureWrap.FindName(value);
                 string GetRoot = Path.GetDirectoryName(gTarget_Pass_Value.Text);
                 string GetFileAndExtension = Path.GetFileName(gTarget_Pass_Value.Text);
