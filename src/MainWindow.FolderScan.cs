@@ -230,37 +230,37 @@ namespace Pix_Lunch
         {
             string oList = "Tag_A_ListBox";
             string fname = "SysF\\TagGroup_A";
-            ListA_Write_Func(ref oList, ref fname);
+            TagList_Write_Func(ref oList, ref fname);
         }
         private void Tag_B_ListBox_Save_Click(object sender, RoutedEventArgs e)
         {
             string oList = "Tag_B_ListBox";
             string fname = "SysF\\TagGroup_B";
-            ListA_Write_Func(ref oList, ref fname);
+            TagList_Write_Func(ref oList, ref fname);
         }
         private void Tag_C_ListBox_Save_Click(object sender, RoutedEventArgs e)
         {
             string oList = "Tag_C_ListBox";
             string fname = "SysF\\TagGroup_C";
-            ListA_Write_Func(ref oList, ref fname);
+            TagList_Write_Func(ref oList, ref fname);
         }
         private void Tag_D_ListBox_Save_Click(object sender, RoutedEventArgs e)
         {
             string oList = "Tag_D_ListBox";
             string fname = "SysF\\TagGroup_D";
-            ListA_Write_Func(ref oList, ref fname);
+            TagList_Write_Func(ref oList, ref fname);
         }
         private void Tag_E_ListBox_Save_Click(object sender, RoutedEventArgs e)
         {
             string oList = "Tag_E_ListBox";
             string fname = "SysF\\TagGroup_E";
-            ListA_Write_Func(ref oList, ref fname);
+            TagList_Write_Func(ref oList, ref fname);
         }
         private void Tag_F_ListBox_Save_Click(object sender, RoutedEventArgs e)
         {
             string oList = "Tag_F_ListBox";
             string fname = "SysF\\TagGroup_F";
-            ListA_Write_Func(ref oList, ref fname);
+            TagList_Write_Func(ref oList, ref fname);
         }
         
         // ====================================================================================

@@ -252,7 +252,7 @@ namespace Pix_Lunch
         }
 
         //タグリストを MM\(fname).txt に1行ずつ保存して、保存ボタンを保存済みに戻す
-        private void ListA_Write_Func(ref string oList, ref string fname)
+        private void TagList_Write_Func(ref string oList, ref string fname)
         {
             string ListFile = System.Environment.CurrentDirectory + "\\MM\\" + fname + ".txt";
             StreamWriter clearList = new StreamWriter(ListFile, false, Encoding.GetEncoding("shift_jis"));
