@@ -382,7 +382,7 @@ namespace Pix_Lunch
                     }
 
                     string mode4 = "PictureMode";
-                    AbsoluteTagSelectionMode(ref mode4);
+                    ScreenModeChange_func(ref mode4);
 
                 }
                 else if (MultiShowMode.IsChecked == true)
@@ -396,7 +396,7 @@ namespace Pix_Lunch
                     }
 
                     string mode4 = "MultiplePicture";
-                    AbsoluteTagSelectionMode(ref mode4);
+                    ScreenModeChange_func(ref mode4);
                 }
                 #endregion
 
@@ -466,7 +466,7 @@ namespace Pix_Lunch
                 MultiShowMode.IsChecked = false;
 
                 string mode4 = "PictureMode";
-                AbsoluteTagSelectionMode(ref mode4);
+                ScreenModeChange_func(ref mode4);
             }
 
             return;

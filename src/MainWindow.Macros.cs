@@ -46,7 +46,7 @@ namespace Pix_Lunch
             // Multi-picture selection is forced before any preset loads, and it is switched back
             // off afterwards only when a single preset was loaded.
             string type = "MultiplePicture";
-            AbsoluteTagSelectionMode(ref type);
+            ScreenModeChange_func(ref type);
             //LPオン
             PlayListGroup_Btn.Uid = "Off";
 

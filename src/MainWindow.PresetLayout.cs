@@ -673,7 +673,7 @@ new ScaleTransform(nv2, nv2);
 
                     MultiShowMode.IsChecked = false;
                     string invx1 = "PictureMode";
-                    AbsoluteTagSelectionMode(ref invx1);
+                    ScreenModeChange_func(ref invx1);
                     PlayListGroup_Btn.Uid = "Off";
 
                     String[] TemporaryVariableArray = PicThumb_NotOrEnos_ListBox.Items.Cast<String>().ToArray(); //リストから配列に変更
@@ -726,7 +726,7 @@ new ScaleTransform(nv2, nv2);
 
                 MultiShowMode.IsChecked = true;
                 string invx1 = "MultiplePicture";
-                AbsoluteTagSelectionMode(ref invx1);
+                ScreenModeChange_func(ref invx1);
                 PlayListGroup_Btn.Uid = "Off";
 
                 String[] TemporaryVariableArray = PicThumb_NotOrEnos_ListBox.Items.Cast<String>().ToArray(); //リストから配列に変更

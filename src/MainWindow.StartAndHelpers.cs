@@ -32,7 +32,7 @@ namespace Pix_Lunch
             ListReload_Func(ref GroupList, ref GroupFile);
             LoadingGlobalPresetFunc();
             string StartMode = "GroupMode";
-            AbsoluteTagSelectionMode(ref StartMode);
+            ScreenModeChange_func(ref StartMode);
 
             //起動時のタググループとマクロ
             if (GroupTagList_BootSetUp_Check.IsChecked == true)

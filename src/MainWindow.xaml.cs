@@ -510,7 +510,7 @@ namespace Pix_Lunch
         /// Switches the screen between four layouts by setting visibility, colours and margins. An
         /// unknown Mode string changes nothing.
         /// </summary>
-        private void AbsoluteTagSelectionMode(ref string Mode)
+        private void ScreenModeChange_func(ref string Mode)
         {
             if (Mode == "PictureMode")
             {
@@ -603,13 +603,13 @@ namespace Pix_Lunch
             if (PlayListGroup_Btn.Uid == "Off")
             {
                 Mode = "GroupMode";
-                AbsoluteTagSelectionMode(ref Mode);
+                ScreenModeChange_func(ref Mode);
                 PlayListGroup_Btn.Uid = "On";
             }
             else if (PicThumb_NotOrEnos_ListBox.Items.Contains(LoadPresetList.Text))
             {
                 Mode = (MultiShowMode.IsChecked == true) ? "MultiplePicture" : "PictureMode";
-                AbsoluteTagSelectionMode(ref Mode);
+                ScreenModeChange_func(ref Mode);
                 PlayListGroup_Btn.Uid = "Off";
             }
         }
@@ -618,7 +618,7 @@ namespace Pix_Lunch
         private void TagSetup_Btn_Click(object sender, RoutedEventArgs e)
         {
             string Mode = "SystemSetUp";
-            AbsoluteTagSelectionMode(ref Mode);
+            ScreenModeChange_func(ref Mode);
         }
 
         /// <summary>
