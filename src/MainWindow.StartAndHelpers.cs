@@ -235,7 +235,7 @@ namespace Pix_Lunch
             /// The value is truncated to one decimal place, not rounded. For example, 3.78 becomes
             /// 3.7 and -2.56 becomes -2.5. A value with no "." in its text, such as 5, becomes 5.0.
             /// </summary>
-            public static double setMeta(double MyRoundOff)
+            public static double setRoundOff(double MyRoundOff)
             {
 
                 Regex rx = new Regex(@"(\d*$)", RegexOptions.IgnoreCase);

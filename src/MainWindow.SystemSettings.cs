@@ -193,9 +193,9 @@ namespace Pix_Lunch
 
             double ScrollSet0 = -1;
             double MainTop = MainGrid.TranslatePoint(new Point(0, 0), PictureDock).Y;
-            // The measured top is passed through MyRoundOff_A.setMeta before comparing, so it can
+            // The measured top is passed through MyRoundOff_A.setRoundOff before comparing, so it can
             // match the rounded offset read earlier.
-            ScrollSet0 = MyRoundOff_A.setMeta(MainTop);
+            ScrollSet0 = MyRoundOff_A.setRoundOff(MainTop);
 
 
 
@@ -229,7 +229,7 @@ namespace Pix_Lunch
                 WrapPanel MainGrid2 = (WrapPanel)PictureWrap.FindName(MainGridName2);
                 double ScrollSet1 = -1;
                 double MainTop2 = MainGrid2.TranslatePoint(new Point(0, 0), PictureDock).Y;
-                ScrollSet1 = MyRoundOff_A.setMeta(MainTop2);
+                ScrollSet1 = MyRoundOff_A.setRoundOff(MainTop2);
 
 
                 int var_repeat = 0;
