@@ -23,10 +23,10 @@ namespace Pix_Lunch
     public partial class MainWindow : Window
     {
         /// <summary>
-        /// Ends a drag on a group tile. In sort mode the first drop records the source tile and the
-        /// second drop swaps the two tiles. Outside sort mode the drop opens the group.
+        /// Handles a left click on a group tile. In sort mode the first click records the source tile
+        /// and the second click swaps the two tiles. Outside sort mode the click opens the group.
         /// </summary>
-        private void PG_DragDropEnd_func(object sender, EventArgs e)
+        private void GroupImage_LeftClick(object sender, EventArgs e)
         {
             // First drop in sort mode: remember the source group name in InText and arm
             // CopyNameMode, so the next drop takes the swap branch.

@@ -99,7 +99,7 @@ namespace Pix_Lunch
             wMemoryStream.Close();
             tGimage.Source = wWriteableBitmap;
             tGimage.Width = 150;
-            tGimage.PreviewMouseLeftButtonUp += PG_DragDropEnd_func;
+            tGimage.PreviewMouseLeftButtonUp += GroupImage_LeftClick;
             // Leaving the text box renames the tag group, so its initial text must be exactly the
             // group name.
             tGtext.LostFocus += ChangeGroupPresetName_func; // タググループ改名
